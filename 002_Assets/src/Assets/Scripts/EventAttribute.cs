@@ -1,0 +1,9 @@
+public class EventAttribute: EnvironmentAttribute
+{
+	public Grid grid;
+	public int LimitStation = -1;
+	public int SummonedStation = -1;
+	public EventAttribute()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PetStateDeath : PetState
+{
+	public PetStateDeath()
+	{
+	}
+}

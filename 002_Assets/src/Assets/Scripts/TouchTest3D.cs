@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TouchTest3D : TouchDelegate
+{
+	public TouchTest3D()
+	{
+	}
+}

@@ -1,0 +1,4 @@
+///pet or monster information
+public class PetInformation:PetAttribute{
+	
+}

@@ -1,0 +1,7 @@
+public class CommunicationDelegate
+{
+	
+	public CommunicationDelegate ()
+	{
+	}
+}

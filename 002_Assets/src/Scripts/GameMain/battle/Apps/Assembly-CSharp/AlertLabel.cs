@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AlertLabel : MonoBehaviour {
+
+    public UILabel content;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class AbstractState 
+{
+
+	
+	public AbstractState()
+	{
+	}
+	
+	public virtual void Enter(AbstractPet pet)
+	{
+	}
+
+}

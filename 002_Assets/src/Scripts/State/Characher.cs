@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Characher
+{
+    public const char upArrow = '↑';
+
+    public Characher()
+    {
+    }
+}
