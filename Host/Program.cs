@@ -1,0 +1,106 @@
+// The start of the game: points the engine stand-in at 002_Assets, loads the Login scene and runs frames in real time
+// until `quit`, reading typed commands from standard input (answers on standard output, the game's log on standard error).
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string assets = args.Length > 0 ? args[0] : FindAssets();
+			if (assets == null) { Console.Error.WriteLine("Can't find the 002_Assets folder; give it as the first argument."); return 1; }
+			string data = Environment.GetEnvironmentVariable("GAME_DATA")
+				?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PetBattle");
+			var lines = new BlockingCollection<string>();
+			new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+			Run(assets, data, lines, Console.Out, true);
+			return 0;
+		}
+
+		static string FindAssets()
+		{
+			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+					if (Directory.Exists(Path.Combine(d.FullName, "002_Assets"))) return Path.Combine(d.FullName, "002_Assets");
+			return null;
+		}
+
+		/// <summary>Starts the game and answers the commands until `quit` or the end of the input. Frames run all the time,
+		/// at the pace of real time when realTime is set (else as fast as they can, with the network still given time).</summary>
+		public static void Run(string assets, string dataPath, BlockingCollection<string> input, TextWriter output, bool realTime)
+		{
+			Engine.Start(assets, dataPath);
+			Engine.LoadScene("Login");
+			if (Application.loadedLevelName != "Login")
+				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
+			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | wait SECONDS | quit");
+			output.Flush();
+			while (!Engine.QuitRequested)
+			{
+				string line;
+				if (input.TryTake(out line, realTime ? (int)(Engine.FrameTime * 1000) : 0))
+				{
+					if (!Execute(line.Trim(), output, realTime)) break;
+					output.Flush();
+				}
+				else if (input.IsCompleted) break;
+				else Frame(realTime);
+			}
+			Application.Quit();
+		}
+
+		static void Frame(bool realTime)
+		{
+			Engine.Step();
+			if (realTime) Thread.Sleep((int)(Engine.FrameTime * 1000));
+		}
+
+		static bool Execute(string line, TextWriter output, bool realTime)
+		{
+			if (line.Length == 0) return true;
+			string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			switch (parts[0])
+			{
+				case "quit":
+					return false;
+				case "tree":
+					foreach (GameObject root in Engine.Roots()) Tree(root.transform, 0, output);
+					break;
+				case "wait":
+					float seconds;
+					if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+					{ output.WriteLine("wait SECONDS"); break; }
+					int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameTime));
+					for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+					{
+						Engine.Step();
+						Thread.Sleep(realTime ? (int)(Engine.FrameTime * 1000) : 1);
+					}
+					output.WriteLine("waited " + seconds + "s");
+					break;
+				default:
+					output.WriteLine("Unknown command: " + parts[0]);
+					break;
+			}
+			return true;
+		}
+
+		/// <summary>The active objects under t, one a line, with their components.</summary>
+		static void Tree(Transform t, int depth, TextWriter output)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+			string comps = string.Join(", ", t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+			if (comps.Length > 0) sb.Append(" [").Append(comps).Append(']');
+			output.WriteLine(sb.ToString());
+			foreach (Transform c in t) Tree(c, depth + 1, output);
+		}
+	}
+}
