@@ -73,6 +73,14 @@ namespace Host
 				case "tree":
 					foreach (GameObject root in Engine.Roots()) Tree(root.transform, 0, output);
 					break;
+				case "click":
+				case "type":
+					GameObject go = parts.Length < 2 ? null : Find(parts[1]);
+					if (go == null) { output.WriteLine("No active object at " + (parts.Length < 2 ? "(no path)" : parts[1])); break; }
+					bool done = parts[0] == "click" ? UICamera.Click(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
+					output.WriteLine(done ? (parts[0] == "click" ? "clicked " : "typed into ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
+					Frame(realTime);
+					break;
 				case "wait":
 					float seconds;
 					if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
@@ -92,15 +100,42 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>The active objects under t, one a line, with their components.</summary>
+		/// <summary>The active object at a path of names from a scene root ("LoginController/UILogin/BtnLogin"), or else the
+		/// first active object whose path ends with it.</summary>
+		static GameObject Find(string path)
+		{
+			string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+			foreach (GameObject root in Engine.Roots())
+			{
+				if (root.name != parts[0]) continue;
+				Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			foreach (GameObject root in Engine.Roots())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (("/" + PathOf(t)).EndsWith("/" + path.Trim('/'))) return t.gameObject;
+			return null;
+		}
+
+		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+		/// <summary>The active objects under t, one a line, with their components and the text of labels and inputs.</summary>
 		static void Tree(Transform t, int depth, TextWriter output)
 		{
 			if (!t.gameObject.activeInHierarchy) return;
 			var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
-			string comps = string.Join(", ", t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+			string comps = string.Join(", ", t.GetComponents<Component>().Where(c => !(c is Transform)).Select(Describe));
 			if (comps.Length > 0) sb.Append(" [").Append(comps).Append(']');
 			output.WriteLine(sb.ToString());
 			foreach (Transform c in t) Tree(c, depth + 1, output);
+		}
+
+		static string Describe(Component c)
+		{
+			if (c is UIInput) return "UIInput \"" + ((UIInput)c).value + "\"";
+			if (c is UILabel) return "UILabel \"" + ((UILabel)c).text + "\"";
+			if (c is UIToggle) return "UIToggle " + (((UIToggle)c).value ? "on" : "off");
+			return c.GetType().Name;
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using SystemStruct;
+using static SystemStruct;
 using System;
 
 

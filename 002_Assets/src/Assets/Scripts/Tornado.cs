@@ -1,4 +1,3 @@
-using Vectrosity;
 using UnityEngine;
 
 public class Tornado : AbstractSpecialEvent

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventProcess;
 
 public class GameController : GameBase {
 	public static GameController instance;

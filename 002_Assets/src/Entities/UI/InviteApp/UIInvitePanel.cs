@@ -1,5 +1,4 @@
 using Boomlagoon.JSON;
-using Farm.Manager.Build;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
 using System;
-using PlayerStruct;
+using static PlayerStruct;
 public class UIPetTeamControlls : MonoBehaviour
 {
 	public List<ZenlalioPet> PetList = new List<ZenlalioPet>();

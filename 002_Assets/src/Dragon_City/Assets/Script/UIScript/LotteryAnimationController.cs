@@ -2,23 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Spine;
-using LotteryStruct;
-using PlayerStruct;
-using PetStruct;
-using BuildingStruct;
-using SystemStruct;
-using NewbieStruct;
-using TaskStruct;
-using ActivityStruct;
-using EnemyStruct;
-using GuestlandStruct;
-using UMeng;
-using UMVariableLib;
-using UApi;
-using AreaStruct;
-using UMGameAnalytics;
-using ProduceStruct;
-using ContinueStruct;
+using static PlayerStruct;
+using static SystemStruct;
 
 public class LotteryAnimationController : MonoBehaviour
 {

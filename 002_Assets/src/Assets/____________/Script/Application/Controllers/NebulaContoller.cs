@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Boomlagoon.JSON;
-using Pathfinding.Serialization.JsonFx;
 
 public class NebulaContoller : MonoBehaviour
 {

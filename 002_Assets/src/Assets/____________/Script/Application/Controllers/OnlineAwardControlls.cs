@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using Pathfinding.Serialization.JsonFx;
 
 public class OnlineAwardControlls : MonoBehaviour 
 {
