@@ -16,8 +16,8 @@ namespace Host
 		{
 			string assets = args.Length > 0 ? args[0] : FindAssets();
 			if (assets == null) { Console.Error.WriteLine("Can't find the 002_Assets folder; give it as the first argument."); return 1; }
-			string data = Environment.GetEnvironmentVariable("GAME_DATA")
-				?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PetBattle");
+			string data = System.Environment.GetEnvironmentVariable("GAME_DATA")
+				?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "PetBattle");
 			var lines = new BlockingCollection<string>();
 			new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
 			Run(assets, data, lines, Console.Out, true);

@@ -20,6 +20,9 @@ public class SystemStruct
 		PveVideo
     }
 
+    //宠物列表排序方式（UIPetIcon.SortType：2显示攻击，3显示血量）
+    public enum ListPetByWhat { ByNone, ByQuality, ByAtk, ByHp, ByLevel, ByProperty, ByGetTime }
+
     /// <summary>
     /// 新手教程步骤
     /// </summary>

@@ -141,7 +141,7 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return "standin-device"; } }
 		public static string deviceModel { get { return "Stand-in"; } }
 		public static string deviceName { get { return "Stand-in"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+		public static string operatingSystem { get { return System.Environment.OSVersion.ToString(); } }
 		public static int systemMemorySize { get { return 2048; } }
 	}
 }

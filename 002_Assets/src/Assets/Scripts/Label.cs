@@ -8,7 +8,7 @@ public class Label
 	
 	public static UILabel create( string str )
 	{
-		GameObject label = ResourceCenter.createUI( "normalNumber", null );
+		GameObject label = ResourceCenter.createUI( "normalNumber", (Transform)null );
         label.name = "Label";
 		label.transform.localScale = Vector3.one;
 
@@ -20,7 +20,7 @@ public class Label
 	
 	public static GameObject createComboPower( string str )
 	{
-		GameObject label = ResourceCenter.createUI( "comboPower", null );
+		GameObject label = ResourceCenter.createUI( "comboPower", (Transform)null );
         label.name = "combopower";
 		label.transform.localScale = Vector3.one;
 		return label;

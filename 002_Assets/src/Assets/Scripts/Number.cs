@@ -14,7 +14,7 @@ public class Number
 			return ;
 		}
 		string resourceName = "number";
-		GameObject _this = ResourceCenter.createUI(resourceName, null);
+		GameObject _this = ResourceCenter.createUI(resourceName, (Transform)null);
 		_this.transform.localScale = Vector3.one;
 		_this.transform.localPosition = Physics3D.worldToNGUI(worldPos);
 		UILabel num = _this.GetComponent< UILabel >();

@@ -16,7 +16,7 @@ public class EnvironmentHintState
 	{
 		if( type == EHintType.AppearLightning || type == EHintType.AppearFog)
 		{
-			GameObject topHint = ResourceCenter.createUI(path,null);
+			GameObject topHint = ResourceCenter.createUI(path,(Transform)null);
 			
 			label = sim.search(topHint.transform,"Label").GetComponent<UILabel>();
 

@@ -97,7 +97,7 @@ public class AwardShow : MonoBehaviour {
         //  新手引导
         if (awardInfo.task_id == "1001")
         {
-            AlertController.NewbieHand(btnGetItem.gameObject.transform.position, false, false, null, GetAward);
+            AlertController.NewbieHand(btnGetItem.gameObject.transform.position, false, false, null, delegate { GetAward(); });
         }
 		
 		lblname.text = awardInfo.task_name;

@@ -55,6 +55,15 @@ public class Debua : MonoBehaviour {
         }
     }
 
+    public static void WANGHUAN(object val1, object val2 = null) {
+        if ((show && debugerName == "WANGHUAN") || showAll) {
+            Debug.Log("WANGHUAN  >>>>>>>>>  " + val1);
+            if (val2 != null) {
+                Debug.Log("WANGHUAN  <<<<<<<<<  " + val2);
+            }
+        }
+    }
+
     public static void NORVETRO(object val1, object val2 = null) {
         if ((show && debugerName == "NORVETRO") || showAll) {
             Debug.Log("NORVETRO  >>>>>>>>>  " + val1);

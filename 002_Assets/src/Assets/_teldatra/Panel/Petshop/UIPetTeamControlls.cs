@@ -167,7 +167,7 @@ public class UIPetTeamControlls : MonoBehaviour
 				gg.GetComponent<UIMemberDetails> ().XiaBiao.spriteName = "004_di2." + PetsTeamNum.ToString ();
 				if (gg.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader == "1") {
 						if (gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID != "0") {
-							SystemStruct.StateProperty yu2 = SystemConfig.StateTable [gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID] as SystemStruct.StateProperty;
+							SystemStruct.StateProperty yu2 = (SystemStruct.StateProperty)SystemConfig.StateTable [gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID];
 							LeaderSkillName.text = yu2.state_name;
 							LeaderSkillSec.text = yu2.state_desc;
 							if (NewbieController.Instance == null)
@@ -202,7 +202,7 @@ public class UIPetTeamControlls : MonoBehaviour
 				if (gg.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader == "1") {
 					Leader = gg;
 					if (gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID != "0") {
-						SystemStruct.StateProperty yu4 = SystemConfig.StateTable [gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID] as SystemStruct.StateProperty;
+						SystemStruct.StateProperty yu4 = (SystemStruct.StateProperty)SystemConfig.StateTable [gg.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID];
 						LeaderSkillName.text = yu4.state_name;
 						LeaderSkillSec.text = yu4.state_desc;
 						if (NewbieController.Instance == null)
@@ -509,7 +509,7 @@ public class UIPetTeamControlls : MonoBehaviour
 
 				if (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader == "1") {
 					if (go.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID != "0") {
-						SystemStruct.StateProperty yu2 = SystemConfig.StateTable [go.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID] as SystemStruct.StateProperty;
+						SystemStruct.StateProperty yu2 = (SystemStruct.StateProperty)SystemConfig.StateTable [go.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID];
 						LeaderSkillName.text = yu2.state_name;
 						LeaderSkillSec.text = yu2.state_desc;
 						Btn_showSkill.onClick = ShowSkillDesc;

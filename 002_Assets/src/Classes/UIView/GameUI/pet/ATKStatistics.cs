@@ -60,7 +60,7 @@ public class ATKStatistics : GameBase {
 		if( atkLabel == null ){
 			return ;	
 		}
-		Animation3D.scale(atkLabel.transform,atkLabel.transform.localScale,Vector3.one,0.2f);
+		Animation3D.scale(atkLabel.transform,atkLabel.transform.localScale,Vector3.one,0.2f,null);
 	}
 	
 	public void release(){

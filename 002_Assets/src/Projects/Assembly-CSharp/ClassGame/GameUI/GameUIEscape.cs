@@ -10,7 +10,7 @@ public class GameUIEscape
 	
 	public void Enter()
 	{
-        alert = AlertController.ErrorTwoBtn(PVPConfig.escapeHint[0], exitGamePVP, continueGamePVP, ChineseConfig.ErrorBtnName[UIClass.LanguangType][1], ChineseConfig.ErrorBtnName[UIClass.LanguangType][0]).GetComponent<UIAlertClass>();
+        alert = AlertController.ErrorTwoBtn(PvpConfig.escapeHint[0], exitGamePVP, continueGamePVP, ChineseConfig.ErrorBtnName[UIClass.LanguangType][1], ChineseConfig.ErrorBtnName[UIClass.LanguangType][0]).GetComponent<UIAlertClass>();
 		GameUIController.instance.isShowingPauseUI = true;
 	}
 

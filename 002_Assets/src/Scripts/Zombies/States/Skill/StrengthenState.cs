@@ -37,7 +37,7 @@ public class StrengthenState
     private UILabel createLabel()
     {
         string path = "BuffStrengthen";
-        GameObject go = ResourceCenter.createUI(path, null);
+        GameObject go = ResourceCenter.createUI(path, (Transform)null);
         go.name = "Strengthen";
 
         return go.GetComponent<UILabel>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using GameStruct;
 
 
 public class AbstractPet : GameBase
@@ -169,7 +168,7 @@ public class AbstractPet : GameBase
         {
             if (_swordCreator == null)
             {
-                GameObject swordParent = ResourceCenter.createUI("SwordParent", null);
+                GameObject swordParent = ResourceCenter.createUI("SwordParent", (Transform)null);
                 _swordCreator = swordParent.GetComponent<CreateSword>();
                 _swordCreator.name = "swordParent_" + this.name;
             }
@@ -301,7 +300,7 @@ public class AbstractPet : GameBase
         model.localScale = artStruct.modelScale;
     }
 
-    protected void stateWorkOnAttribute(GameStruct.BuffInformation bState)
+    protected void stateWorkOnAttribute(BuffInformation bState)
     {
         if (bState.moveState != 0)
         {
@@ -993,7 +992,7 @@ public class BossSkillName :GameBase
         }
 
         string  skillName = skillInfo.skillProperty.skill_name;
-        GameObject go = ResourceCenter.createUI(path, null);
+        GameObject go = ResourceCenter.createUI(path, (Transform)null);
         if (pet.isBoss())
         {
             go.transform.localPosition = Physics3D.worldToNGUI(pet.transform.localPosition + new Vector3(0, 0, -2.2319999f));

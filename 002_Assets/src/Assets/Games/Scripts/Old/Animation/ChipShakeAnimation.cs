@@ -10,7 +10,7 @@ public class ChipShakeAnimation : GameBase
 	
 	public static void init(Vector3 pos,voidDelegate call)
 	{
-		GameObject node = ResourceCenter.createUI("ChipShake",null);
+		GameObject node = ResourceCenter.createUI("ChipShake",(Transform)null);
 		node.transform.localPosition =pos;
 		node.transform.localScale = Vector3.one * 1.5f;
 		node.GetComponent<ChipShakeAnimation>().callback = call;

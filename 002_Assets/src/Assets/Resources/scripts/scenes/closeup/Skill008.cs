@@ -65,15 +65,15 @@ public class Skill008 : CloseUp {
 		UIParent.transform.localPosition = _containerPosArr[0];
 		UIParent.transform.localRotation = Quaternion.Euler(_containerAngleArr[0]);
 		
-		if(string.IsNullOrEmpty(Skill008.PetModelName)){
-			Skill008.PetModelName = "YZ_ZD_008_GSQ";
+		if(string.IsNullOrEmpty(PetModelName)){
+			PetModelName = "YZ_ZD_008_GSQ";
 		}
-		if(string.IsNullOrEmpty(Skill008.EnemyModelName)){
-			Skill008.EnemyModelName = "YZ_ZD_008_GSQ";
+		if(string.IsNullOrEmpty(EnemyModelName)){
+			EnemyModelName = "YZ_ZD_008_GSQ";
 		}
 		//添加敌兽
 		_enemyModelList = new List<GameObject>();
-		List<string> enemyModelNameQueue = Skill008.EnemyModelNameQueue;
+		List<string> enemyModelNameQueue = EnemyModelNameQueue;
 		for(int i = 0; i < enemyModelNameQueue.Count; i++){
 			string key = enemyModelNameQueue[i];
 			GameObject enemyModelTemp = NetworkResources.GetInstance().getPetModelPrefab(key);
@@ -100,7 +100,7 @@ public class Skill008 : CloseUp {
 		}
 		
 		//添加主兽
-		GameObject petModelTemp = NetworkResources.GetInstance().getPetModelPrefab(Skill008.PetModelName);
+		GameObject petModelTemp = NetworkResources.GetInstance().getPetModelPrefab(PetModelName);
 		_petModel = (GameObject)GameObject.Instantiate(petModelTemp);
 		
 		foreach (Transform child in _petModel.GetComponentsInChildren<Transform> (true)) {

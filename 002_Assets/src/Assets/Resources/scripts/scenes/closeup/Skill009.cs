@@ -87,13 +87,13 @@ public class Skill009 : CloseUp {
 		UIParent.transform.localPosition = _containerPosArr[0];
 		UIParent.transform.localRotation = Quaternion.Euler(_containerAngleArr[0]);
 		
-		if(string.IsNullOrEmpty(Skill009.EnemyModelName)){
-			Skill009.EnemyModelName = "YZ_ZD_008_GSQ";
+		if(string.IsNullOrEmpty(EnemyModelName)){
+			EnemyModelName = "YZ_ZD_008_GSQ";
 		}
 
 		//添加敌兽
 		_enemyModelList = new List<GameObject>();
-		List<string> enemyModelNameQueue = Skill009.EnemyModelNameQueue;
+		List<string> enemyModelNameQueue = EnemyModelNameQueue;
 		for(int i = 0; i < enemyModelNameQueue.Count; i++){
 			string key = enemyModelNameQueue[i];
 			GameObject enemyModelTemp = NetworkResources.GetInstance().getPetModelPrefab(key);
@@ -120,10 +120,10 @@ public class Skill009 : CloseUp {
 		}
 
 		//添加主兽
-		if(string.IsNullOrEmpty(Skill009.PetModelName)){
-			Skill009.PetModelName = "YZ_ZD_009_GSQ";
+		if(string.IsNullOrEmpty(PetModelName)){
+			PetModelName = "YZ_ZD_009_GSQ";
 		}
-		GameObject petModelTemp = NetworkResources.GetInstance().getPetModelPrefab(Skill009.PetModelName);
+		GameObject petModelTemp = NetworkResources.GetInstance().getPetModelPrefab(PetModelName);
 		_petModel = (GameObject)GameObject.Instantiate(petModelTemp);
 		
 		foreach (Transform child in _petModel.GetComponentsInChildren<Transform> (true)) {

@@ -67,7 +67,7 @@ public class NebulaContoller : MonoBehaviour
 		
 		for(int k=0;k<WarshipContoller.Instance.lastStageCount;k++)
 		{
-			SystemStruct.Stage infostage=stagelist[k] as SystemStruct.Stage;
+			SystemStruct.Stage infostage=(SystemStruct.Stage)stagelist[k];
 			LoadData.LoadStageHistoryAddPlus(infostage.stage_id,"0");
 		}
 		

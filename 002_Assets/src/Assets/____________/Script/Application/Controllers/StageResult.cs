@@ -19,7 +19,7 @@ public class StageResult : MonoBehaviour {
 		gameObject.name=index.ToString();
 		if(PlayerConfig.StageHistory.ContainsKey(stage.stage_id))
 		{
-			PlayerStruct.Stage infoStage=PlayerConfig.StageHistory[stage.stage_id] as PlayerStruct.Stage;
+			PlayerStruct.Stage infoStage=(PlayerStruct.Stage)PlayerConfig.StageHistory[stage.stage_id];
 			switch(int.Parse( infoStage.stage_star))
 			{
 				case 1:

@@ -1,0 +1,2 @@
+// 弹窗关闭时的回调
+public delegate void CloseDelegate();

@@ -1,0 +1,28 @@
+// 每一屏战斗的开始：提示关卡（第一屏、boss屏、第几屏），然后双方依次入场，入场完从第一个回合开始
+public class ProcedureNewFight : FightProcedure
+{
+	private PetManagerState petManager;
+	private bool hintFinish;
+
+	public override void Enter(PetManagerState manager)
+	{
+		petManager = manager;
+		hintFinish = false;
+		// PVP由先手的一方开始，其他战斗每屏都是我方先
+		ProcedureDefines.isPetRound = GameController.instance.FightMode != EFightMode.PVP || PvpConfig.Role == PvpConfig.Ahead;
+		GameUIController.instance.hintLevel(hintCallback);
+	}
+
+	private void hintCallback()
+	{
+		hintFinish = true;
+		petManager.admissionAnimation();
+	}
+
+	public override void Execute(PetManagerState manager)
+	{
+		if (!hintFinish || !manager.isAdmissionFinish())
+			return;
+		manager.moveToNextProcedure(ProcedureDefines.PROCEDURE_roundStart);
+	}
+}

@@ -1,0 +1,328 @@
+// Stand-in for the game's server: what it keeps in memory, per account (login, session key, chosen server, the player's
+// name, sex, newbie step, pets and team, items, coins, diamonds, energy, level, stage history, mails, sign-in), and the
+// few rules that change it. Routes read and change it under the server's one lock.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public class OwnedPet
+	{
+		public string AutoId;
+		public string PetId;
+		public int Level;
+		public int Exp;
+		public int AtkAdded;
+		public int HpAdded;
+	}
+
+	public class TeamSlot
+	{
+		public string TeamId;
+		public string AutoId;
+		public int Order;
+		public bool Leader;
+	}
+
+	public class Mail
+	{
+		public string Id;
+		/// <summary>"0" unread, "1" read.</summary>
+		public string Flag = "0";
+		public string Done = "0";
+		public string Type;
+		public string Sender;
+		public string Title;
+		public string Content;
+		public string Time;
+	}
+
+	public class StageRecord
+	{
+		public string StageId;
+		public int Star;
+		public bool Current;
+	}
+
+	public class Account
+	{
+		public string UserId;
+		public string UserName;
+		public string Password;
+		public string Mobile = "";
+		public string Platform = "";
+		/// <summary>The sign-in SDK's uid ("" for a name and password account).</summary>
+		public string SdkUid = "";
+		/// <summary>The session key answered at the last login; serversel must send it back.</summary>
+		public string Key = "";
+		/// <summary>The server chosen last ("0": none yet).</summary>
+		public string LastSid = "0";
+		public string Nickname = "";
+		/// <summary>"0" until chosen, "1" male, "2" female.</summary>
+		public string Sex = "0";
+		/// <summary>The newbie step: 0 for a new account, then what the client posts to clientuser/newbie (5 once a captain is chosen).</summary>
+		public int Newbie;
+		public int Level = 1;
+		public int Exp;
+		public int Coins;
+		public int Diamond;
+		public int DiamondDebris;
+		public int Energy;
+		/// <summary>When the energy last counted up (it grows by one every Configparams[4] seconds up to the level's maximum).</summary>
+		public DateTime EnergyTime = DateTime.UtcNow;
+		public int Vip;
+		public int BagSpaceAdded;
+		public int BuyEnergyTimes;
+		public int BuyCoinTimes;
+		public bool NewerBonusTaken;
+		public string ChargeMoney = "0";
+		public readonly List<OwnedPet> Pets = new List<OwnedPet>();
+		public readonly List<TeamSlot> Team = new List<TeamSlot>();
+		/// <summary>Item id to amount, in the order they were first got.</summary>
+		public readonly List<KeyValuePair<string, int>> Items = new List<KeyValuePair<string, int>>();
+		public readonly List<string[]> Refits = new List<string[]>();
+		public readonly List<StageRecord> Stages = new List<StageRecord>();
+		public readonly List<string> MapBonus = new List<string>();
+		public readonly List<Mail> Mails = new List<Mail>();
+		/// <summary>Every pet id the player has owned (the picture book).</summary>
+		public readonly List<string> Tujian = new List<string>();
+		public int SevenDays;
+		public bool SevenSignedToday;
+		public int MonthDays;
+		public bool MonthSignedToday;
+		/// <summary>The stage last entered and the clear id answered for it.</summary>
+		public string EntryStage = "";
+		public string EntryHid = "";
+	}
+
+	public class State
+	{
+		readonly Server server;
+		readonly Dictionary<string, Account> byId = new Dictionary<string, Account>();
+		readonly Dictionary<string, Account> byName = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
+		readonly Dictionary<string, Account> bySdk = new Dictionary<string, Account>();
+		readonly Random random = new Random();
+		int nextUser = 100001;
+		int nextPet = 1;
+		int nextMail = 1;
+		int nextGuest = 1;
+		int nextHid = 1;
+
+		public State(Server server)
+		{
+			this.server = server;
+		}
+
+		/// <summary>Every account, by userid.</summary>
+		public IEnumerable<Account> Accounts { get { return byId.Values; } }
+
+		public Account FindById(string userId)
+		{
+			Account a;
+			return userId != null && byId.TryGetValue(userId, out a) ? a : null;
+		}
+
+		/// <summary>The account that logs in with this name (names are not case sensitive).</summary>
+		public Account FindByName(string name)
+		{
+			Account a;
+			return !string.IsNullOrEmpty(name) && byName.TryGetValue(name, out a) ? a : null;
+		}
+
+		public Account FindBySdk(string platform, string uid)
+		{
+			Account a;
+			return bySdk.TryGetValue(platform + "|" + uid, out a) ? a : null;
+		}
+
+		/// <summary>A new account with the seed's starting coins, diamonds, energy, items and welcome mail.</summary>
+		public Account Create(string name, string password, string mobile, string platform)
+		{
+			Account a = new Account { UserId = (nextUser++).ToString(), UserName = name, Password = password, Mobile = mobile ?? "", Platform = platform ?? "" };
+			JsonArray param = (JsonArray)server.Seed["tables"]["Configparams"][0];
+			a.Coins = int.Parse((string)param[0]);
+			a.Diamond = int.Parse((string)param[1]);
+			a.Energy = MaxEnergy(a);
+			JsonObject start = (JsonObject)server.Seed["account"];
+			foreach (JsonNode item in (JsonArray)start["items"])
+			{
+				AddItem(a, (string)item[0], int.Parse((string)item[1]));
+			}
+			JsonObject mail = (JsonObject)start["mail"];
+			a.Mails.Add(new Mail { Id = (nextMail++).ToString(), Type = (string)mail["msg_type"], Sender = (string)mail["sender"], Title = (string)mail["title"], Content = (string)mail["content"], Time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+			byId[a.UserId] = a;
+			if (!string.IsNullOrEmpty(name))
+			{
+				byName[name] = a;
+			}
+			return a;
+		}
+
+		/// <summary>A new account for the sign-in SDK's uid: it logs in through user/sdklogin only, until user/bind gives it a name.</summary>
+		public Account CreateSdk(string platform, string uid)
+		{
+			Account a = Create(null, "", "", platform);
+			a.UserName = uid;
+			a.SdkUid = uid;
+			bySdk[platform + "|" + uid] = a;
+			return a;
+		}
+
+		/// <summary>Gives an account the name and password it logs in with (user/bind).</summary>
+		public void Bind(Account a, string name, string password, string mobile)
+		{
+			if (!string.IsNullOrEmpty(a.UserName) && byName.ContainsKey(a.UserName) && byName[a.UserName] == a)
+			{
+				byName.Remove(a.UserName);
+			}
+			a.UserName = name;
+			a.Password = password;
+			if (!string.IsNullOrEmpty(mobile))
+			{
+				a.Mobile = mobile;
+			}
+			byName[name] = a;
+		}
+
+		/// <summary>A quick ("rush") account's name: guest1, guest2... not taken yet.</summary>
+		public string GuestName()
+		{
+			string name;
+			do
+			{
+				name = "guest" + nextGuest++;
+			}
+			while (byName.ContainsKey(name));
+			return name;
+		}
+
+		/// <summary>A new session key: the one the client must send back in serversel.</summary>
+		public string NewKey(Account a)
+		{
+			byte[] b = new byte[16];
+			random.NextBytes(b);
+			a.Key = Convert.ToHexString(b).ToLowerInvariant();
+			return a.Key;
+		}
+
+		public string NewHid()
+		{
+			return (nextHid++).ToString();
+		}
+
+		public bool NicknameTaken(string nickname, Account except)
+		{
+			foreach (Account a in byId.Values)
+			{
+				if (a != except && a.Nickname == nickname)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public OwnedPet AddPet(Account a, string petId, int level)
+		{
+			OwnedPet p = new OwnedPet { AutoId = (nextPet++).ToString(), PetId = petId, Level = level };
+			a.Pets.Add(p);
+			if (!a.Tujian.Contains(petId))
+			{
+				a.Tujian.Add(petId);
+			}
+			return p;
+		}
+
+		public void AddItem(Account a, string itemId, int amount)
+		{
+			for (int i = 0; i < a.Items.Count; i++)
+			{
+				if (a.Items[i].Key == itemId)
+				{
+					a.Items[i] = new KeyValuePair<string, int>(itemId, a.Items[i].Value + amount);
+					return;
+				}
+			}
+			a.Items.Add(new KeyValuePair<string, int>(itemId, amount));
+		}
+
+		/// <summary>The seed's row of a system table whose first column is id (null when there is none).</summary>
+		public JsonArray Row(string table, string id)
+		{
+			foreach (JsonNode row in (JsonArray)server.Seed["tables"][table])
+			{
+				if ((string)row[0] == id)
+				{
+					return (JsonArray)row;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>The pet's fight value: its attack plus its life at its level, as the client's PlayerConfig.CaculateValue counts them.</summary>
+		public int Fight(OwnedPet p)
+		{
+			JsonArray row = Row("Pet", p.PetId);
+			if (row == null)
+			{
+				return 0;
+			}
+			return Value(row, 15, p.Level) + Value(row, 18, p.Level) + p.AtkAdded + p.HpAdded;
+		}
+
+		static int Value(JsonArray row, int at, int level)
+		{
+			double a = double.Parse((string)row[at], System.Globalization.CultureInfo.InvariantCulture);
+			double b = double.Parse((string)row[at + 1], System.Globalization.CultureInfo.InvariantCulture);
+			double c = double.Parse((string)row[at + 2], System.Globalization.CultureInfo.InvariantCulture);
+			return (int)Math.Floor(a * level * level + b * level + c);
+		}
+
+		public int MaxEnergy(Account a)
+		{
+			JsonArray row = Row("Level", a.Level.ToString());
+			return row == null ? 0 : int.Parse((string)row[1]);
+		}
+
+		int EnergySeconds()
+		{
+			return int.Parse((string)server.Seed["tables"]["Configparams"][0][4]);
+		}
+
+		/// <summary>Counts up the energy that time has given back; answers the seconds until the next point (0 when full).</summary>
+		public int RefreshEnergy(Account a)
+		{
+			int gap = EnergySeconds();
+			int max = MaxEnergy(a);
+			DateTime now = DateTime.UtcNow;
+			if (a.Energy >= max || gap <= 0)
+			{
+				a.EnergyTime = now;
+				return 0;
+			}
+			int gained = (int)((now - a.EnergyTime).TotalSeconds / gap);
+			if (gained > 0)
+			{
+				a.Energy = Math.Min(max, a.Energy + gained);
+				a.EnergyTime = a.EnergyTime.AddSeconds(gained * gap);
+			}
+			if (a.Energy >= max)
+			{
+				a.EnergyTime = now;
+				return 0;
+			}
+			return Math.Max(1, gap - (int)(now - a.EnergyTime).TotalSeconds);
+		}
+
+		public void SpendEnergy(Account a, int amount)
+		{
+			RefreshEnergy(a);
+			if (a.Energy >= MaxEnergy(a))
+			{
+				a.EnergyTime = DateTime.UtcNow;
+			}
+			a.Energy -= amount;
+		}
+	}
+}
