@@ -42,6 +42,7 @@ namespace Host
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
 			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | wait SECONDS | quit");
 			output.Flush();
+			Frame(realTime);
 			while (!Engine.QuitRequested)
 			{
 				string line;
@@ -49,6 +50,7 @@ namespace Host
 				{
 					if (!Execute(line.Trim(), output, realTime)) break;
 					output.Flush();
+					Frame(realTime);
 				}
 				else if (input.IsCompleted) break;
 				else Frame(realTime);
@@ -79,7 +81,6 @@ namespace Host
 					if (go == null) { output.WriteLine("No active object at " + (parts.Length < 2 ? "(no path)" : parts[1])); break; }
 					bool done = parts[0] == "click" ? UICamera.Click(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
 					output.WriteLine(done ? (parts[0] == "click" ? "clicked " : "typed into ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
-					Frame(realTime);
 					break;
 				case "wait":
 					float seconds;

@@ -50,6 +50,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear();
 			awoken.Clear(); enabledCalled.Clear(); started.Clear();
 			pendingLevel = null; pendingOperation = null;
+			lock (messages) messages.Clear();
 			Exceptions.Clear();
 			QuitRequested = false;
 			Time.Reset();
@@ -66,6 +67,7 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			Input.NextFrame();
+			DeliverMessages();
 			foreach (MonoBehaviour b in behaviours.ToList())
 			{
 				if (b.destroyed || !b.isActiveAndEnabled || started.Contains(b)) continue;
@@ -113,7 +115,29 @@ namespace UnityEngine
 		{
 			foreach (var d in destroyQueue.ToList())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); if (!d.Key.destroyed) DestroyNow(d.Key); }
-			if (pendingLevel != null) LoadPendingLevel();
+			if (pendingLevel != null && (pendingOperation == null || pendingOperation.allowSceneActivation)) LoadPendingLevel();
+			else if (pendingOperation != null) pendingOperation.Hold();
+		}
+
+		static readonly List<Action> messages = new List<Action>();
+		/// <summary>What the device sends the game (as Android's UnityPlayer.UnitySendMessage does): the message goes to the
+		/// active object of that name at the start of the next frame.</summary>
+		public static void UnitySendMessage(string objectName, string methodName, string message)
+		{
+			lock (messages)
+				messages.Add(() =>
+				{
+					GameObject go = GameObject.Find(objectName);
+					if (go == null) Debug.LogError("UnitySendMessage: no object " + objectName);
+					else go.SendMessage(methodName, message);
+				});
+		}
+
+		static void DeliverMessages()
+		{
+			List<Action> now;
+			lock (messages) { now = messages.ToList(); messages.Clear(); }
+			foreach (Action a in now) a();
 		}
 
 		// ---- objects ----
@@ -139,6 +163,7 @@ namespace UnityEngine
 		{
 			Type t;
 			if (typeCache.TryGetValue(name, out t)) return t;
+			LoadReferences();
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type[] types;
@@ -148,6 +173,24 @@ namespace UnityEngine
 			}
 			typeCache[name] = t;
 			return t;
+		}
+
+		static bool referencesLoaded;
+		/// <summary>Loads the game's script assemblies (as the engine does, by their names) and what they reference.</summary>
+		static void LoadReferences()
+		{
+			if (referencesLoaded) return;
+			referencesLoaded = true;
+			foreach (string script in new[] { "Assembly-CSharp-firstpass", "Assembly-CSharp" })
+				try { Assembly.Load(new AssemblyName(script)); } catch (Exception) { }
+			var seen = new HashSet<string>();
+			var todo = new Stack<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			while (todo.Count > 0)
+				foreach (AssemblyName n in todo.Pop().GetReferencedAssemblies())
+				{
+					if (!seen.Add(n.FullName)) continue;
+					try { todo.Push(Assembly.Load(n)); } catch (Exception) { }
+				}
 		}
 
 		internal static Component AddComponent(GameObject go, Type type)
@@ -563,5 +606,7 @@ namespace UnityEngine
 		public bool allowSceneActivation { get; set; }
 		public AsyncOperation() { allowSceneActivation = true; }
 		internal void Finish() { isDone = true; progress = 1; }
+		/// <summary>Loaded, waiting for allowSceneActivation: the engine reports 0.9 then.</summary>
+		internal void Hold() { progress = 0.9f; }
 	}
 }
