@@ -103,7 +103,7 @@ namespace Host
 
 		/// <summary>The active object at a path of names from a scene root ("LoginController/UILogin/BtnLogin"), or else the
 		/// first active object whose path ends with it.</summary>
-		static GameObject Find(string path)
+		public static GameObject Find(string path)
 		{
 			string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
 			foreach (GameObject root in Engine.Roots())

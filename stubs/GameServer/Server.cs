@@ -79,7 +79,8 @@ namespace GameServer
 		{
 			Request req = new Request { Path = ctx.Request.Url.AbsolutePath.TrimEnd('/') };
 			string body;
-			using (StreamReader r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
+			try { using (StreamReader r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd(); }
+			catch (Exception) { return; }
 			Parse(ctx.Request.Url.Query.TrimStart('?'), req);
 			Parse(body, req);
 			string text;
@@ -96,11 +97,15 @@ namespace GameServer
 				else { status = 404; text = "no route " + req.Path; }
 			}
 			byte[] bytes = Encoding.UTF8.GetBytes(text ?? "");
-			ctx.Response.StatusCode = status;
-			ctx.Response.ContentType = "text/plain; charset=utf-8";
-			ctx.Response.ContentLength64 = bytes.Length;
-			try { ctx.Response.OutputStream.Write(bytes, 0, bytes.Length); ctx.Response.Close(); }
-			catch (Exception) { }
+			try
+			{
+				ctx.Response.StatusCode = status;
+				ctx.Response.ContentType = "text/plain; charset=utf-8";
+				ctx.Response.ContentLength64 = bytes.Length;
+				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				ctx.Response.Close();
+			}
+			catch (Exception) { } // the client went, or the server was stopped meanwhile
 		}
 
 		static void Parse(string form, Request req)

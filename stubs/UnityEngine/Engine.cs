@@ -90,17 +90,18 @@ namespace UnityEngine
 			for (int i = 0; i < n && !QuitRequested; i++) Step();
 		}
 
-		/// <summary>Runs frames until the condition holds or the (simulated) seconds run out; real time passes too, so that
-		/// answers from other threads (the network) can come in. Returns whether the condition held.</summary>
+		/// <summary>Runs frames until the condition holds or the seconds run out (simulated, and real too); a millisecond
+		/// of real time passes after each frame, so that answers from other threads (the network) come in on the way.
+		/// Returns whether the condition held.</summary>
 		public static bool RunUntil(Func<bool> condition, float maxSeconds)
 		{
-			DateTime deadline = DateTime.UtcNow.AddSeconds(Math.Max(maxSeconds, 10));
+			DateTime deadline = DateTime.UtcNow.AddSeconds(maxSeconds);
 			float end = Time.realtimeSinceStartup + maxSeconds;
 			while (!condition())
 			{
 				if (QuitRequested || (Time.realtimeSinceStartup >= end && DateTime.UtcNow >= deadline)) return condition();
 				Step();
-				if (Time.realtimeSinceStartup >= end) System.Threading.Thread.Sleep(5);
+				System.Threading.Thread.Sleep(1);
 			}
 			return true;
 		}

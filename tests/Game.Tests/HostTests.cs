@@ -15,6 +15,7 @@ namespace Game.Tests
 			var output = new StringWriter();
 			Host.Program.Run(Paths.Assets, Paths.NewDataFolder(), input, output, false);
 			Assert.Contains("Commands:", output.ToString());
+			Assert.Contains("UILogin [UILoginScript]", output.ToString());
 			Assert.True(UnityEngine.Engine.QuitRequested);
 		}
 	}

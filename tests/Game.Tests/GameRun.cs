@@ -1,0 +1,98 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The game as a player starts it: the game server stand-in in process on a free loopback port, the engine
+	/// stand-in on 002_Assets with a data folder of its own, and the Login scene loaded.</summary>
+	sealed class GameRun : IDisposable
+	{
+		public readonly GameServer.Server Server;
+		public readonly string DataFolder;
+
+		public GameRun(string platform = "test")
+		{
+			Server = new GameServer.Server(0);
+			Server.Start();
+			BasicConfig.LoginDomain = Server.Address;
+			BasicConfig.Platform = platform;
+			DataFolder = Paths.NewDataFolder();
+			Restart();
+		}
+
+		/// <summary>Starts the app again (on the same saved data), as a player does: a new process would also start with
+		/// the game's static state empty.</summary>
+		public void Restart()
+		{
+			Engine.Start(Paths.Assets, DataFolder);
+			foreach (FieldInfo f in typeof(SystemConfig).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				object v = f.GetValue(null);
+				if (v is IDictionary) ((IDictionary)v).Clear();
+				else if (v is IList) ((IList)v).Clear();
+			}
+			UIClass.resetAllParams();
+			PlayerConfig.ResetPlayerInfo();
+			UIClass.ErrorCode = 0;
+			InitSystemData.startStep = 0;
+			InitSystemData.startDownStep = 0;
+			InitSystemData.startDown = false;
+			InitSystemData.DataList.Clear();
+			Engine.LoadScene("Login");
+			Engine.Step();
+		}
+
+		public GameObject Find(string path) { return Host.Program.Find(path); }
+
+		public void Click(string path)
+		{
+			GameObject go = Find(path);
+			Assert.True(go != null, "no active object at " + path);
+			Assert.True(UICamera.Click(go), "can't touch " + path);
+			Engine.Step();
+		}
+
+		public void Type(string path, string text)
+		{
+			GameObject go = Find(path);
+			Assert.True(go != null, "no active object at " + path);
+			Assert.True(UICamera.Type(go, text), "can't type into " + path);
+		}
+
+		public string Text(string path)
+		{
+			GameObject go = Find(path);
+			Assert.True(go != null, "no active object at " + path);
+			return go.GetComponent<UILabel>().text;
+		}
+
+		/// <summary>Runs the game until the object at the path is active (the network answers on the way), and one frame
+		/// more: the frame that shows it (its Start runs then), before a player can touch it.</summary>
+		public void WaitFor(string path, float seconds = 20)
+		{
+			Assert.True(Engine.RunUntil(() => Find(path) != null, seconds), "waited for " + path);
+			Engine.Step();
+		}
+
+		public void Wait(float seconds) { Engine.Run(seconds); }
+
+		/// <summary>Registers an account from the login screen (ending on the welcome panel, when expected).</summary>
+		public void Register(string name, string password, bool expectWelcome = true)
+		{
+			Click("UILogin/BtnRegister");
+			Type("UIRegister(Clone)/UserName", name);
+			Type("UIRegister(Clone)/Password", password);
+			Click("UIRegister(Clone)/BtnRegister");
+			if (expectWelcome) WaitFor("UIWelcome(Clone)");
+		}
+
+		public void Dispose()
+		{
+			Server.Dispose();
+			Engine.Reset();
+		}
+	}
+}
