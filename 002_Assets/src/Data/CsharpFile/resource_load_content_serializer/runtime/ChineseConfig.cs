@@ -5,12 +5,12 @@
 /// </summary>
 public class ChineseConfig
 {
-	// 关卡活动：[3] 使用挑战券的确认（券数），[4] 开放日期（星期几），[5]..[11] 星期一..星期日（open_daily 1..7）
+	// 关卡活动：[0]..[2] 活动倒计时（UIActTimeShow），[3] 使用挑战券的确认（券数），[4] 开放日期（星期几），[5]..[11] 星期一..星期日（open_daily 1..7）
 	public static string[][] ActivityTips = new string[][] {
 		new string[] {
-			"",
-			"",
-			"",
+			"{0}后开启",
+			"{0}后结束",
+			"已结束",
 			"今日挑战次数已用完，是否使用挑战券？（剩余{0}张）",
 			"每{0} ",
 			"周一",
