@@ -16,6 +16,8 @@ namespace GameServer
 			UserRoutes.Add(s);      // clientuser/*: the player's own data
 			ActivityRoutes.Add(s);  // clientactivity/*: sign-in and bonuses
 			StageRoutes.Add(s);     // clientstage/*: stages and the warship
+			ShopRoutes.Add(s);      // clientshop/coin, energy; clientbag/buy; clientcharge/chargeback
+			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

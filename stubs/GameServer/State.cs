@@ -75,7 +75,20 @@ namespace GameServer
 		public int BagSpaceAdded;
 		public int BuyEnergyTimes;
 		public int BuyCoinTimes;
+		/// <summary>The hours ("12", "18") whose energy gift was taken today.</summary>
+		public readonly List<string> EnergyGifts = new List<string>();
+		/// <summary>The day the daily counters (buy times, energy gifts) count for.</summary>
+		public DateTime Day;
 		public bool NewerBonusTaken;
+		public bool FirstChargeTaken;
+		public readonly List<string> CodesUsed = new List<string>();
+		/// <summary>How many of the world news this account was given already.</summary>
+		public int WorldNewsSeen;
+		public int PvpScore;
+		public int PvpTimes;
+		public int PvpWins;
+		public int PvpStreak;
+		/// <summary>The money charged, as the client's TotleRMB ("0": never paid; only a test's own call changes it).</summary>
 		public string ChargeMoney = "0";
 		public readonly List<OwnedPet> Pets = new List<OwnedPet>();
 		public readonly List<TeamSlot> Team = new List<TeamSlot>();
@@ -103,6 +116,10 @@ namespace GameServer
 		readonly Dictionary<string, Account> byName = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, Account> bySdk = new Dictionary<string, Account>();
 		readonly Random random = new Random();
+		/// <summary>The server's local time (a test may set it): the day of the daily counters, the hours of the energy gifts.</summary>
+		public Func<DateTime> Clock = () => DateTime.Now;
+		/// <summary>The world news: the seed's, then what happens on the server.</summary>
+		public readonly List<string> WorldNews = new List<string>();
 		int nextUser = 100001;
 		int nextPet = 1;
 		int nextMail = 1;
@@ -112,6 +129,41 @@ namespace GameServer
 		public State(Server server)
 		{
 			this.server = server;
+			foreach (JsonNode n in (JsonArray)server.Seed["worldnews"])
+			{
+				WorldNews.Add((string)n);
+			}
+			foreach (JsonNode p in (JsonArray)server.Seed["players"])
+			{
+				Account a = Create((string)p["name"], (string)p["password"], "", "test");
+				a.Nickname = (string)p["nickname"];
+				a.Sex = (string)p["sex"];
+				a.Newbie = (int)p["newbie"];
+				a.Level = (int)p["level"];
+				a.Exp = (int)p["exp"];
+				a.Vip = (int)p["vip"];
+				a.Coins = (int)p["coins"];
+				a.Diamond = (int)p["diamond"];
+				a.Energy = (int)p["energy"];
+				a.PvpScore = (int)p["pvp"]["score"];
+				a.PvpTimes = (int)p["pvp"]["times"];
+				a.PvpWins = (int)p["pvp"]["wins"];
+				a.PvpStreak = (int)p["pvp"]["streak"];
+				a.Items.Clear();
+				foreach (JsonNode item in (JsonArray)p["items"])
+				{
+					AddItem(a, (string)item[0], int.Parse((string)item[1]));
+				}
+				List<OwnedPet> pets = new List<OwnedPet>();
+				foreach (JsonNode pet in (JsonArray)p["pets"])
+				{
+					pets.Add(AddPet(a, (string)pet[0], (int)pet[1]));
+				}
+				foreach (JsonNode i in (JsonArray)p["team"])
+				{
+					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = pets[(int)i].AutoId, Order = a.Team.Count + 1, Leader = a.Team.Count == 0 });
+				}
+			}
 		}
 
 		/// <summary>Every account, by userid.</summary>
@@ -313,6 +365,62 @@ namespace GameServer
 				return 0;
 			}
 			return Math.Max(1, gap - (int)(now - a.EnergyTime).TotalSeconds);
+		}
+
+		/// <summary>Starts the account's day afresh when the date changed: nothing bought, no energy gift taken.</summary>
+		public void Today(Account a)
+		{
+			DateTime today = Clock().Date;
+			if (a.Day != today)
+			{
+				a.Day = today;
+				a.BuyCoinTimes = 0;
+				a.BuyEnergyTimes = 0;
+				a.EnergyGifts.Clear();
+			}
+		}
+
+		/// <summary>The seed's VIP row of the account: [buy_arena_times, buy_coin_times, buy_energy_times, ...].</summary>
+		public JsonArray Vip(Account a)
+		{
+			return (JsonArray)((JsonArray)server.Seed["tables"]["Configvip"])[a.Vip];
+		}
+
+		/// <summary>Gives the account a bonus [[item_id, amount]...]: coins (1), diamonds (2) and energy (3) to its basic
+		/// row, a pet (a Res row of type 1) once for each of the amount, other items to its bag. Answers what the client's
+		/// gift readers take: basic, pet (the new pets), item (the new amounts of the items given) and get_bonus.</summary>
+		public JsonObject Give(Account a, JsonArray bonus)
+		{
+			JsonArray pets = new JsonArray();
+			JsonArray items = new JsonArray();
+			foreach (JsonNode b in bonus)
+			{
+				string id = (string)b[0];
+				int amount = int.Parse((string)b[1]);
+				JsonArray res = Row("Res", id);
+				if (id == "1") a.Coins += amount;
+				else if (id == "2") a.Diamond += amount;
+				else if (id == "3") a.Energy += amount;
+				else if (res != null && (string)res[2] == "1")
+				{
+					for (int i = 0; i < amount; i++)
+					{
+						OwnedPet p = AddPet(a, id, 1);
+						pets.Add(Routes.Strings(new string[] { p.AutoId, p.PetId, "1", "0", Fight(p).ToString(), "0", "0" }));
+					}
+				}
+				else
+				{
+					AddItem(a, id, amount);
+					items.Add(Routes.Strings(new string[] { id, a.Items.Find(i => i.Key == id).Value.ToString() }));
+				}
+			}
+			JsonObject o = Routes.Ok();
+			o["basic"] = UserRoutes.Basic(server, a);
+			o["pet"] = pets;
+			o["item"] = items;
+			o["get_bonus"] = bonus.DeepClone();
+			return o;
 		}
 
 		public void SpendEnergy(Account a, int amount)

@@ -31,6 +31,7 @@ namespace GameServer
 			s.Route("/system/treasure", r => Lists(s, "list", "Treasure"));
 			s.Route("/system/serverlist", r => Routes.Text(new JsonObject { ["list"] = LoginRoutes.ServerList(s) }));
 			s.Route("/system/news", r => Routes.Text(s.Seed["news"]));
+			s.Route("/system/helptips", r => Routes.Text(new JsonObject { ["list"] = s.Seed["helptips"] }));
 		}
 
 		static JsonArray Rows(Server s, string table)

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the user API (BasicConfig.ClientUserApi, "/clientuser"), the player's own data that the
 // Login scene asks for once a server is chosen: login and register (InitUserData), serversel, gender, nickname, choose
-// (LoginController), basic and newbie (MusicController), and the lists pet, item, petrefit, stage, tujian and mail.
+// (LoginController), basic and newbie (MusicController), the lists pet, item, petrefit, stage, tujian and mail, and the
+// world news (UIWorldNotice).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -25,6 +26,22 @@ namespace GameServer
 			s.Route("/clientuser/stage", r => With(s, r, a => Stage(a)));
 			s.Route("/clientuser/tujian", r => With(s, r, a => Answer("list", Routes.Strings(a.Tujian))));
 			s.Route("/clientuser/mail", r => With(s, r, a => Mail(r, a)));
+			s.Route("/clientuser/worldnews", r => With(s, r, a => WorldNews(s, r, a)));
+		}
+
+		// userid, sid ("": the one server) -> list [[time, text]]: the world news of the server that this account was not given yet (UIWorldNotice)
+		static string WorldNews(Server s, Request r, Account a)
+		{
+			if (r["sid"].Length > 0 && r["sid"] != LoginRoutes.ServerSid(s))
+			{
+				return Routes.Fail(1, "服务器不存在");
+			}
+			JsonArray list = new JsonArray();
+			for (; a.WorldNewsSeen < s.State.WorldNews.Count; a.WorldNewsSeen++)
+			{
+				list.Add(Routes.Strings(new string[] { s.State.Clock().ToString("HH:mm"), s.State.WorldNews[a.WorldNewsSeen] }));
+			}
+			return Answer("list", list);
 		}
 
 		/// <summary>Runs a route for the account of the posted userid.</summary>
@@ -159,7 +176,8 @@ namespace GameServer
 		}
 
 		// userid, sid ("" when the client has no last server), key -> basic, buy_energy_times, buy_coin_times, newbie,
-		// newer_bonus, charge_money, raids, first_charge_bonus (LoginController.SelectServer)
+		// newer_bonus, charge_money, raids, first_charge_bonus (until taken), online_time_bonus, energy_get (the hours whose
+		// energy gift was taken today, when any) (LoginController.SelectServer)
 		static string ServerSel(Server s, Request r, Account a)
 		{
 			if (r["key"] != a.Key)
@@ -172,6 +190,7 @@ namespace GameServer
 				return Routes.Fail(1, "服务器不存在");
 			}
 			a.LastSid = sid;
+			s.State.Today(a);
 			JsonObject o = Routes.Ok();
 			o["basic"] = Basic(s, a);
 			o["buy_energy_times"] = a.BuyEnergyTimes.ToString();
@@ -180,7 +199,15 @@ namespace GameServer
 			o["newer_bonus"] = a.NewerBonusTaken ? "1" : "0";
 			o["charge_money"] = a.ChargeMoney;
 			o["raids"] = new JsonArray();
-			o["first_charge_bonus"] = s.Seed["first_charge_bonus"];
+			if (!a.FirstChargeTaken)
+			{
+				o["first_charge_bonus"] = s.Seed["first_charge_bonus"];
+			}
+			o["online_time_bonus"] = s.Seed["online_time_bonus"];
+			if (a.EnergyGifts.Count > 0)
+			{
+				o["energy_get"] = Routes.Strings(a.EnergyGifts);
+			}
 			return Routes.Text(o);
 		}
 

@@ -350,17 +350,20 @@ namespace UnityEngine
 		public static bool pause;
 	}
 
-	/// <summary>The Java bridge of Android: there is no Java here; a call does nothing and answers the type's default,
-	/// but for the sign-in SDK's "sdkLogin", which a plain stand-in sign-in answers: it signs in its one stand-in account
-	/// and sends "uid|name" to the game's Music object (sdkLoginCallback), as the SDK does.</summary>
+	/// <summary>The Java bridge of Android: there is no Java here; a call does nothing (the web views, the help view
+	/// and the pay call show nothing and pay nothing) and answers the type's default, but for the sign-in SDK's "sdkLogin",
+	/// which a plain stand-in sign-in answers: it signs in its one stand-in account and sends "uid|name" to the game's
+	/// Music object (sdkLoginCallback), as the SDK does. Calls keeps each call made, as "method arg arg...".</summary>
 	public class AndroidJavaObject : IDisposable
 	{
 		/// <summary>The account the stand-in sign-in hands the game.</summary>
 		public static string SignInAccount = "standin-0001|standin";
+		public static readonly List<string> Calls = new List<string>();
 		public readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args)
 		{
+			Calls.Add(string.Join(" ", new object[] { methodName }.Concat(args)));
 			if (methodName == "sdkLogin") Engine.UnitySendMessage("Music", "sdkLoginCallback", SignInAccount);
 		}
 		public T Call<T>(string methodName, params object[] args) { return default(T); }

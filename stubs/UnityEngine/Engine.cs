@@ -52,6 +52,7 @@ namespace UnityEngine
 			pendingLevel = null; pendingOperation = null;
 			lock (messages) messages.Clear();
 			Exceptions.Clear();
+			AndroidJavaObject.Calls.Clear();
 			QuitRequested = false;
 			Time.Reset();
 			Resources.ClearCache();

@@ -89,6 +89,19 @@ namespace Game.Tests
 			if (expectWelcome) WaitFor("UIWelcome(Clone)");
 		}
 
+		/// <summary>Logs in and starts the game as a returning player (the seed's hero01 by default), through the download
+		/// into the Main scene, until the main screen has bound the player and the team.</summary>
+		public void EnterMain(string name = "hero01", string password = "secret1")
+		{
+			Type("UILogin/UserName", name);
+			Type("UILogin/Password", password);
+			Click("UILogin/BtnLogin");
+			WaitFor("UIWelcome(Clone)");
+			Click("UIWelcome(Clone)/BtnGameStart");
+			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main", 30), "waited for Main");
+			Assert.True(Engine.RunUntil(() => MainSceneContoller.Instance != null && MainSceneContoller.Instance.teampet.transform.childCount > 0, 5), "waited for the team");
+		}
+
 		public void Dispose()
 		{
 			Server.Dispose();

@@ -24,6 +24,8 @@ public class UIHelpTipsController : MonoBehaviour {
 		transform.name = "HelpTipsViewPanel" ;
 
 		Invoke("loadingWebHelpTips",0.2f) ;
+		StartCoroutine("loadHelpTipsMenu");
+		foreach(UIEventListener btn in topMenuBtn) btn.onClick = topMenuClickDelegate;
 
 	}
 

@@ -320,10 +320,12 @@ public class UIClass
 		Debug.Log("addTimeNotification " + type + mapID + " after " + seconds + "s : " + title + " " + content);
 	}
 
-	//打开网页（手机上的WebView），这里没有设备，只记录
+	//打开网页：交给安卓的WebView（同帮助页的OpenHelpView）
 	public static void ShowWebViewActivity(string url)
 	{
-		Debug.Log("ShowWebViewActivity " + url);
+		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		jo.Call("ShowWebViewActivity", url);
 	}
 
 	//程序员调试信息，同Debua

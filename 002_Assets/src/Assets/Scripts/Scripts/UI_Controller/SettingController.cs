@@ -71,6 +71,13 @@ public class SettingController : MonoBehaviour
 					AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");					
 					jo.Call("sdkVerifiedAccount");
 				}
+				if(!shouldOpen)
+				{
+					bindui = NGUITools.AddChild(GameObject.FindWithTag("UIParent"), Resources.Load("Prefabs/UIPrefab/Login/UIRegister") as GameObject);
+					uiregisterScript = bindui.GetComponent<UIRegisterScript>();
+					uiregisterScript.btnRegister.onClick = BindID;
+					uiregisterScript.btnCancel.onClick = DeleteBindUI;
+				}
 			break;
 			case "Btn_ctrl1":
 				if(UIClass.MusicActive==0)
