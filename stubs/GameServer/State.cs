@@ -159,6 +159,10 @@ namespace GameServer
 				{
 					pets.Add(AddPet(a, (string)pet[0], (int)pet[1]));
 				}
+				foreach (JsonNode st in (JsonArray)p["stages"])
+				{
+					a.Stages.Add(new StageRecord { StageId = (string)st[0], Star = (int)st[1] });
+				}
 				foreach (JsonNode i in (JsonArray)p["team"])
 				{
 					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = pets[(int)i].AutoId, Order = a.Team.Count + 1, Leader = a.Team.Count == 0 });
