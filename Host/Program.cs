@@ -101,21 +101,16 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>The active object at a path of names from a scene root ("LoginController/UILogin/BtnLogin"), or else the
-		/// first active object whose path ends with it.</summary>
+		/// <summary>The active object at a path of names from a scene root ("LoginController/UILogin/BtnLogin"), or else
+		/// whose path ends with it; of several such, the first that a finger can touch (an enabled collider).</summary>
 		public static GameObject Find(string path)
 		{
-			string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
-			foreach (GameObject root in Engine.Roots())
-			{
-				if (root.name != parts[0]) continue;
-				Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			foreach (GameObject root in Engine.Roots())
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-					if (("/" + PathOf(t)).EndsWith("/" + path.Trim('/'))) return t.gameObject;
-			return null;
+			string p = path.Trim('/');
+			var found = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
+				.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + p))
+				.OrderBy(t => PathOf(t) == p ? 0 : 1).ThenBy(t => t.GetComponent<Collider>() != null && t.GetComponent<Collider>().enabled ? 0 : 1)
+				.Select(t => t.gameObject).ToList();
+			return found.FirstOrDefault();
 		}
 
 		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }

@@ -75,6 +75,8 @@ namespace GameServer
 		public int BagSpaceAdded;
 		public int BuyEnergyTimes;
 		public int BuyCoinTimes;
+		/// <summary>The stages rushed today, with the times (the first 3 a day are free).</summary>
+		public readonly Dictionary<string, int> Raids = new Dictionary<string, int>();
 		/// <summary>The hours ("12", "18") whose energy gift was taken today.</summary>
 		public readonly List<string> EnergyGifts = new List<string>();
 		/// <summary>The day the daily counters (buy times, energy gifts) count for.</summary>
@@ -115,7 +117,8 @@ namespace GameServer
 		readonly Dictionary<string, Account> byId = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> byName = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, Account> bySdk = new Dictionary<string, Account>();
-		readonly Random random = new Random();
+		/// <summary>The server's random (drops, draws).</summary>
+		public readonly Random Random = new Random();
 		/// <summary>The server's local time (a test may set it): the day of the daily counters, the hours of the energy gifts.</summary>
 		public Func<DateTime> Clock = () => DateTime.Now;
 		/// <summary>The world news: the seed's, then what happens on the server.</summary>
@@ -163,9 +166,14 @@ namespace GameServer
 				{
 					a.Stages.Add(new StageRecord { StageId = (string)st[0], Star = (int)st[1] });
 				}
-				foreach (JsonNode i in (JsonArray)p["team"])
+				JsonArray teams = (JsonArray)p["teams"];
+				for (int t = 0; t < teams.Count; t++)
 				{
-					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = pets[(int)i].AutoId, Order = a.Team.Count + 1, Leader = a.Team.Count == 0 });
+					JsonArray team = (JsonArray)teams[t];
+					for (int i = 0; i < team.Count; i++)
+					{
+						a.Team.Add(new TeamSlot { TeamId = (t + 1).ToString(), AutoId = pets[(int)team[i]].AutoId, Order = i + 1, Leader = i == 0 });
+					}
 				}
 			}
 		}
@@ -195,7 +203,7 @@ namespace GameServer
 		/// <summary>A new account with the seed's starting coins, diamonds, energy, items and welcome mail.</summary>
 		public Account Create(string name, string password, string mobile, string platform)
 		{
-			Account a = new Account { UserId = (nextUser++).ToString(), UserName = name, Password = password, Mobile = mobile ?? "", Platform = platform ?? "" };
+			Account a = new Account { UserId = (nextUser++).ToString(), UserName = name, Password = password, Mobile = mobile ?? "", Platform = platform ?? "", Day = Clock().Date };
 			JsonArray param = (JsonArray)server.Seed["tables"]["Configparams"][0];
 			a.Coins = int.Parse((string)param[0]);
 			a.Diamond = int.Parse((string)param[1]);
@@ -257,7 +265,7 @@ namespace GameServer
 		public string NewKey(Account a)
 		{
 			byte[] b = new byte[16];
-			random.NextBytes(b);
+			Random.NextBytes(b);
 			a.Key = Convert.ToHexString(b).ToLowerInvariant();
 			return a.Key;
 		}
@@ -381,6 +389,7 @@ namespace GameServer
 				a.BuyCoinTimes = 0;
 				a.BuyEnergyTimes = 0;
 				a.EnergyGifts.Clear();
+				a.Raids.Clear();
 			}
 		}
 
@@ -425,6 +434,29 @@ namespace GameServer
 			o["item"] = items;
 			o["get_bonus"] = bonus.DeepClone();
 			return o;
+		}
+
+		/// <summary>Adds the player's experience; each level's row of Level gives the experience that levels up.</summary>
+		public void AddExp(Account a, int exp)
+		{
+			a.Exp += exp;
+			JsonArray row;
+			while ((row = Row("Level", a.Level.ToString())) != null && Row("Level", (a.Level + 1).ToString()) != null && a.Exp >= int.Parse((string)row[3]))
+			{
+				a.Exp -= int.Parse((string)row[3]);
+				a.Level++;
+			}
+		}
+
+		/// <summary>The stars of the account's stage record (its stage_star has a bit for each condition met).</summary>
+		public static int Stars(int stageStar)
+		{
+			return (stageStar & 1) + (stageStar >> 1 & 1) + (stageStar >> 2 & 1);
+		}
+
+		public StageRecord Cleared(Account a, string stageId)
+		{
+			return a.Stages.Find(st => st.StageId == stageId);
 		}
 
 		public void SpendEnergy(Account a, int amount)

@@ -176,7 +176,7 @@ namespace GameServer
 		}
 
 		// userid, sid ("" when the client has no last server), key -> basic, buy_energy_times, buy_coin_times, newbie,
-		// newer_bonus, charge_money, raids, first_charge_bonus (until taken), online_time_bonus, energy_get (the hours whose
+		// newer_bonus, charge_money, raids [stage_id, times rushed today], first_charge_bonus (until taken), online_time_bonus, energy_get (the hours whose
 		// energy gift was taken today, when any) (LoginController.SelectServer)
 		static string ServerSel(Server s, Request r, Account a)
 		{
@@ -198,7 +198,12 @@ namespace GameServer
 			o["newbie"] = a.Newbie.ToString();
 			o["newer_bonus"] = a.NewerBonusTaken ? "1" : "0";
 			o["charge_money"] = a.ChargeMoney;
-			o["raids"] = new JsonArray();
+			JsonArray raids = new JsonArray();
+			foreach (KeyValuePair<string, int> raid in a.Raids)
+			{
+				raids.Add(Routes.Strings(new string[] { raid.Key, raid.Value.ToString() }));
+			}
+			o["raids"] = raids;
 			if (!a.FirstChargeTaken)
 			{
 				o["first_charge_bonus"] = s.Seed["first_charge_bonus"];
