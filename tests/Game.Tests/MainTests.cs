@@ -195,6 +195,7 @@ namespace Game.Tests
 				game.Click(Main + "RightMenu/RightMenuList/btnSetting");
 				game.Click(Main + "Setting(Clone)/Btn_Help");
 				game.Wait(0.5f);
+				Assert.True(Engine.RunUntil(() => game.Find("UIIntermit(Clone)") == null, 10), "the tips still load");
 				Assert.Contains("OpenHelpView " + BasicConfig.GameDomain + "/init/HelpTipsFrame.php?id=39", AndroidJavaObject.Calls);
 				string help = Main + "HelpTipsViewPanel/";
 				game.Click(help + "help_menu_1");
