@@ -18,6 +18,7 @@ namespace GameServer
 			StageRoutes.Add(s);     // clientstage/*: stages and the warship
 			ShopRoutes.Add(s);      // clientshop/coin, energy; clientbag/buy; clientcharge/chargeback
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
+			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

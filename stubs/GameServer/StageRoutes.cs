@@ -37,6 +37,11 @@ namespace GameServer
 			{
 				return Routes.Fail(1, "体力不足");
 			}
+			string refused = ActMapRoutes.Enter(s, a, stage, r);
+			if (refused != null)
+			{
+				return refused;
+			}
 			s.State.SpendEnergy(a, energy);
 
 			JsonArray monsters = new JsonArray();

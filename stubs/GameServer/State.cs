@@ -107,6 +107,9 @@ namespace GameServer
 		/// <summary>The stage last entered and the clear id answered for it.</summary>
 		public string EntryStage = "";
 		public string EntryHid = "";
+		/// <summary>The activity maps entered on ActDay, with the times (ActMapRoutes).</summary>
+		public readonly Dictionary<string, int> ActTimes = new Dictionary<string, int>();
+		public DateTime ActDay;
 	}
 
 	public class State
