@@ -15,7 +15,8 @@ namespace GameServer
 			SystemRoutes.Add(s);    // system/*: the system data (vercheck, sysdata, the tables, serverlist, news)
 			UserRoutes.Add(s);      // clientuser/*: the player's own data
 			ActivityRoutes.Add(s);  // clientactivity/*: sign-in and bonuses
-			StageRoutes.Add(s);     // clientstage/*: stages and the warship
+			StageRoutes.Add(s);     // clientstage/*: stages
+			WarshipRoutes.Add(s);   // clientstage/warship*, clientbag/usetool: the expedition
 			ShopRoutes.Add(s);      // clientshop/coin, energy; clientbag/buy; clientcharge/chargeback
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
 		}

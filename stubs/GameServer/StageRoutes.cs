@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the stage API (BasicConfig.ClientStageApi, "/clientstage"). entry answers a stage's
-// areas, monsters, drops and weather from the seed and takes the stage's energy; warship answers the LoginController's
-// read of it (an empty list). Fight results, raids and the warship's own screens are not here yet.
+// areas, monsters, drops and weather from the seed and takes the stage's energy (an expedition stage, posted with a
+// shipid, by WarshipRoutes' rules). Fight results and raids are not here yet; the warship's routes are WarshipRoutes.
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -10,12 +10,11 @@ namespace GameServer
 		public static void Add(Server s)
 		{
 			s.Route("/clientstage/entry", r => Entry(s, r));
-			s.Route("/clientstage/warship", r => Warship(s, r));
 		}
 
-		// userid, stageid -> area_list [area_pos, is_boss_area, is_init, special_events, res, pet_pos_limit,
-		// special_event_pos_limit], monster [21 columns of SystemStruct.Monster], area_monster (per area: [monster_id,
-		// item_id, item_amount, monster_pos_limit]), weather [weather ids], hid (LoadData.LoadStageEntry).
+		// userid, stageid (, shipid: an expedition stage) -> area_list [area_pos, is_boss_area, is_init, special_events,
+		// res, pet_pos_limit, special_event_pos_limit], monster [21 columns of SystemStruct.Monster], area_monster (per
+		// area: [monster_id, item_id, item_amount, monster_pos_limit]), weather [weather ids], hid (LoadData.LoadStageEntry).
 		// stageid 0 (the client's UIClass.CurrentStageID before any stage is set) is the first newbie stage, 1001.
 		static string Entry(Server s, Request r)
 		{
@@ -36,6 +35,11 @@ namespace GameServer
 			if (a.Energy < energy)
 			{
 				return Routes.Fail(1, "体力不足");
+			}
+			string refused = WarshipRoutes.Enter(s, a, stageId, r["shipid"]);
+			if (refused != null)
+			{
+				return refused;
 			}
 			s.State.SpendEnergy(a, energy);
 
@@ -75,19 +79,6 @@ namespace GameServer
 				}
 			}
 			return false;
-		}
-
-		// userid -> list (LoginController.DownPlayerWarship reads it with LoadPetCount; WarshipContoller's keys
-		// state_unlocks, position_unlocks and refit_part are left to the warship's own job)
-		static string Warship(Server s, Request r)
-		{
-			if (s.State.FindById(r["userid"]) == null)
-			{
-				return Routes.NoAccount();
-			}
-			JsonObject o = Routes.Ok();
-			o["list"] = new JsonArray();
-			return Routes.Text(o);
 		}
 	}
 }

@@ -107,6 +107,8 @@ namespace GameServer
 		/// <summary>The stage last entered and the clear id answered for it.</summary>
 		public string EntryStage = "";
 		public string EntryHid = "";
+		/// <summary>The expedition: the warships' unlocks and parts, today's expeditions (WarshipRoutes).</summary>
+		public readonly WarshipState Warship = new WarshipState();
 	}
 
 	public class State
@@ -163,6 +165,7 @@ namespace GameServer
 				{
 					a.Stages.Add(new StageRecord { StageId = (string)st[0], Star = (int)st[1] });
 				}
+				if (p["warship"] != null) WarshipRoutes.Load(a.Warship, p["warship"]);
 				foreach (JsonNode i in (JsonArray)p["team"])
 				{
 					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = pets[(int)i].AutoId, Order = a.Team.Count + 1, Leader = a.Team.Count == 0 });

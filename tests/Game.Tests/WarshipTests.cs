@@ -1,0 +1,371 @@
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The expedition (the warship, from the map wheel's yuanzheng) and the hireling, driven as the seed's returning
+	/// player (hero01: level 12, VIP 1, halfway through today's expedition with warship 1001) drives them.</summary>
+	public class WarshipTests
+	{
+		const string Main = "UI Root/UIParent/MainScene/";
+		const string Panel = Main + "YuanZhengPanel(Clone)/";
+		const string Map = "UI Root/UIParent/XingYunPanel(Clone)/";
+		const string Stage = Map + "WarGuanQiaPanel(Clone)/";
+
+		static void OpenWarship(GameRun game)
+		{
+			game.EnterMain();
+			game.Click(Main + "ScrollView/yuanzheng");
+			Assert.True(Engine.RunUntil(() => PlayerConfig.WarshipInfo.refit_list != null, 10), "waited for the warship");
+		}
+
+		/// <summary>From the warship panel to the expedition's map, past the rules shown the first time.</summary>
+		static void OpenMap(GameRun game)
+		{
+			game.Click(Panel + "OpenPanel/btnBegin");
+			game.WaitFor("XingYunDesc(Clone)");
+			game.Click("XingYunDesc(Clone)/BtnOk");
+		}
+
+		/// <summary>The expedition map's stages (the seed's one Map row of type 6, as NebulaContoller finds it), in order.</summary>
+		static JsonArray[] Stages(GameRun game)
+		{
+			string map = ((JsonArray)game.Server.Seed["tables"]["Map"]).First(m => (string)m[1] == "6")[0].ToString();
+			return ((JsonArray)game.Server.Seed["tables"]["Stage"]).Where(st => (string)st[1] == map).Cast<JsonArray>().ToArray();
+		}
+
+		static string Id(JsonArray stage) { return (string)stage[0]; }
+
+		static int Energy(JsonArray stage) { return int.Parse((string)stage[6]); }
+
+		static string Sprite(GameRun game, string path)
+		{
+			return game.Find(path).GetComponent<UISprite>().spriteName;
+		}
+
+		[Fact]
+		public void ThePanelShowsTheWarshipFromTheServerAndTheMapTheExpeditionsProgress()
+		{
+			using (GameRun game = new GameRun())
+			{
+				OpenWarship(game);
+				Assert.Equal(new[] { "新手战舰", "烈焰意志", "流水守护" },
+					new[] { "lblShipDesc", "OpenPanel/Skill1/lblWarShipSkillNmae1", "OpenPanel/Skill2/lblWarShipSkillNmae2" }.Select(p => game.Text(Panel + p)));
+				// skill 1 is free, skill 2 still locked; the part fitted at position 1, position 2 to 5 locked
+				Assert.Null(game.Find(Panel + "OpenPanel/Skill1/1"));
+				Assert.NotNull(game.Find(Panel + "OpenPanel/Skill2/2"));
+				Assert.Equal(new[] { "part_63001", "016_di1_7", "016_di1_7", "016_di1_7", "016_di1_7" },
+					Enumerable.Range(1, 5).Select(i => Sprite(game, Panel + "OpenPanel/Parts/" + i)));
+				Assert.Equal(new[] { "63001" }, PlayerConfig.WarshipInfo.refit_list);
+				Assert.Equal("2", ((SystemStruct.WarshipStatus)PlayerConfig.WarshipStatusTable["1001"]).count);
+				Assert.Equal(1, UIClass.currentYuanZhengTeamIndex);
+				Assert.True(UIClass.isWarshipOpen);
+
+				// the team chosen already (1): straight to the map, two stages cleared, the third the current one
+				OpenMap(game);
+				Assert.Equal(new[] { "016_guanka1", "016_guanka1", "016_guanka2", "016_guanka3", "016_guanka3" },
+					Stages(game).Select(st => Sprite(game, Map + "GameObject/Grid/" + Id(st))));
+				Assert.Equal("1", game.Text(Map + "lblFuHuoCount"));
+				Assert.NotNull(game.Find(Map + "GameObject/Grid/" + Id(Stages(game)[2]) + "/current_fx_UI_10"));
+				game.Click(Map + "GameObject/Grid/" + Id(Stages(game)[3]));
+				Assert.Equal("请先完成前置关卡", game.Text("one_btn(Clone)/Info"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void UnlockingAndRefittingSpendTheServersItems()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenWarship(game);
+				game.Click(Panel + "OpenPanel/Parts/2");
+				Assert.Equal(string.Format(ChineseConfig.WarShip[0][0], 1, "战舰芯片"), game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				Assert.True(Engine.RunUntil(() => Sprite(game, Panel + "OpenPanel/Parts/2") == "016_di1", 10));
+				Assert.Equal(5, a.Items.Find(i => i.Key == "63000").Value);
+				Assert.Equal("5", ((PlayerStruct.Item)PlayerConfig.UserItemList["63000"]).Amount);
+
+				// the unlocked position lists the bag's parts of its type; choosing one fits it
+				game.Click(Panel + "OpenPanel/Parts/2");
+				string item = Panel + "GaiZhuangShow/GaiZhuangListPanel/ModuleDetail(Clone)/";
+				Assert.Equal(new[] { "轻型装甲", "x1" }, new[] { game.Text(item + "Name"), game.Text(item + "PetAmount") });
+				game.Click(Panel + "GaiZhuangShow/GaiZhuangListPanel/ModuleDetail(Clone)");
+				Assert.True(Engine.RunUntil(() => Sprite(game, Panel + "OpenPanel/Parts/2") == "part_63001", 10));
+				Assert.Equal(new[] { "1001", "2", "63001" }, a.Warship.Refits[1]);
+				Assert.Equal(0, a.Items.Find(i => i.Key == "63001").Value);
+				Assert.Equal(new[] { "63001", "63001" }, PlayerConfig.WarshipInfo.refit_list);
+				// no part of that type left to change to
+				game.Click(Panel + "OpenPanel/Parts/2");
+				Assert.Equal(ChineseConfig.WarShip[0][7], game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+
+				game.Click(Panel + "OpenPanel/Skill2/2");
+				Assert.Equal(string.Format(ChineseConfig.WarShip[0][0], 2, "战舰芯片"), game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				Assert.True(Engine.RunUntil(() => game.Find(Panel + "OpenPanel/Skill2/2") == null, 10));
+				Assert.Equal(new[] { 2 }, a.Warship.States["1001"]);
+				Assert.Contains("202", PlayerConfig.WarshipInfo.state_list);
+				Assert.Equal(3, a.Items.Find(i => i.Key == "63000").Value);
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void TooLowALevelOrTooFewItemsAreRefused()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Level = 9;
+				OpenWarship(game);
+				// below the warship's level (Configparams[10]) the start is refused, as is any unlock on the server
+				game.Click(Panel + "OpenPanel/btnBegin");
+				Assert.Equal(string.Format(ChineseConfig.WarShip[0][6], 10), game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+				Assert.Null(game.Find("XingYunPanel(Clone)"));
+				game.Click(Panel + "OpenPanel/Parts/2");
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("战队等级达到10级开启远征", game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+
+				a.Level = 12;
+				game.Server.State.AddItem(a, "63000", -2);
+				game.Click(Panel + "OpenPanel/Parts/5");
+				Assert.Equal(string.Format(ChineseConfig.WarShip[0][0], 5, "战舰芯片"), game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("战舰芯片不足", game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+				Assert.Equal("016_di1_7", Sprite(game, Panel + "OpenPanel/Parts/5"));
+				Assert.False(a.Warship.Positions.ContainsKey("1001"));
+				Assert.Equal(4, a.Items.Find(i => i.Key == "63000").Value);
+			}
+		}
+
+		[Fact]
+		public void AFailedExpeditionIsResetWithATicket()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenWarship(game);
+				// the second warship failed today's expedition twice: the reset panel, with the player's tickets
+				game.Click(Panel + "Btn_right");
+				Assert.True(Engine.RunUntil(() => game.Text(Panel + "lblShipDesc") == "第二艘战舰", 10));
+				game.Click(Panel + "OpenPanel/btnBegin");
+				Assert.Equal("1", game.Text("ResetYuanZhengPanel(Clone)/Num_UseJuan"));
+				game.Click("ResetYuanZhengPanel(Clone)/Btn_Use");
+				Assert.True(Engine.RunUntil(() => game.Find(Panel + "TeamPanel") != null, 10));
+				Assert.Null(game.Find("ResetYuanZhengPanel(Clone)"));
+				Assert.False(a.Warship.Daily.ContainsKey("1002"));
+				Assert.Equal(0, a.Items.Find(i => i.Key == "50013").Value);
+				Assert.False(PlayerConfig.WarshipStatusTable.ContainsKey("1002"));
+				Assert.Equal("0", ((PlayerStruct.Item)PlayerConfig.UserItemList["50013"]).Amount);
+				// the team to send: its pets and their fight
+				Assert.Equal(3, game.Find(Panel + "TeamPanel/Pets").transform.childCount);
+				Assert.Equal(a.Team.Sum(t => game.Server.State.Fight(a.Pets.Find(p => p.AutoId == t.AutoId))).ToString(), game.Text(Panel + "TeamPanel/lblzhandouli"));
+
+				// the expedition starts again at its first stage; the first warship's, still running, comes first
+				game.Click(Panel + "TeamPanel/btnBeginYuanZheng");
+				game.WaitFor("XingYunDesc(Clone)");
+				game.Click("XingYunDesc(Clone)/BtnOk");
+				string first = Map + "GameObject/Grid/" + Id(Stages(game)[0]);
+				Assert.Equal("016_guanka2", Sprite(game, first));
+				game.Click(first);
+				game.Click(Stage + "btnGameStart");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal(string.Format(ChineseConfig.WarShip[0][3], "探索号"), game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+				game.Click(Map + "btnBack");
+
+				// the third warship needs VIP 3
+				game.Wait(0.6f);
+				game.Click(Panel + "Btn_right");
+				Assert.True(Engine.RunUntil(() => game.Find(Panel + "LockPanel") != null, 10));
+				Assert.Null(game.Find(Panel + "OpenPanel"));
+				game.Click(Panel + "LockPanel/LockThing");
+				Assert.Equal(ChineseConfig.WarShip[0][5], game.Text("one_btn(Clone)/Info"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void WithNoTicketTheResetCantBeUsed()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				game.Server.State.AddItem(a, "50013", -1);
+				OpenWarship(game);
+				game.Click(Panel + "Btn_right");
+				Assert.True(Engine.RunUntil(() => game.Text(Panel + "lblShipDesc") == "第二艘战舰", 10));
+				game.Click(Panel + "OpenPanel/btnBegin");
+				Assert.Equal("0", game.Text("ResetYuanZhengPanel(Clone)/Num_UseJuan"));
+				Assert.False(UICamera.Click(game.Find("ResetYuanZhengPanel(Clone)/Btn_Use")));
+				game.Click("ResetYuanZhengPanel(Clone)/Btn_no");
+				Assert.Null(game.Find("ResetYuanZhengPanel(Clone)"));
+				Assert.DoesNotContain("/clientbag/usetool", game.Server.Log);
+			}
+		}
+
+		[Fact]
+		public void TheRankAndRulesPanelsOpenAndClose()
+		{
+			using (GameRun game = new GameRun())
+			{
+				OpenWarship(game);
+				game.Click(Panel + "Btn_YuanZhengBang");
+				game.Click("UI Root/UIParent/YuanZhengBangPanel(Clone)/BtnQuit");
+				Assert.Null(game.Find("YuanZhengBangPanel(Clone)"));
+				game.Click(Panel + "Btn_ShuoMing");
+				game.Click("UI Root/UIParent/YuanzhengShouMingPanel(Clone)/BtnQuit");
+				Assert.Null(game.Find("YuanzhengShouMingPanel(Clone)"));
+				game.Click(Panel + "Btn_quit");
+				Assert.Null(game.Find(Panel.TrimEnd('/')));
+				Assert.True(MainSceneContoller.Instance.currentPanel == null);
+			}
+		}
+
+		[Fact]
+		public void EnteringTheNextStageTakesItsEnergyAndStartsTheLoading()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenWarship(game);
+				OpenMap(game);
+				JsonArray third = Stages(game)[2];
+				game.Click(Map + "GameObject/Grid/" + Id(third));
+				Assert.Equal(new[] { (string)third[2], (string)third[9] }, new[] { game.Text(Stage + "lblstageName"), game.Text(Stage + "lblstageDesc") });
+				string drop = ((System.Collections.Generic.List<string>)SystemConfig.StageDropTable[Id(third)])[0];
+				Assert.Equal(((SystemStruct.ResourceType)SystemConfig.ResTable[drop]).Icon, Sprite(game, Stage + "Grid/GetItem(Clone)/ItemIcon"));
+				game.Click(Stage + "btnGameStart");
+				game.WaitFor("UILoadingClose(Clone)");
+				Assert.Equal(new[] { Id(third), (40 - Energy(third)).ToString() }, new[] { a.EntryStage, a.Energy.ToString() });
+				Assert.Equal(new[] { int.Parse(Id(third)), 1001, 1, 1 }, new[] { UIClass.CurrentStageID, UIClass.LastWarShip, UIClass.currentYuanZhengTeamIndex, UIClass.currentTeamIndex });
+				Assert.Equal(SystemStruct.GameMethod.FightET, UIClass.GameMethod);
+				// the team sent, each pet with the warship's parts
+				Assert.Equal(3, PlayerConfig.FightList.Count);
+				Assert.All(PlayerConfig.FightList, f => Assert.Contains(f.refitParts, p => p.PartID == "63001"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void TooLittleEnergyIsRefusedByTheClientAndByTheServer()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Energy = 4;
+				OpenWarship(game);
+				OpenMap(game);
+				game.Click(Map + "GameObject/Grid/" + Id(Stages(game)[2]));
+				game.Click(Stage + "btnGameStart");
+				Assert.Equal(ChineseConfig.AlertInfo[0][0], game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				Assert.DoesNotContain("/clientstage/entry", game.Server.Log);
+
+				// the client still counts 4 + 1 bought; the server has 4 and refuses
+				UIClass.AddVal = 1;
+				game.Click(Stage + "btnGameStart");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("体力不足", game.Text("one_btn(Clone)/Info"));
+				Assert.Equal(new[] { "", "4" }, new[] { a.EntryStage, a.Energy.ToString() });
+				Assert.Null(game.Find("UILoadingClose(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void AHiredPetIsTakenIntoTheStage()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenWarship(game);
+				OpenMap(game);
+				JsonArray third = Stages(game)[2];
+				game.Click(Map + "GameObject/Grid/" + Id(third));
+				Assert.Equal(8, game.Find(Stage + "Hireling/HirelingGrid").transform.childCount);
+				game.Click(Stage + "Hireling/Team2");
+				Assert.Equal(new[] { "004_yeqian2", "004_yeqian1" }, new[] { Sprite(game, Stage + "Hireling/Team1"), Sprite(game, Stage + "Hireling/Team2") });
+				game.Click(Stage + "Hireling/btnStart");
+				Assert.True(Engine.RunUntil(() => PlayerConfig.FightList.Count == 3, 10));
+				Assert.Equal(new[] { Id(third), (40 - Energy(third)).ToString() }, new[] { a.EntryStage, a.Energy.ToString() });
+				Assert.Equal(0, UIClass.LastWarShip);
+			}
+		}
+
+		static JsonNode Post(GameRun game, string path, string form)
+		{
+			using (HttpClient http = new HttpClient())
+			{
+				HttpResponseMessage m = http.PostAsync(game.Server.Address + path, new StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
+				return JsonNode.Parse(m.Content.ReadAsStringAsync().Result);
+			}
+		}
+
+		[Fact]
+		public void TheServerKeepsToTheExpeditionsRules()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				string user = "userid=" + a.UserId;
+				System.Func<string, string, string> msg = (path, form) => (string)Post(game, path, user + "&" + form)["msg"];
+
+				// the reset ticket: only one in the bag, only with a failed expedition (warship 1002's, in the seed)
+				Assert.Equal("道具不足", msg("/clientbag/usetool", "item=63003"));
+				Assert.Equal(0, (int)Post(game, "/clientbag/usetool", user + "&item=50013")["error"]);
+				Assert.Equal("道具不足", msg("/clientbag/usetool", "item=50013"));
+				game.Server.State.AddItem(a, "50013", 1);
+				Assert.Equal("没有需要重置的远征", msg("/clientbag/usetool", "item=50013"));
+
+				JsonArray[] st = Stages(game);
+				// entering: only the next stage of the warship's expedition, one warship at a time, not once failed twice
+				Assert.Equal("请先完成前置关卡", msg("/clientstage/entry", "stageid=" + Id(st[3]) + "&shipid=1001"));
+				Assert.Equal("不是远征关卡", msg("/clientstage/entry", "stageid=1001&shipid=1001"));
+				Assert.Equal("VIP等级不足，战舰尚未开放", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1003"));
+				Assert.Equal("探索号的远征还没有完成，请先完成该远征", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1002"));
+				a.Warship.Daily["1001"].Fail = 2;
+				Assert.Equal("远征已失败，请使用远征重置券", msg("/clientstage/entry", "stageid=" + Id(st[2]) + "&shipid=1001"));
+				Assert.Equal(0, (int)Post(game, "/clientstage/entry", user + "&stageid=" + Id(st[0]) + "&shipid=1002")["error"]);
+				Assert.Equal(0, a.Warship.Daily["1002"].Count);
+				a.Warship.Daily["1002"].Count = st.Length;
+				Assert.Equal("今天的远征已经完成", msg("/clientstage/entry", "stageid=" + Id(st[4]) + "&shipid=1002"));
+				Assert.Equal(40 - Energy(st[0]), a.Energy);
+				a.Level = 9;
+				Assert.Equal("战队等级达到10级开启远征", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1002"));
+				a.Level = 12;
+
+				// a new day (the server's clock) starts today's expeditions afresh
+				game.Server.State.Clock = () => System.DateTime.Now.AddDays(1);
+				JsonObject w = (JsonObject)Post(game, "/clientstage/warship", user);
+				Assert.Empty((JsonObject)w["daily"]);
+				Assert.Equal("2", (string)w["fetch"]);
+
+				// refitting: an unlocked position, a part of its type, in the bag
+				Assert.Equal("请先解锁该改装位置", msg("/clientstage/warshiprefit", "wid=1001&pos=3&refitid=63002"));
+				Assert.Equal("改装部件与该位置不符", msg("/clientstage/warshiprefit", "wid=1001&pos=1&refitid=63002"));
+				game.Server.State.AddItem(a, "63001", -1);
+				Assert.Equal("没有该改装部件", msg("/clientstage/warshiprefit", "wid=1001&pos=1&refitid=63001"));
+				// a part changed for another goes back to the bag
+				game.Server.State.AddItem(a, "63001", 1);
+				Assert.Equal(0, (int)Post(game, "/clientstage/warshiprefit", user + "&wid=1001&pos=1&refitid=63001")["error"]);
+				Assert.Equal(1, a.Items.Find(i => i.Key == "63001").Value);
+				Assert.Single(a.Warship.Refits);
+
+				// unlocking: once, what the row gives free is unlocked already
+				Assert.Equal("已经解锁", msg("/clientstage/warshipunlock", "wid=1001&pos=1&type=2"));
+				Assert.Equal("已经解锁", msg("/clientstage/warshipunlock", "wid=1001&pos=1&type=1"));
+				Assert.Equal("解锁位置不存在", msg("/clientstage/warshipunlock", "wid=1001&pos=6&type=2"));
+			}
+		}
+	}
+}
