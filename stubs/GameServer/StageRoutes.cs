@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the stage API (BasicConfig.ClientStageApi, "/clientstage"). entry answers a stage's
-// areas, monsters, drops and weather from the seed and takes the stage's energy; raids (rush) draws the drops of N runs
-// of a three-star stage; mapaward gives the world map's star awards; warship answers the LoginController's read of it
-// (an empty list). Fight results and the warship's own screens are not here yet.
+// areas, monsters, drops and weather from the seed and takes the stage's energy (an expedition stage, posted with a
+// shipid, by WarshipRoutes' rules; an activity stage by ActMapRoutes'); raids (rush) draws the drops of N runs of a
+// three-star stage; mapaward gives the world map's star awards. Fight results are not here yet; the warship's routes
+// are WarshipRoutes.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -13,7 +14,6 @@ namespace GameServer
 		public static void Add(Server s)
 		{
 			s.Route("/clientstage/entry", r => Entry(s, r));
-			s.Route("/clientstage/warship", r => Warship(s, r));
 			s.Route("/clientstage/raids", r => With(s, r, a => Raids(s, r, a)));
 			s.Route("/clientstage/mapaward", r => With(s, r, a => MapAward(s, r, a)));
 		}
@@ -29,11 +29,11 @@ namespace GameServer
 			return route(a);
 		}
 
-		// userid, stageid -> area_list [area_pos, is_boss_area, is_init, special_events, res, pet_pos_limit,
-		// special_event_pos_limit], monster [21 columns of SystemStruct.Monster], area_monster (per area: [monster_id,
-		// item_id, item_amount, monster_pos_limit]), weather [weather ids], hid (LoadData.LoadStageEntry).
+		// userid, stageid (, shipid: an expedition stage) -> area_list [area_pos, is_boss_area, is_init, special_events,
+		// res, pet_pos_limit, special_event_pos_limit], monster [21 columns of SystemStruct.Monster], area_monster (per
+		// area: [monster_id, item_id, item_amount, monster_pos_limit]), weather [weather ids], hid (LoadData.LoadStageEntry).
 		// stageid 0 (the client's UIClass.CurrentStageID before any stage is set) is the first newbie stage, 1001. Past the
-		// newbie guide (which picks its own stages) a stage opens once its pre_stage is cleared.
+		// newbie guide (which picks its own stages) a stage of the world maps opens once its pre_stage is cleared.
 		static string Entry(Server s, Request r)
 		{
 			Account a = s.State.FindById(r["userid"]);
@@ -49,7 +49,9 @@ namespace GameServer
 				return Routes.Fail(1, "关卡不存在");
 			}
 			string pre = (string)stage[5];
-			if (a.Newbie >= 14 && pre != "0" && s.State.Cleared(a, pre) == null)
+			JsonArray map = s.State.Row("Map", (string)stage[1]);
+			bool world = map != null && ((string)map[1] == "1" || (string)map[1] == "2");
+			if (world && a.Newbie >= 14 && pre != "0" && s.State.Cleared(a, pre) == null)
 			{
 				return Routes.Fail(1, "关卡尚未开启");
 			}
@@ -59,7 +61,7 @@ namespace GameServer
 			{
 				return Routes.Fail(1, "体力不足");
 			}
-			string refused = ActMapRoutes.Enter(s, a, stage, r);
+			string refused = ActMapRoutes.Enter(s, a, stage, r) ?? WarshipRoutes.Enter(s, a, stageId, r["shipid"]);
 			if (refused != null)
 			{
 				return refused;
@@ -236,19 +238,6 @@ namespace GameServer
 				}
 			}
 			return false;
-		}
-
-		// userid -> list (LoginController.DownPlayerWarship reads it with LoadPetCount; WarshipContoller's keys
-		// state_unlocks, position_unlocks and refit_part are left to the warship's own job)
-		static string Warship(Server s, Request r)
-		{
-			if (s.State.FindById(r["userid"]) == null)
-			{
-				return Routes.NoAccount();
-			}
-			JsonObject o = Routes.Ok();
-			o["list"] = new JsonArray();
-			return Routes.Text(o);
 		}
 	}
 }

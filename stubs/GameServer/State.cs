@@ -112,6 +112,8 @@ namespace GameServer
 		/// <summary>The activity maps entered on ActDay, with the times (ActMapRoutes).</summary>
 		public readonly Dictionary<string, int> ActTimes = new Dictionary<string, int>();
 		public DateTime ActDay;
+		/// <summary>The expedition: the warships' unlocks and parts, today's expeditions (WarshipRoutes).</summary>
+		public readonly WarshipState Warship = new WarshipState();
 	}
 
 	public class State
@@ -169,6 +171,7 @@ namespace GameServer
 				{
 					a.Stages.Add(new StageRecord { StageId = (string)st[0], Star = (int)st[1] });
 				}
+				if (p["warship"] != null) WarshipRoutes.Load(a.Warship, p["warship"]);
 				JsonArray teams = (JsonArray)p["teams"];
 				for (int t = 0; t < teams.Count; t++)
 				{
