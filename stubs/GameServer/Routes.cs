@@ -19,6 +19,7 @@ namespace GameServer
 			WarshipRoutes.Add(s);   // clientstage/warship*, clientbag/usetool: the expedition
 			ShopRoutes.Add(s);      // clientshop/coin, energy; clientbag/buy; clientcharge/chargeback
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
+			NebulaRoutes.Add(s);    // clientstage/autofetch: the expedition map run again
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
 		}
 

@@ -102,7 +102,7 @@ namespace GameServer
 		}
 
 		/// <summary>Today's expeditions start afresh on a new day (the server's State.Clock).</summary>
-		static void Today(Server s, Account a)
+		internal static void Today(Server s, Account a)
 		{
 			DateTime today = s.State.Clock().Date;
 			if (a.Warship.Day != today)

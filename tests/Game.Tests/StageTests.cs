@@ -167,5 +167,23 @@ namespace Game.Tests
 				Assert.Equal(new[] { "3" }, a.MapBonus);
 			}
 		}
+
+		[Fact]
+		public void AHiredPetIsTakenIntoTheStageShown()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenMap(game);
+				game.Click(Grid + "1004");
+				Assert.Equal(8, game.Find(Panel + "Hireling/HirelingGrid").transform.childCount);
+				game.Click(Panel + "Hireling/Team2");
+				Assert.Equal(new[] { "004_yeqian2", "004_yeqian1" },
+					new[] { "Team1", "Team2" }.Select(t => game.Find(Panel + "Hireling/" + t).GetComponent<UISprite>().spriteName));
+				game.Click(Panel + "Hireling/btnStart");
+				Assert.True(Engine.RunUntil(() => PlayerConfig.FightList.Count == 3, 10));
+				Assert.Equal(new[] { "1004", "34" }, new[] { a.EntryStage, a.Energy.ToString() });
+			}
+		}
 	}
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Net.Http;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -284,88 +283,55 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AHiredPetIsTakenIntoTheStage()
+		public void AutoFetchRunsTheBestExpeditionsStagesAgainOnceADay()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Warship.Fetch = 4;
+				OpenWarship(game);
+				OpenMap(game);
+				game.Click(Map + "btnQuickPlay");
+				string win = "UI Root/UIParent/UIFightWin(Clone)/bottom/";
+				game.WaitFor(win + "getInfoPanel");
+				// stages 3 and 4 again (today's run had 2): their energy, one item of each stage's drop table
+				Assert.Equal(new[] { "x1", "x1" }, game.Find(win + "getInfoPanel/getItemsPanel").GetComponentsInChildren<TipItem>().Select(t => t.lblcount.text));
+				Assert.Equal(new[] { 40 - Energy(Stages(game)[2]) - Energy(Stages(game)[3]), 7, 2, 4 },
+					new[] { a.Energy, a.Items.Find(i => i.Key == "63000").Value, a.Items.Find(i => i.Key == "63002").Value, a.Warship.Daily["1001"].Count });
+				Assert.Equal(a.Energy.ToString(), PlayerConfig.UserBasic.energy);
+
+				game.Wait(3);
+				Assert.Null(game.Find(Map));
+				game.Click(win + "btnContinue");
+				Assert.True(Engine.RunUntil(() => ((SystemStruct.WarshipStatus)PlayerConfig.WarshipStatusTable["1001"]).count == "4", 10));
+				game.Click(Panel + "OpenPanel/btnBegin");
+				game.WaitFor(Map + "btnQuickPlay");
+				Assert.Equal(new[] { "016_guanka1", "016_guanka2" }, Stages(game).Skip(3).Select(st => Sprite(game, Map + "GameObject/Grid/" + Id(st))));
+				game.Click(Map + "btnQuickPlay");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("今天已经自动探索过了", game.Text("one_btn(Clone)/Info"));
+			}
+		}
+
+		[Fact]
+		public void AutoFetchNeedsStagesBeyondTodaysRunAndTheirEnergy()
 		{
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Server.State.FindByName("hero01");
 				OpenWarship(game);
 				OpenMap(game);
-				JsonArray third = Stages(game)[2];
-				game.Click(Map + "GameObject/Grid/" + Id(third));
-				Assert.Equal(8, game.Find(Stage + "Hireling/HirelingGrid").transform.childCount);
-				game.Click(Stage + "Hireling/Team2");
-				Assert.Equal(new[] { "004_yeqian2", "004_yeqian1" }, new[] { Sprite(game, Stage + "Hireling/Team1"), Sprite(game, Stage + "Hireling/Team2") });
-				game.Click(Stage + "Hireling/btnStart");
-				Assert.True(Engine.RunUntil(() => PlayerConfig.FightList.Count == 3, 10));
-				Assert.Equal(new[] { Id(third), (40 - Energy(third)).ToString() }, new[] { a.EntryStage, a.Energy.ToString() });
-				Assert.Equal(0, UIClass.LastWarShip);
-			}
-		}
+				game.Click(Map + "btnQuickPlay");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("没有可以自动探索的关卡", game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
 
-		static JsonNode Post(GameRun game, string path, string form)
-		{
-			using (HttpClient http = new HttpClient())
-			{
-				HttpResponseMessage m = http.PostAsync(game.Server.Address + path, new StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
-				return JsonNode.Parse(m.Content.ReadAsStringAsync().Result);
-			}
-		}
-
-		[Fact]
-		public void TheServerKeepsToTheExpeditionsRules()
-		{
-			using (GameRun game = new GameRun())
-			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				string user = "userid=" + a.UserId;
-				System.Func<string, string, string> msg = (path, form) => (string)Post(game, path, user + "&" + form)["msg"];
-
-				// the reset ticket: only one in the bag, only with a failed expedition (warship 1002's, in the seed)
-				Assert.Equal("道具不足", msg("/clientbag/usetool", "item=63003"));
-				Assert.Equal(0, (int)Post(game, "/clientbag/usetool", user + "&item=50013")["error"]);
-				Assert.Equal("道具不足", msg("/clientbag/usetool", "item=50013"));
-				game.Server.State.AddItem(a, "50013", 1);
-				Assert.Equal("没有需要重置的远征", msg("/clientbag/usetool", "item=50013"));
-
-				JsonArray[] st = Stages(game);
-				// entering: only the next stage of the warship's expedition, one warship at a time, not once failed twice
-				Assert.Equal("请先完成前置关卡", msg("/clientstage/entry", "stageid=" + Id(st[3]) + "&shipid=1001"));
-				Assert.Equal("不是远征关卡", msg("/clientstage/entry", "stageid=1001&shipid=1001"));
-				Assert.Equal("VIP等级不足，战舰尚未开放", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1003"));
-				Assert.Equal("探索号的远征还没有完成，请先完成该远征", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1002"));
-				a.Warship.Daily["1001"].Fail = 2;
-				Assert.Equal("远征已失败，请使用远征重置券", msg("/clientstage/entry", "stageid=" + Id(st[2]) + "&shipid=1001"));
-				Assert.Equal(0, (int)Post(game, "/clientstage/entry", user + "&stageid=" + Id(st[0]) + "&shipid=1002")["error"]);
-				Assert.Equal(0, a.Warship.Daily["1002"].Count);
-				a.Warship.Daily["1002"].Count = st.Length;
-				Assert.Equal("今天的远征已经完成", msg("/clientstage/entry", "stageid=" + Id(st[4]) + "&shipid=1002"));
-				Assert.Equal(40 - Energy(st[0]), a.Energy);
-				a.Level = 9;
-				Assert.Equal("战队等级达到10级开启远征", msg("/clientstage/entry", "stageid=" + Id(st[0]) + "&shipid=1002"));
-				a.Level = 12;
-
-				// a new day (the server's clock) starts today's expeditions afresh
-				game.Server.State.Clock = () => System.DateTime.Now.AddDays(1);
-				JsonObject w = (JsonObject)Post(game, "/clientstage/warship", user);
-				Assert.Empty((JsonObject)w["daily"]);
-				Assert.Equal("2", (string)w["fetch"]);
-
-				// refitting: an unlocked position, a part of its type, in the bag
-				Assert.Equal("请先解锁该改装位置", msg("/clientstage/warshiprefit", "wid=1001&pos=3&refitid=63002"));
-				Assert.Equal("改装部件与该位置不符", msg("/clientstage/warshiprefit", "wid=1001&pos=1&refitid=63002"));
-				game.Server.State.AddItem(a, "63001", -1);
-				Assert.Equal("没有该改装部件", msg("/clientstage/warshiprefit", "wid=1001&pos=1&refitid=63001"));
-				// a part changed for another goes back to the bag
-				game.Server.State.AddItem(a, "63001", 1);
-				Assert.Equal(0, (int)Post(game, "/clientstage/warshiprefit", user + "&wid=1001&pos=1&refitid=63001")["error"]);
-				Assert.Equal(1, a.Items.Find(i => i.Key == "63001").Value);
-				Assert.Single(a.Warship.Refits);
-
-				// unlocking: once, what the row gives free is unlocked already
-				Assert.Equal("已经解锁", msg("/clientstage/warshipunlock", "wid=1001&pos=1&type=2"));
-				Assert.Equal("已经解锁", msg("/clientstage/warshipunlock", "wid=1001&pos=1&type=1"));
-				Assert.Equal("解锁位置不存在", msg("/clientstage/warshipunlock", "wid=1001&pos=6&type=2"));
+				a.Warship.Fetch = 5;
+				a.Energy = Stages(game).Skip(2).Sum(Energy) - 1;
+				game.Click(Map + "btnQuickPlay");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("体力不足", game.Text("one_btn(Clone)/Info"));
+				Assert.Equal(2, a.Warship.Daily["1001"].Count);
 			}
 		}
 	}

@@ -235,7 +235,6 @@ public class NebulaContoller : MonoBehaviour
 	{
 		NGUITools.SetActive(current_fx_UI_10,false);
 		currentSelectStageID=go.name;
-		UIClass.CurrentStageID=int.Parse(go.name);
 		currentstageinfoPanel=NGUITools.AddChild(gameObject, NetworkResources.GetInstance().UIBundle.Load("WarGuanQiaPanel")as GameObject);
 		YZStageInfo panel=currentstageinfoPanel.GetComponent<YZStageInfo>();
 		SystemStruct.Stage stage=(SystemStruct.Stage)SystemConfig.StageList[go.name];
