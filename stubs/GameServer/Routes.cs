@@ -21,6 +21,7 @@ namespace GameServer
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
 			NebulaRoutes.Add(s);    // clientstage/autofetch: the expedition map run again
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
+			BagRoutes.Add(s);       // clientbag/treasure, sell; clientuser/black, blackrefresh; clientshop/black: the bag and the black market
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

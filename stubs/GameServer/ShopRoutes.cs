@@ -101,9 +101,15 @@ namespace GameServer
 		}
 
 		// userid, pt -> basic, total_charge (MusicController.sdkCharge): the money charged so far, unchanged by any pay
-		// call here
+		// call here; the VIP level is at least the highest Configvip row whose rmb_cost that money reaches
 		static string ChargeBack(Server s, Account a)
 		{
+			JsonArray vips = (JsonArray)s.Seed["tables"]["Configvip"];
+			double charged = double.Parse(a.ChargeMoney, System.Globalization.CultureInfo.InvariantCulture);
+			for (int v = a.Vip + 1; v < vips.Count; v++)
+			{
+				if (charged >= double.Parse((string)vips[v][9], System.Globalization.CultureInfo.InvariantCulture)) a.Vip = v;
+			}
 			JsonObject o = Routes.Ok();
 			o["basic"] = UserRoutes.Basic(s, a);
 			o["total_charge"] = a.ChargeMoney;

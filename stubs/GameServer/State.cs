@@ -114,6 +114,8 @@ namespace GameServer
 		public DateTime ActDay;
 		/// <summary>The expedition: the warships' unlocks and parts, today's expeditions (WarshipRoutes).</summary>
 		public readonly WarshipState Warship = new WarshipState();
+		/// <summary>Today's black market goods and refreshes (BagRoutes).</summary>
+		public readonly BlackMarket Black = new BlackMarket();
 	}
 
 	public class State

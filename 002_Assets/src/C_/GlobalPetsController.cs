@@ -734,7 +734,7 @@ public class StoreDetailTipes:MonoBehaviour
 		
 			totalAmount=int.Parse(ZenlalioRefitParts.Amount);
 			ItemNum.text="× "+totalAmount.ToString();
-			Property.text=GlobalPetsController.GetRefitTypeProperty(int.Parse(Array[0]));
+			Property.text=GlobalPetsController.GetRefitTypeProperty(int.Parse(ZenlalioRefitParts.Type));
 		}else if(Array[0] == "2" || Array[0] =="6" || Array[0] =="9"){
 			ZenlalioItem=GlobalPetsController.GetCurrentItemDetail(Array[1]);
 			foreach(var item in ItemDetailObj){

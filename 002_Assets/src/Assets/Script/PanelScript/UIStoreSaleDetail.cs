@@ -99,7 +99,7 @@ public class UIStoreSaleDetail : MonoBehaviour {
 			singleValue = int.Parse(currentreftparts.SellPrice);
 			totalAmount = int.Parse(currentreftparts.Amount);
 			ItemNum.text = "× "+ totalAmount;
-			Property.text = GlobalPetsController.GetRefitTypeProperty(int.Parse(Array[0]));
+			Property.text = GlobalPetsController.GetRefitTypeProperty(int.Parse(currentreftparts.Type));
 		}
 		else{
 			SystemStruct.ResourceType currentRes = (SystemStruct.ResourceType)SystemConfig.ResTable[Array[1]];
