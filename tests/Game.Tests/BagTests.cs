@@ -402,6 +402,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BlackMarketsRefitPartShowsItsTypeAndProperties()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Black.Day = game.Server.State.Clock().Date;
+				a.Black.Goods.Add(new[] { "5", "1", "1", "30001", "1", "5000", "0" });
+				game.EnterMain();
+				game.Click(Main + "ScrollView/blackstore");
+				Assert.True(Engine.RunUntil(() => Goods(game).Length == 1, 10));
+				Assert.Equal("004_gaizhuang15", Goods(game)[0].RefitIcon.spriteName);
+				game.Click(Black + "List/grid/BlackItem(Clone)");
+				string detail = Black + "BlackDetail(Clone)/Detail/";
+				Assert.Equal(new[] { "强化零件", "一号改装位", "附加属性：", "攻击+10", "部件类型：" },
+					new[] { "lblName", "lblProperty", "AddRow/lblAddPropIndex", "AddRow/lblAddProp", "PropRow/lblPetPropIndex" }.Select(p => game.Text(detail + p)));
+				Assert.Equal("004_shuxing1", game.Find(detail + "PropRow/UsefulProp/StorePropertyIcon(Clone)").GetComponent<UISprite>().spriteName);
+				game.Click(detail + "exit_btn");
+				game.Wait(0.5f);
+				Assert.Null(game.Find(Black + "BlackDetail(Clone)"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void BlackMarketRefreshesWithACardWithinTheVipsTimesADay()
 		{
 			using (GameRun game = new GameRun())
