@@ -34,7 +34,8 @@ namespace Game.Tests
 				game.Wait(0.1f);
 				Assert.Null(game.Find(Main + "TopBar/ShowTiLiSence"));
 
-				game.Wait(5);
+				// the world news are asked 5 s after the start
+				game.WaitFor(Main + "WorldNotice/NoticeBar/lblNotice", 10);
 				Assert.Equal("欢迎来到本地一服，祝大家游戏愉快！", game.Text(Main + "Notice/Label(Clone)"));
 				Assert.Equal("恭喜玩家阿杰获得烈焰少女！", game.Text(Main + "WorldNotice/NoticeBar/lblNotice"));
 				Assert.Empty(Engine.Exceptions);
