@@ -21,6 +21,7 @@ namespace GameServer
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
 			NebulaRoutes.Add(s);    // clientstage/autofetch: the expedition map run again
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
+			PetRoutes.Add(s);       // clientbag/upgrade, evolution, refit, decompose, compose, team; clientshop/unlock: the pets
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

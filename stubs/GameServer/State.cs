@@ -73,6 +73,8 @@ namespace GameServer
 		public DateTime EnergyTime = DateTime.UtcNow;
 		public int Vip;
 		public int BagSpaceAdded;
+		/// <summary>The team positions bought (clientshop/unlock, PetRoutes): 7, then 6, then 5 open to the team's order.</summary>
+		public int UnlockTimes;
 		public int BuyEnergyTimes;
 		public int BuyCoinTimes;
 		/// <summary>The stages rushed today, with the times (the first 3 a day are free).</summary>

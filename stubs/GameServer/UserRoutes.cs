@@ -89,7 +89,7 @@ namespace GameServer
 				unread.ToString(),                 // 14 new mails (> 0: NewMsg)
 				"0",                               // 15 new bonus (> 0: NewBonus)
 				a.SevenSignedToday ? "1" : "0",    // 16 signed today (> 0: Sign false)
-				"0",                               // 17 Unlock_times
+				a.UnlockTimes.ToString(),          // 17 Unlock_times
 				a.DiamondDebris.ToString(),        // 18 user_diamond_debris
 				"0"                                // 19 month_ticket_remain
 			});

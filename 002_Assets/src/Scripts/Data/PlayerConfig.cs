@@ -26,7 +26,7 @@ public class PlayerConfig
 	//玩家道具 ItemID => PlayerStruct.Item
 	public static Hashtable UserItemList = new Hashtable();
 	//玩家阵容 TeamID => List<PlayerStruct.PetTeam> (队长在首位)
-	public static Hashtable UserPetTeamList = new Hashtable();
+	public static Hashtable UserPetTeamList = new TeamTable();
 	//在阵容中的宠物AutoPetID
 	public static List<string> UserPetAutoIDInTeam = new List<string>();
 	//玩家部件 AutoPetID => List<PlayerStruct.RefitPart>
