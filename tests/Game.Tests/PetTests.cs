@@ -90,6 +90,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PetListScrolledToItsEndBuysMoreSpace()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				OpenPetList(game);
+				string list = Lib + "PetListPal/PetPlace/PetScroll";
+				Assert.Null(game.Find(list + "/PetListPlace/EnlargeGrid_newtest(Clone)"));
+				// a page down: the bag's last places (50) and the cell that buys more
+				UICamera.Drag(game.Find(list), new Vector2(0, 100));
+				Engine.Step();
+				game.Click(list + "/PetListPlace/EnlargeGrid_newtest(Clone)");
+				Assert.Equal(string.Format(ChineseConfig.ZenlalioTipsVar[0][11], 20), game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				Assert.True(Engine.RunUntil(() => game.Text(Lib + "PetListPal/BagPackKongJian") == "8/55", 5), "waited for the space");
+				Assert.Equal(new[] { 5, 360 }, new[] { a.BagSpaceAdded, a.Diamond });
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void UpgradeEatsTheChosenPetsForExperienceAndLevelsOnTheServer()
 		{
 			using (GameRun game = new GameRun())
@@ -123,6 +144,58 @@ namespace Game.Tests
 			}
 		}
 	
+		[Fact]
+		public void StrengthenAddsAMaterialsAttackUpToThePetsLimit()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.OwnedPet pet = a.Pets.Find(p => p.AutoId == "1");
+				pet.AtkAdded = 140;
+				OpenPet(game, "1");
+				game.Click(Pet + "RightMenu/property");
+				game.Wait(1);
+				// the materials (pet_type 3 and 4): 攻击结晶 gives 20 attack; 烈焰少女 takes 150 at most
+				string list = Pet + "RightPanel/Upgrade/UpgradeSV";
+				Assert.Equal(new[] { "7" }, game.Find(list).GetComponentsInChildren<PetPropertyUpgradeClass>().Select(p => p.Pet.AutoPetID));
+				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "7");
+				Assert.Equal(new[] { "(633+140 [00ff00](+20)[-]) x 1", "6000" }, new[] { game.Text(Pet + "LeftMenu/ATK"), game.Text(Pet + "RightPanel/Upgrade/UpgradeCoin") });
+				game.Click(Pet + "RightPanel/Upgrade/upgrade");
+				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/ATK") == "(633+150) x 1", 10), "waited for the strengthening");
+				Assert.Equal(new[] { 150, 15, 46000, 7 }, new[] { pet.AtkAdded, pet.Level, a.Coins, a.Pets.Count });
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void UpgradeIsRefusedWithTooFewCoinsAndForAMaterialTheServerHasInATeam()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Coins = 5000;
+				OpenPet(game, "1");
+				game.Click(Pet + "RightMenu/upgrade");
+				game.Wait(1);
+				string list = Pet + "RightPanel/Upgrade/UpgradeSV";
+				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "5");
+				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "6");
+				// 6000 coins asked, 5000 held: the code refuses
+				game.Click(Pet + "RightPanel/Upgrade/upgrade");
+				Assert.Equal(ChineseConfig.AlertOneBtn[0][16], game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+				Assert.DoesNotContain("/clientbag/upgrade", game.Server.Log);
+
+				// one material chosen (3000 coins); meanwhile it joined team 2 on the server, which refuses it
+				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "6");
+				a.Team.Add(new GameServer.TeamSlot { TeamId = "2", AutoId = "5", Order = 3 });
+				game.Click(Pet + "RightPanel/Upgrade/upgrade");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("队伍中的宠物不能作为材料", game.Text("one_btn(Clone)/Info"));
+				Assert.Equal(new[] { 15, 5000, 8 }, new[] { a.Pets.Find(p => p.AutoId == "1").Level, a.Coins, a.Pets.Count });
+			}
+		}
+
 		[Fact]
 		public void EvolutionShowsTheTreeAndEvolvesAMaxLevelPetWithItsMaterials()
 		{
@@ -341,6 +414,37 @@ namespace Game.Tests
 				game.Click(adjust + "cancle_btn");
 				Assert.False(game.Find(Lib + "TeamPanel").transform.Find("UIAdjustPanel").gameObject.activeSelf);
 				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void TeamsPastThePlayersLeadershipAndPlacesPastItsDiamondsAreRefused()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Diamond = 40;
+				OpenLibrary(game);
+				string team = Lib + "TeamPanel/TeamPetPal/";
+				// the client counts level 12's leadership (52); meanwhile the server's player went back to level 1 (30)
+				a.Level = 1;
+				game.Click(team + "PetTeamList/EmptyMember(Clone)");
+				Touch<UIMemberDetails>(game, Lib + "TeamPanel/UIPetMakeUpTeam", m => m.CurrentActionMember.AutoPetID == "5");
+				game.Click(team + "SaveTeamChange");
+				game.WaitFor("one_btn(Clone)");
+				Assert.Equal("队伍领导力超出上限", game.Text("one_btn(Clone)/Info"));
+				Assert.Equal(3, a.Team.Count(t => t.TeamId == "1"));
+				game.Click("one_btn(Clone)/BtnOk");
+
+				// a place for 50 diamonds, 40 held: the code offers the shop instead
+				a.Level = 12;
+				game.Click(team + "Btn_ZhanWei");
+				game.WaitFor(Lib + "TeamPanel/UIAdjustPanel/AdjustPetsList/MemberAdjustDetail(Clone)");
+				game.Click(Lib + "TeamPanel/UIAdjustPanel/Locks/0");
+				game.Click("two_btn(Clone)/Btns/BtnOk");
+				Assert.Equal(ChineseConfig.AlertTwoBtn[0][2], game.Text("two_btn(Clone)/Info"));
+				Assert.DoesNotContain("/clientshop/unlock", game.Server.Log);
+				Assert.Equal(0, a.UnlockTimes);
 			}
 		}
 
