@@ -226,6 +226,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BreakthroughTakesAPetOfItsKindAndAnItem()
+		{
+			using (GameRun game = new GameRun())
+			{
+				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Pets.Find(p => p.AutoId == "5").Level = 20;
+				OpenPet(game, "5");
+				// 小哈罗 at its max level breaks through (Petevo type 2) into 哈罗勇士: another 小哈罗 and a potion, 500 coins
+				game.Click(Pet + "RightMenu/evolution");
+				game.Wait(0.8f);
+				string list = Pet + "RightPanel/Evolution/EvolutionSV";
+				Assert.Equal(new[] { "1/1", "12/1" }, game.Find(list).GetComponentsInChildren<PetPropertyEvolutionClass>().Select(m => m.Num.text));
+				Assert.Equal("500", game.Text(Pet + "RightPanel/Evolution/EvolutionCoin"));
+				game.Click(Pet + "RightPanel/Evolution/evolution");
+				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/Name") == "哈罗勇士", 5), "waited for the breakthrough");
+				Assert.Equal(new[] { "10008", "20", "51500", "11", "7" }, new[] { a.Pets.Find(p => p.AutoId == "5").PetId, a.Pets.Find(p => p.AutoId == "5").Level.ToString(),
+					a.Coins.ToString(), a.Items.Find(i => i.Key == "20001").Value.ToString(), a.Pets.Count.ToString() });
+				Assert.False(PlayerConfig.UserPetList.ContainsKey("6"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void EvolutionIsRefusedBelowTheMaxLevelWithoutItsMaterialsAndForAPetWithNoTree()
 		{
 			using (GameRun game = new GameRun())
