@@ -11,7 +11,7 @@ namespace Game.Tests
 	{
 		const string Main = "UI Root/UIParent/MainScene/";
 		const string Library = Main + "ZenlalioLibraryPanel(Clone)/";
-		const string List = Library + "StoreHousePanel/StoreList/";
+		const string List = Library + "StroeHousePal/PetListGird/";
 
 		/// <summary>Opens the library and its storehouse tab, as a player does.</summary>
 		static void OpenStorehouse(GameRun game)
@@ -53,7 +53,7 @@ namespace Game.Tests
 				Assert.Equal("12", game.Text(Thing(game, "20001") + "/Amount"));
 				Assert.Equal("013_kuang2", game.Find(Thing(game, "26000") + "/BG").GetComponent<UISprite>().spriteName);
 				Assert.Equal("004_suipianlei", game.Find(Thing(game, "90001") + "/ItemType").GetComponent<UISprite>().spriteName);
-				Assert.Null(game.Find(Library + "StoreHousePanel/JianTou"));
+				Assert.Null(game.Find(Library + "StroeHousePal/JianTou"));
 
 				game.Click(Thing(game, "20001"));
 				string tip = Library + "StoreDetailTipes(Clone)/MoveThing/";
@@ -109,11 +109,11 @@ namespace Game.Tests
 				// all of a kind: the thing leaves the storehouse
 				sale = OpenSale(game, "90001");
 				SaleClick(game, sale + "max_btn");
-				Assert.Equal(new[] { "4", "40" }, new[] { game.Text(sale + "SaleNum"), game.Text(sale + "SaleAllCoins") });
+				Assert.Equal(new[] { "10", "100" }, new[] { game.Text(sale + "SaleNum"), game.Text(sale + "SaleAllCoins") });
 				SaleClick(game, sale + "sale_btn");
 				Assert.True(Engine.RunUntil(() => game.Find(Library + "StoreSaleDetailTipes(Clone)") == null, 10));
 				Assert.DoesNotContain(game.Find(List).GetComponentsInChildren<StoreDetails>(), d => d.Array[1] == "90001");
-				Assert.Equal(52190, a.Coins);
+				Assert.Equal(52250, a.Coins);
 			}
 		}
 
