@@ -118,6 +118,8 @@ namespace GameServer
 		public readonly WarshipState Warship = new WarshipState();
 		/// <summary>Today's black market goods and refreshes (BagRoutes).</summary>
 		public readonly BlackMarket Black = new BlackMarket();
+		/// <summary>When each lottery's free draw was taken last (LotteryRoutes).</summary>
+		public readonly LotteryState Lottery = new LotteryState();
 	}
 
 	public class State
