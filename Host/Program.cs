@@ -40,7 +40,7 @@ namespace Host
 			Engine.LoadScene("Login");
 			if (Application.loadedLevelName != "Login")
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
-			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | wait SECONDS | quit");
+			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | drag FROM TO | wait SECONDS | quit");
 			output.Flush();
 			Frame(realTime);
 			while (!Engine.QuitRequested)
@@ -82,6 +82,9 @@ namespace Host
 					bool done = parts[0] == "click" ? UICamera.Click(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
 					output.WriteLine(done ? (parts[0] == "click" ? "clicked " : "typed into ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
 					break;
+				case "drag":
+					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));
+					break;
 				case "wait":
 					float seconds;
 					if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
@@ -99,6 +102,25 @@ namespace Host
 					break;
 			}
 			return true;
+		}
+
+		/// <summary>Frames a finger takes to move from one point to the other in a drag.</summary>
+		public const int DragFrames = 6;
+
+		/// <summary>A finger that presses at the first object's screen point (Camera.main.WorldToScreenPoint), moves over
+		/// some frames and lifts at the second's: queued on Input, one state a frame, for the frames to come. Returns what
+		/// the Host answers.</summary>
+		public static string Drag(string fromPath, string toPath)
+		{
+			Camera camera = Camera.main;
+			if (camera == null) return "No main camera: nothing to drag on";
+			GameObject from = Find(fromPath), to = Find(toPath);
+			if (from == null || to == null) return "No active object at " + (from == null ? fromPath : toPath);
+			Vector3 a = camera.WorldToScreenPoint(from.transform.position), b = camera.WorldToScreenPoint(to.transform.position);
+			Input.Queue(a, true);
+			for (int i = 1; i <= DragFrames; i++) Input.Queue(Vector3.Lerp(a, b, (float)i / DragFrames), true);
+			Input.Queue(b, false);
+			return "dragged " + fromPath + " to " + toPath;
 		}
 
 		/// <summary>The active object at a path of names from a scene root ("LoginController/UILogin/BtnLogin"), or else

@@ -21,6 +21,7 @@ namespace GameServer
 			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
 			NebulaRoutes.Add(s);    // clientstage/autofetch: the expedition map run again
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
+			BattleRoutes.Add(s);    // clientstage/clear: a stage fight's result
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

@@ -114,6 +114,8 @@ namespace GameServer
 		public DateTime ActDay;
 		/// <summary>The expedition: the warships' unlocks and parts, today's expeditions (WarshipRoutes).</summary>
 		public readonly WarshipState Warship = new WarshipState();
+		/// <summary>The fight records uploaded (BattleRoutes' recordsave): the form posted, a record a list.</summary>
+		public readonly List<Dictionary<string, string>> FightRecords = new List<Dictionary<string, string>>();
 	}
 
 	public class State

@@ -240,7 +240,10 @@ namespace UnityEngine
 	}
 	public enum AnimatorCullingMode { AlwaysAnimate = 0, BasedOnRenderers = 1 }
 
-	/// <summary>Keeps its parameters and the state last played or triggered; with no clip, a state is over one frame after it began.</summary>
+	/// <summary>Keeps its parameters and the state last played or triggered; with no clip, a state is over one frame after it
+	/// began. With a controller that has transitions (read from a .controller file), it moves between the controller's states
+	/// as the engine's animator does: once a frame, at the first read of its state in the frame, it takes one transition
+	/// (the state's end, one frame after it began, or a condition on its parameters that holds).</summary>
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
@@ -248,8 +251,8 @@ namespace UnityEngine
 		public bool applyRootMotion;
 		public AnimatorCullingMode cullingMode;
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		string state = "";
-		int stateFrame;
+		string state;
+		int stateFrame, evaluatedFrame = -1;
 
 		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 		void Enter(string s) { state = s; stateFrame = Time.frameCount; }
@@ -258,7 +261,7 @@ namespace UnityEngine
 		public void Play(string s, int layer, float normalizedTime) { Enter(s); }
 		public void CrossFade(string s, float duration) { Enter(s); }
 		public void CrossFade(string s, float duration, int layer) { Enter(s); }
-		public void SetTrigger(string n) { parameters[n] = true; Enter(n); }
+		public void SetTrigger(string n) { parameters[n] = true; if (!HasTransitions) Enter(n); }
 		public void ResetTrigger(string n) { parameters.Remove(n); }
 		public void SetBool(string n, bool v) { parameters[n] = v; }
 		public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
@@ -268,12 +271,36 @@ namespace UnityEngine
 		public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) && v is float ? (float)v : 0; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			return new AnimatorStateInfo { name = state, normalized = Time.frameCount > stateFrame ? 1 : 0 };
+			Evaluate();
+			return new AnimatorStateInfo { name = state ?? "", normalized = Time.frameCount > stateFrame ? 1 : 0 };
 		}
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = "" }; }
 		public bool IsInTransition(int layer) { return false; }
-		public void Rebind() { }
+		public void Rebind() { state = null; }
 		public void Update(float deltaTime) { }
+
+		bool HasTransitions { get { return runtimeAnimatorController != null && runtimeAnimatorController.transitions.Count > 0; } }
+
+		void Evaluate()
+		{
+			if (!HasTransitions || evaluatedFrame == Time.frameCount) return;
+			evaluatedFrame = Time.frameCount;
+			RuntimeAnimatorController c = runtimeAnimatorController;
+			if (state == null) { Enter(c.entry); return; }
+			foreach (AnimatorTransition t in c.transitions)
+			{
+				if (!t.from.Contains(state) && !t.from.Contains("*")) continue;
+				bool take = t.when == null ? Time.frameCount > stateFrame : t.to != state && t.when.All(w => Holds(w.Key, w.Value));
+				if (take) { Enter(t.to); return; }
+			}
+		}
+
+		bool Holds(string parameter, object value)
+		{
+			object v;
+			if (!parameters.TryGetValue(parameter, out v)) v = value is bool ? (object)false : 0;
+			return Convert.ToDouble(v) == Convert.ToDouble(value);
+		}
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }

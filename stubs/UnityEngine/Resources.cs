@@ -29,8 +29,11 @@ namespace UnityEngine
 			string folder = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
 			string[] found = Directory.Exists(folder) ? Directory.GetFiles(folder, stem + ".*").Where(f => Path.GetFileNameWithoutExtension(f) == stem).ToArray() : new string[0];
 			string view = found.FirstOrDefault(f => f.EndsWith(".json"));
-			string text = found.FirstOrDefault(f => !f.EndsWith(".json")) ?? view;
-			if (type == typeof(TextAsset) && text != null)
+			string controller = found.FirstOrDefault(f => f.EndsWith(".controller"));
+			string text = found.FirstOrDefault(f => !f.EndsWith(".json") && !f.EndsWith(".controller")) ?? view;
+			if (controller != null && (type == typeof(Object) || type == typeof(RuntimeAnimatorController)))
+				o = ViewLoader.LoadController(controller);
+			else if (type == typeof(TextAsset) && text != null)
 				o = new TextAsset(File.ReadAllText(text)) { name = stem };
 			else if (view != null && (type == typeof(Object) || type == typeof(GameObject)))
 				o = ViewLoader.LoadPrefab(view);
@@ -134,7 +137,22 @@ namespace UnityEngine
 		public float length { get { return 0; } }
 		public WrapMode wrapMode { get; set; }
 	}
-	public class RuntimeAnimatorController : Object { }
+	/// <summary>An animator controller: its entry state and its transitions (art data; a .controller file, see README).
+	/// A placeholder has none.</summary>
+	public class RuntimeAnimatorController : Object
+	{
+		public string entry = "";
+		public readonly List<AnimatorTransition> transitions = new List<AnimatorTransition>();
+	}
+
+	/// <summary>A transition of a controller: from one of the states ("*": any) to another, when each parameter named holds
+	/// the value (an int or a bool); with no condition, when the state it leaves is over (one frame after it began).</summary>
+	public class AnimatorTransition
+	{
+		public List<string> from = new List<string>();
+		public string to;
+		public Dictionary<string, object> when;
+	}
 
 	public class Shader : Object
 	{

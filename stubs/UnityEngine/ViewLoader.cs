@@ -41,6 +41,31 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Reads a .controller file: {"entry": state, "transitions": [{"from": [states], "to": state, "when": {parameter: value}}]}.</summary>
+		public static RuntimeAnimatorController LoadController(string file)
+		{
+			using (JsonDocument doc = Parse(file))
+			{
+				JsonElement root = doc.RootElement, v;
+				var c = new RuntimeAnimatorController { name = Path.GetFileNameWithoutExtension(file), entry = Str(root, "entry") ?? "" };
+				foreach (JsonElement t in root.GetProperty("transitions").EnumerateArray())
+				{
+					var tr = new AnimatorTransition { to = Str(t, "to") };
+					JsonElement from = t.GetProperty("from");
+					if (from.ValueKind == JsonValueKind.String) tr.from.Add(from.GetString());
+					else foreach (JsonElement f in from.EnumerateArray()) tr.from.Add(f.GetString());
+					if (t.TryGetProperty("when", out v))
+					{
+						tr.when = new Dictionary<string, object>();
+						foreach (JsonProperty p in v.EnumerateObject())
+							tr.when[p.Name] = p.Value.ValueKind == JsonValueKind.Number ? (object)p.Value.GetInt32() : p.Value.GetBoolean();
+					}
+					c.transitions.Add(tr);
+				}
+				return c;
+			}
+		}
+
 		static JsonDocument Parse(string file)
 		{
 			return JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });

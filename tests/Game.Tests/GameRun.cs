@@ -55,6 +55,13 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
+		/// <summary>A finger dragged from one object to another (the Host's drag), and the frames it takes.</summary>
+		public void Drag(string from, string to)
+		{
+			Assert.StartsWith("dragged", Host.Program.Drag(from, to));
+			for (int i = 0; i < Host.Program.DragFrames + 3; i++) Engine.Step();
+		}
+
 		public void Type(string path, string text)
 		{
 			GameObject go = Find(path);

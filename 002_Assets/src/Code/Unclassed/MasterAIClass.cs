@@ -4,7 +4,7 @@ using System.Collections.Generic;
 //   MonsterAI[ai]         一回合最多放几个技能（0 不限）
 //   MonsterAIEvent[ai]    一条条事件：skill_event_type 1 每 event_param 回合，2 血量不高于最大血量的 event_param 千分比，其他 每回合；
 //                         event_rate 千分比的概率，event_times 一场最多几次（0 不限），event_param_adt 放的技能ID
-//   MonsterSkill[ai]      event_param_adt 不是技能时从这里按顺序轮着选
+//   MonsterSkill[怪物ID]  这只怪物的技能：event_param_adt 不是技能时从这里按顺序轮着选
 public class MasterAIClass {
 	// 每只怪物每条事件已经放过的次数
 	private static Dictionary<Pet, int[]> eventTimes = new Dictionary<Pet, int[]>();
@@ -35,7 +35,7 @@ public class MasterAIClass {
 			if (!isTriggered(monster, e) || AppRandom.rand >= int.Parse(e.event_rate)) {
 				continue;
 			}
-			string skillID = chooseSkill(aiID, e, times[i]);
+			string skillID = chooseSkill(monster.mAttribute.staticAttribute.pet_id, e, times[i]);
 			if (skillID == null) {
 				continue;
 			}
@@ -59,15 +59,15 @@ public class MasterAIClass {
 		}
 	}
 
-	private static string chooseSkill(string aiID, SystemStruct.MonsterAIEvent e, int times)
+	private static string chooseSkill(string monsterID, SystemStruct.MonsterAIEvent e, int times)
 	{
 		if (SystemConfig.SkillTable.ContainsKey(e.event_param_adt)) {
 			return e.event_param_adt;
 		}
-		if (!SystemConfig.MonsterSkill.ContainsKey(aiID)) {
+		if (!SystemConfig.MonsterSkill.ContainsKey(monsterID)) {
 			return null;
 		}
-		List<string> skills = (List<string>)SystemConfig.MonsterSkill[aiID];
+		List<string> skills = (List<string>)SystemConfig.MonsterSkill[monsterID];
 		if (skills.Count == 0) {
 			return null;
 		}

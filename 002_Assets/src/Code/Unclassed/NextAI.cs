@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // 自动移动的AI（怪物，和自动战斗时的我方宠物）：轮到哪一方就在哪一方里选一只宠物和它要去的格子
-// 返回 [这只宠物在本方队列里的下标, 目标格子]；选能攻击到最多敌人的位置，一样多时选离敌人近的
+// 返回 [这只宠物在本方队列里的下标, 目标格子]；选能攻击到最多敌人的位置（原地不动也算一个位置），一样多时选离敌人近的
 public class NextAI : ApplicationBase {
 
 	public List<int> ai()
@@ -15,7 +15,9 @@ public class NextAI : ApplicationBase {
 			if (pet.mAttribute.FlagBuffHold || pet.CanStayIndex == null) {
 				continue;
 			}
-			foreach (int gridNum in pet.CanStayIndex) {
+			List<int> grids = new List<int>(pet.CanStayIndex);
+			grids.Insert(0, pet.grid.gridNum);
+			foreach (int gridNum in grids) {
 				int score = evaluate(pet, gridNum);
 				if (score > bestScore) {
 					bestScore = score;

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 // 一场战斗的数据：我方队伍(PlayerConfig.FightList)、关卡的各个区域（屏）、每屏的怪物、事件、天气，
 // 竞技场、天地会和天地会录像的对手队伍(PlayerConfig.Player2FightList)；currentScreen是现在打到第几屏（从0开始）
-// 位置限制：区域的pet_pos_limit是按出手顺序的格子号，用","隔开；怪物的monster_pos_limit是一个格子号；""或"-1"为不限
+// 位置限制：区域的pet_pos_limit是按出手顺序的格子号，用","隔开；怪物的monster_pos_limit是一个格子号；""、"0"或"-1"为不限
+// （表里的0是“没有”，和掉落的item_id一样）
 public class Cloud
 {
 	public static Cloud instance;
@@ -188,7 +189,7 @@ public class Cloud
 	private int parseStation(string station)
 	{
 		int grid;
-		if (int.TryParse(station, out grid))
+		if (int.TryParse(station, out grid) && grid > 0)
 			return grid;
 		return -1;
 	}

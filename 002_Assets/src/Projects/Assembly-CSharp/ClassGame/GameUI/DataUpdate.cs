@@ -26,10 +26,15 @@ public class DataUpdate : MonoBehaviour
 		du.StartCoroutine("PveResult");
 	}
 
-	//hid 为进关卡时服务器给的这一场的编号
+	//hid 为进关卡时服务器给的这一场的编号；服务器按回合数和倒下的宠物数定星级
 	public IEnumerator ClearStage()
 	{
-		string postString = "userid=" + PlayerConfig.UserID + "&stageid=" + UIClass.CurrentStageID.ToString() + "&hid=" + UIClass.CurrentStageClearID + "&rlt=" + (isWin ? "1" : "0");
+		//星级条件要的：打了几个回合，我方倒下了几只
+		PetManagerState petManager = ApplicationBase.GetPetManager();
+		int round = petManager.RoundCount + 1;
+		int dead = PlayerConfig.FightList.Count - petManager.getPets().Count;
+		string postString = "userid=" + PlayerConfig.UserID + "&stageid=" + UIClass.CurrentStageID.ToString() + "&hid=" + UIClass.CurrentStageClearID + "&rlt=" + (isWin ? "1" : "0")
+			+ "&round=" + round + "&dead=" + dead;
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.ClientStageApi + "/clear", postString);
 		string requestString = string.Empty;
 		yield return StartCoroutine(WebAsync.CheckForMissingURL(httpString[0], (value) => { requestString = value; }, httpString[1]));

@@ -10,7 +10,7 @@ public class GameUIBalance
     {
         GameObject go = ResourceCenter.createUI("UIFightWin", (Transform)null);
         UIFightWin fightWin_script = go.GetComponent<UIFightWin>();
-        if ((GameController.instance as GameController).FightMode == EFightMode.PVP)
+        if ((GameController.instance as GameController).FightMode != EFightMode.PVP)
         {
             fightWin_script.nextStageID = UIClass.NextStageID;
         }

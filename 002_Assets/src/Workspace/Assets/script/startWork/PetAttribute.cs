@@ -27,7 +27,8 @@ public class PetAttribute {
 	public int SummonedStation = -1;
 
 	public int HP;
-	public int MaxHP;
+	// 血量上限：当int用（HP = MaxHP），血量被它除时得到小数（Converter里的血量比例HP/MaxHP）
+	public HPValue MaxHP;
 	public int ATK;
 	public int Defense;
 	public float CritProbability;
