@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	/// <summary>A stage's fight, as hero01 plays it from the world map: stage 1004 (the next one: two areas of slimes and
 	/// tree spirits, weaker than the team of 10004, 10002, 10003, who stand on grids 3, 7 and 11), 1005 (with weather) and
-	/// 1007 (three giants beside the team, to lose).</summary>
+	/// 1007 (three giants beside the team, to lose, as fighter01, whose next stage it is).</summary>
 	public class BattleTests
 	{
 
@@ -21,9 +21,9 @@ namespace Game.Tests
 
 		/// <summary>From the main screen: the map, the stage's panel, its start, through the loading into the fight, until
 		/// the team's first turn waits for a finger.</summary>
-		static void EnterStage(GameRun game, string stageId)
+		static void EnterStage(GameRun game, string stageId, string player = "hero01")
 		{
-			game.EnterMain();
+			game.EnterMain(player);
 			game.Click(Main + "ScrollView/fuben");
 			game.Wait(0.1f);
 			game.Click(Grid + stageId);
@@ -181,23 +181,15 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>hero01 with stages 1005 and 1006 cleared: 1007, the giants' stage, is open.</summary>
-		static void OpenStage1007(GameRun game)
-		{
-			GameServer.Account a = game.Server.State.FindByName("hero01");
-			a.Stages.Add(new GameServer.StageRecord { StageId = "1004", Star = 7 });
-			a.Stages.Add(new GameServer.StageRecord { StageId = "1005", Star = 7 });
-			a.Stages.Add(new GameServer.StageRecord { StageId = "1006", Star = 7 });
-		}
 
 		[Fact]
 		public void LosingShowsTheLoseScreenAndGoesBackToMain()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenStage1007(game);
-				EnterStage(game, "1007");
+				// fighter01: hero01's team, with 1007 next
+				GameServer.Account a = game.Server.State.FindByName("fighter01");
+				EnterStage(game, "1007", "fighter01");
 				Assert.Equal(new[] { 2, 6, 10 }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.grid.gridNum));
 				List<Pet> team = ApplicationBase.GetPetManager().getPets().ToList();
 				// the team attacks where it stands; each giant then strikes the pet beside it
@@ -207,7 +199,7 @@ namespace Game.Tests
 				Assert.All(team, p => Assert.True(p.mAttribute.HP <= 0));
 				Assert.Contains("/clientstage/clear", game.Server.Log);
 				Assert.Null(a.Stages.Find(st => st.StageId == "1007"));
-				Assert.Equal(new[] { 40 - 8, 52000 }, new[] { a.Energy, a.Coins });
+				Assert.Equal(new[] { 40 - 8, 10000 }, new[] { a.Energy, a.Coins });
 				game.Click(lose + "losePanel/btnContinue");
 				Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main" && MainSceneContoller.Instance != null, 20), "waited for Main");
 				Assert.Empty(Engine.Exceptions);
