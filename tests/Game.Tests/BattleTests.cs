@@ -11,7 +11,6 @@ namespace Game.Tests
 	/// 1007 (three giants beside the team, to lose, as fighter01, whose next stage it is).</summary>
 	public class BattleTests
 	{
-
 		const string Main = "UI Root/UIParent/MainScene/";
 		const string Map = Main + "CreateParent/WorldMapPanelTest(Clone)/";
 		const string Grid = Map + "GameObject/Scale/Grid/";
@@ -113,7 +112,7 @@ namespace Game.Tests
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
-	
+
 		/// <summary>The win of stage 1004 in three moves: 10004 beside the slime (10003 hits the tree spirit), 10004 beside the
 		/// tree spirit, then in the second area beside the new tree spirit.</summary>
 		static void WinStage1004(GameRun game)
@@ -124,7 +123,9 @@ namespace Game.Tests
 			game.Drag("pet10004_3", "grid14");
 			Assert.True(Engine.RunUntil(() => Cloud.instance.currentScreen == 1, 20), "waited for the second area");
 			WaitForTeamTurn(game);
+			// the second area's monster comes in; the team stays where it was (the area doesn't place it again)
 			Assert.Equal(new[] { "monster50003_2" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name));
+			Assert.Equal(new[] { 14, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => GridOf(game, p)));
 			game.Drag("pet10004_3", "grid6");
 		}
 
@@ -180,7 +181,6 @@ namespace Game.Tests
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
-
 
 		[Fact]
 		public void LosingShowsTheLoseScreenAndGoesBackToMain()
@@ -279,6 +279,7 @@ namespace Game.Tests
 				// the map lights two stars as it does for 1003: the outer two
 				Assert.Equal(new[] { "003_star_1", "003_star_2", "003_star_1" }, new[] { "Star1", "Star2", "Star3" }.Select(st => game.Find(Grid + "3/" + st).GetComponent<UISprite>().spriteName));
 				Assert.Equal("10", game.Text(Map + "lblStars"));
+				Assert.Empty(Engine.Exceptions);
 			}
 		}
 
@@ -291,6 +292,8 @@ namespace Game.Tests
 		[Fact]
 		public void DamageFollowsThePropertiesTheDefenceCritsAndDodges()
 		{
+			// crits and dodges are drawn against the fight's random, from the seed a fight's area starts with
+			AppRandom.resetSeed();
 			BattleValue bv = BattleValue.GetInstance();
 			var fire = Fighter(400, 50, 1, 0, 0, 0);
 			var water = Fighter(400, 50, 4, 0, 0, 0);
@@ -304,5 +307,5 @@ namespace Game.Tests
 			Assert.Equal(1, bv.GetNormalATK(Fighter(400, 600, 1, 0, 0, 0), new List<BattleValue.InputAtkValue> { water }).multply);
 			Assert.Equal(0, bv.GetNormalATK(Fighter(400, 50, 1, 0, 0, 1), new List<BattleValue.InputAtkValue> { water }).multply);
 		}
-}
+	}
 }
