@@ -24,6 +24,7 @@ namespace GameServer
 			BagRoutes.Add(s);       // clientbag/treasure, sell; clientuser/black, blackrefresh; clientshop/black: the bag and the black market
 			PetRoutes.Add(s);       // clientbag/upgrade, evolution, refit, decompose, compose, team; clientshop/unlock: the pets
 			LotteryRoutes.Add(s);   // clientlottery/info, drop: the lottery
+			BattleRoutes.Add(s);    // clientstage/clear: a stage fight's result
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

@@ -120,6 +120,8 @@ namespace GameServer
 		public readonly BlackMarket Black = new BlackMarket();
 		/// <summary>When each lottery's free draw was taken last (LotteryRoutes).</summary>
 		public readonly LotteryState Lottery = new LotteryState();
+		/// <summary>The fight records uploaded (BattleRoutes' recordsave): the form posted, a record a list.</summary>
+		public readonly List<Dictionary<string, string>> FightRecords = new List<Dictionary<string, string>>();
 	}
 
 	public class State
