@@ -18,11 +18,12 @@ namespace GameServer
 			StageRoutes.Add(s);     // clientstage/*: stages
 			WarshipRoutes.Add(s);   // clientstage/warship*, clientbag/usetool: the expedition
 			ShopRoutes.Add(s);      // clientshop/coin, energy; clientbag/buy; clientcharge/chargeback
-			PvpRoutes.Add(s);       // pvp/rank: the ladder's top lists
+			PvpRoutes.Add(s);       // pvp/rank, info, match, out: the ladder
 			NebulaRoutes.Add(s);    // clientstage/autofetch: the expedition map run again
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
 			BagRoutes.Add(s);       // clientbag/treasure, sell; clientuser/black, blackrefresh; clientshop/black: the bag and the black market
 			PetRoutes.Add(s);       // clientbag/upgrade, evolution, refit, decompose, compose, team; clientshop/unlock: the pets
+			PveRoutes.Add(s);       // pve/info, opponent, cdclear: the arena
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

@@ -118,6 +118,9 @@ namespace GameServer
 		public readonly WarshipState Warship = new WarshipState();
 		/// <summary>Today's black market goods and refreshes (BagRoutes).</summary>
 		public readonly BlackMarket Black = new BlackMarket();
+		/// <summary>The arena's record and the ladder's matching and fights (PveRoutes, PvpRoutes).</summary>
+		public readonly ArenaState Arena = new ArenaState();
+		public readonly LadderState Ladder = new LadderState();
 	}
 
 	public class State
@@ -186,6 +189,8 @@ namespace GameServer
 					}
 				}
 			}
+			PveRoutes.Load(this, server.Seed["arena"]);
+			PvpRoutes.Load(this, server.Seed["ladder"]);
 		}
 
 		/// <summary>Every account, by userid.</summary>
