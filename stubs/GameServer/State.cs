@@ -122,6 +122,9 @@ namespace GameServer
 		public readonly LotteryState Lottery = new LotteryState();
 		/// <summary>The fight records uploaded (BattleRoutes' recordsave): the form posted, a record a list.</summary>
 		public readonly List<Dictionary<string, string>> FightRecords = new List<Dictionary<string, string>>();
+		/// <summary>The arena's record and the ladder's matching and fights (PveRoutes, PvpRoutes).</summary>
+		public readonly ArenaState Arena = new ArenaState();
+		public readonly LadderState Ladder = new LadderState();
 	}
 
 	public class State
@@ -190,6 +193,8 @@ namespace GameServer
 					}
 				}
 			}
+			PveRoutes.Load(this, server.Seed["arena"]);
+			PvpRoutes.Load(this, server.Seed["ladder"]);
 		}
 
 		/// <summary>Every account, by userid.</summary>
