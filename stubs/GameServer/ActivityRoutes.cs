@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the activity API (BasicConfig.ClientActivityApi, "/clientactivity"). signinfo answers
-// the account's 7-day and monthly sign-in state and the seed's rewards (signing itself is not here yet); bonus gives the
-// new player's gift, the first-charge gift, the energy gift and the redeem codes, each once.
+// the account's 7-day and monthly sign-in state and the seed's rewards (signing itself: AwardRoutes); bonus gives the
+// new player's gift, the first-charge gift, the energy gift, the redeem codes, the online award and the invite awards, each once.
 using System;
 using System.Text.Json.Nodes;
 
@@ -47,6 +47,10 @@ namespace GameServer
 					return Routes.Text(s.State.Give(a, (JsonArray)s.Seed["first_charge_bonus"]));
 				case "21":
 					return EnergyGift(s, a);
+				case "13":
+					return AwardRoutes.OnlineAward(s, a);
+				case "3":
+					return AwardRoutes.InviteAward(s, r, a);
 				case "17":
 					JsonArray code = (JsonArray)s.Seed["bonus_codes"][r["bonus_code"].Trim()];
 					if (code == null)
@@ -99,6 +103,7 @@ namespace GameServer
 			{
 				return Routes.NoAccount();
 			}
+			s.State.Today(a);
 			JsonObject sign = (JsonObject)s.Seed["sign"];
 			JsonObject o = Routes.Ok();
 			o["signed"] = a.SevenSignedToday ? "1" : "0";

@@ -23,6 +23,7 @@ namespace GameServer
 			ActMapRoutes.Add(s);    // clientuser/activitymap: the activity maps (and their rules for clientstage/entry)
 			BagRoutes.Add(s);       // clientbag/treasure, sell; clientuser/black, blackrefresh; clientshop/black: the bag and the black market
 			PetRoutes.Add(s);       // clientbag/upgrade, evolution, refit, decompose, compose, team; clientshop/unlock: the pets
+			AwardRoutes.Add(s);     // clientactivity/sign, onlinetime; clientuser/task, invite, leadboard; clienttask/award; clientstage/record: sign-in, tasks, online award, replays, invites, rankings
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

@@ -36,6 +36,8 @@ namespace GameServer
 		public string Title;
 		public string Content;
 		public string Time;
+		/// <summary>The attachment [[item_id, amount]...] of a mail of type "2" (null: none); Flag "2" once taken.</summary>
+		public JsonArray Bonus;
 	}
 
 	public class StageRecord
@@ -118,6 +120,8 @@ namespace GameServer
 		public readonly WarshipState Warship = new WarshipState();
 		/// <summary>Today's black market goods and refreshes (BagRoutes).</summary>
 		public readonly BlackMarket Black = new BlackMarket();
+		/// <summary>The online awards, tasks and invites (AwardRoutes).</summary>
+		public readonly AwardState Awards = new AwardState();
 	}
 
 	public class State
@@ -280,6 +284,11 @@ namespace GameServer
 			return a.Key;
 		}
 
+		public string NewMailId()
+		{
+			return (nextMail++).ToString();
+		}
+
 		public string NewHid()
 		{
 			return (nextHid++).ToString();
@@ -389,12 +398,19 @@ namespace GameServer
 			return Math.Max(1, gap - (int)(now - a.EnergyTime).TotalSeconds);
 		}
 
-		/// <summary>Starts the account's day afresh when the date changed: nothing bought, no energy gift taken.</summary>
+		/// <summary>Starts the account's day afresh when the date changed: nothing bought, no energy gift taken, not signed in
+		/// yet (and in a new month, no day of the monthly sign-in).</summary>
 		public void Today(Account a)
 		{
 			DateTime today = Clock().Date;
 			if (a.Day != today)
 			{
+				if (a.Day.Year != today.Year || a.Day.Month != today.Month)
+				{
+					a.MonthDays = 0;
+				}
+				a.SevenSignedToday = false;
+				a.MonthSignedToday = false;
 				a.Day = today;
 				a.BuyCoinTimes = 0;
 				a.BuyEnergyTimes = 0;

@@ -25,7 +25,7 @@ namespace GameServer
 			s.Route("/clientuser/petrefit", r => With(s, r, a => Answer("list", RefitList(a))));
 			s.Route("/clientuser/stage", r => With(s, r, a => Stage(a)));
 			s.Route("/clientuser/tujian", r => With(s, r, a => Answer("list", Routes.Strings(a.Tujian))));
-			s.Route("/clientuser/mail", r => With(s, r, a => Mail(r, a)));
+			s.Route("/clientuser/mail", r => With(s, r, a => Mail(s, r, a)));
 			s.Route("/clientuser/worldnews", r => With(s, r, a => WorldNews(s, r, a)));
 		}
 
@@ -87,7 +87,7 @@ namespace GameServer
 				nextEnergy.ToString(),             // 12 energy_update_time: seconds to the next point
 				a.Sex,                             // 13 sex
 				unread.ToString(),                 // 14 new mails (> 0: NewMsg)
-				"0",                               // 15 new bonus (> 0: NewBonus)
+				AwardRoutes.HasTaskBonus(s, a) ? "1" : "0", // 15 a task's reward to take (> 0: NewBonus)
 				a.SevenSignedToday ? "1" : "0",    // 16 signed today (> 0: Sign false)
 				a.UnlockTimes.ToString(),          // 17 Unlock_times
 				a.DiamondDebris.ToString(),        // 18 user_diamond_debris
@@ -208,7 +208,7 @@ namespace GameServer
 			{
 				o["first_charge_bonus"] = s.Seed["first_charge_bonus"];
 			}
-			o["online_time_bonus"] = s.Seed["online_time_bonus"];
+			o["online_time_bonus"] = AwardRoutes.OnlineMinutes(s, a);
 			if (a.EnergyGifts.Count > 0)
 			{
 				o["energy_get"] = Routes.Strings(a.EnergyGifts);
@@ -323,10 +323,14 @@ namespace GameServer
 
 		// userid -> list [msg_id, flag, is_done, msg_type, sender, title, content, create_time] (LoginController.DownPlayerMailList,
 		// LoadData.LoadMailList); userid, act=list -> list [msg_id, flag, msg_type, sender, title, content, create_time] and
-		// bonus [msg_id, item_id, amount] (UIMailPanel.LoadMail, LoadData.LoadMail); the other acts (view, bonus, del) are not here yet
-		static string Mail(Request r, Account a)
+		// bonus [msg_id, item_id, amount] (UIMailPanel.LoadMail, LoadData.LoadMail); the other acts (view, bonus, del): AwardRoutes.MailAct
+		static string Mail(Server s, Request r, Account a)
 		{
 			string act = r["act"];
+			if (act == "view" || act == "bonus" || act == "del")
+			{
+				return AwardRoutes.MailAct(s, r, a);
+			}
 			if (act.Length > 0 && act != "list")
 			{
 				return Routes.Fail(1, "暂不支持该操作");
@@ -342,7 +346,7 @@ namespace GameServer
 			o["list"] = list;
 			if (act.Length > 0)
 			{
-				o["bonus"] = new JsonArray();
+				o["bonus"] = AwardRoutes.MailBonus(a);
 			}
 			return Routes.Text(o);
 		}
