@@ -168,7 +168,8 @@ namespace Game.Tests
 				game.EnterMain();
 				game.Click(Main + "TopButtons/btnSevenSign");
 				game.WaitFor(Seven + "Day7/Btn");
-				Assert.Equal(7, Enumerable.Range(1, 7).Count(i => game.Find(Seven + "Day" + i + "/IsQian") != null) + 1);
+				// six days marked signed, the seventh's button open
+				Assert.Equal(6, Enumerable.Range(1, 7).Count(i => game.Find(Seven + "Day" + i + "/IsQian") != null));
 				game.Click(Seven + "Day7/Btn");
 				Assert.True(Engine.RunUntil(() => PlayerConfig.SevenDays == 8, 10));
 				Assert.Equal(new[] { 8, 430 }, new[] { a.SevenDays, a.Diamond });
