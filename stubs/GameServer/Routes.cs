@@ -26,6 +26,7 @@ namespace GameServer
 			LotteryRoutes.Add(s);   // clientlottery/info, drop: the lottery
 			BattleRoutes.Add(s);    // clientstage/clear: a stage fight's result
 			PveRoutes.Add(s);       // pve/info, opponent, cdclear: the arena
+			AwardRoutes.Add(s);     // clientactivity/sign, onlinetime; clientuser/task, invite, leadboard; clienttask/award; clientstage/record: sign-in, tasks, online award, replays, invites, rankings
 		}
 
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };

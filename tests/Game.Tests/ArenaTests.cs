@@ -250,8 +250,8 @@ namespace Game.Tests
 				game.Wait(0.5f);
 				Func<string[]> names = () => game.Find(top + "List").GetComponentsInChildren<TopShowItem>().Select(i => i.lblUserName.text + ":" + i.lblValue.text).ToArray();
 				Assert.Equal(new[] { "天梯胜场榜", "8" }, new[] { game.Text(top + "lblChangeTitle"), game.Text(top + "PlayerMassage/lblChange") });
-				Assert.Equal(new[] { "风之子:29", "雪莉:11", "铁拳:9", "阿杰:8", "小鱼:2" }, names());
-				Assert.Equal("009_shuzi_14", game.Find(top + "PlayerMassage/MingCi").GetComponent<UISprite>().spriteName);
+				Assert.Equal(new[] { "风之子:29", "林小夏:21", "雪莉:11", "铁拳:9", "阿杰:8", "小鱼:2" }, names());
+				Assert.Equal("009_shuzi_15", game.Find(top + "PlayerMassage/MingCi").GetComponent<UISprite>().spriteName);
 				game.Click(top + "Tabs/Scores");
 				game.Wait(0.5f);
 				TopShowItem first = game.Find(top + "List").GetComponentsInChildren<TopShowItem>()[0];
