@@ -139,6 +139,52 @@ namespace UnityEngine
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
+
+		static HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		/// <summary>The physics step's trigger messages (the engine stand-in calls it each frame after FixedUpdate): two enabled
+		/// box colliders of active objects, at least one of them a trigger and at least one with a Rigidbody on its object or a
+		/// parent, touch when their world bounds (the boxes' corners, axis-aligned) overlap; each object of a pair that begins to
+		/// touch is sent OnTriggerEnter(the other collider), and OnTriggerExit when they part. There is no other physics.</summary>
+		internal static void Step()
+		{
+			if (contacts.Count == 0 && !Object.FindObjectsOfType<Rigidbody>().Any()) return;
+			List<BoxCollider> boxes = Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled).ToList();
+			var bounds = boxes.ToDictionary(b => b, WorldBounds);
+			var now = new HashSet<KeyValuePair<Collider, Collider>>();
+			foreach (BoxCollider a in boxes.Where(b => b.GetComponentInParent<Rigidbody>() != null))
+				foreach (BoxCollider b in boxes)
+				{
+					if (a == b || (!a.isTrigger && !b.isTrigger) || !bounds[a].Intersects(bounds[b])) continue;
+					now.Add(a.GetInstanceID() < b.GetInstanceID() ? new KeyValuePair<Collider, Collider>(a, b) : new KeyValuePair<Collider, Collider>(b, a));
+				}
+			var began = now.Where(c => !contacts.Contains(c)).ToList();
+			var ended = contacts.Where(c => !now.Contains(c)).ToList();
+			contacts = now;
+			foreach (var c in ended) Touch(c, "OnTriggerExit");
+			foreach (var c in began) Touch(c, "OnTriggerEnter");
+		}
+
+		internal static void Reset() { contacts.Clear(); }
+
+		static void Touch(KeyValuePair<Collider, Collider> c, string message)
+		{
+			if (!c.Key.destroyed && !c.Value.destroyed) Engine.SendMessage(c.Key.gameObject, message, c.Value);
+			if (!c.Key.destroyed && !c.Value.destroyed) Engine.SendMessage(c.Value.gameObject, message, c.Key);
+		}
+
+		static Bounds WorldBounds(BoxCollider box)
+		{
+			Vector3 min = Vector3.one * float.PositiveInfinity, max = Vector3.one * float.NegativeInfinity;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = box.center + Vector3.Scale(box.size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+				Vector3 p = box.transform.TransformPoint(corner);
+				min = Vector3.Min(min, p); max = Vector3.Max(max, p);
+			}
+			Bounds b = new Bounds(); b.SetMinMax(min, max);
+			return b;
+		}
 	}
 
 	public class Collider : Component

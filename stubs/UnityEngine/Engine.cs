@@ -58,6 +58,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 			Application.loadedLevelName = "";
 			Input.Reset();
+			Physics.Reset();
 		}
 
 		/// <summary>Loads a scene now (as Application.LoadLevel does at the end of a frame).</summary>
@@ -77,6 +78,7 @@ namespace UnityEngine
 				if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start");
 			}
 			CallAll("FixedUpdate");
+			Physics.Step();
 			CallAll("Update");
 			RunInvokes();
 			RunCoroutines();

@@ -283,6 +283,12 @@ namespace UnityEngine
 			Vector3 a = min, b = max;
 			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
 		}
+		public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
+		public bool Intersects(Bounds o)
+		{
+			Vector3 a = min, b = max, c = o.min, d = o.max;
+			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+		}
 	}
 
 	public static class Mathf

@@ -14,6 +14,8 @@ public class ProcedureAttackPhase : FightProcedure
 	{
 		step = NEXT_BEATTACKER;
 		preparing = false;
+		// 移动完了：雾跟着我方宠物站的地方散开
+		GameController.instance.gameManager.weatherController.updateWeather();
 		manager.transitToAttackPhase();
 	}
 

@@ -1,4 +1,4 @@
-// 每一屏战斗的开始：提示关卡（第一屏、boss屏、第几屏），然后双方依次入场，入场完从第一个回合开始
+// 每一屏战斗的开始：提示关卡（第一屏、boss屏、第几屏），然后双方依次入场，入场完提示天气，从第一个回合开始
 public class ProcedureNewFight : FightProcedure
 {
 	private PetManagerState petManager;
@@ -23,6 +23,8 @@ public class ProcedureNewFight : FightProcedure
 	{
 		if (!hintFinish || !manager.isAdmissionFinish())
 			return;
+		// 第一次入场完了提示天气（雾、闪电），一场只提示一次
+		GameController.instance.gameManager.weatherController.weatherAppearHint();
 		manager.moveToNextProcedure(ProcedureDefines.PROCEDURE_roundStart);
 	}
 }

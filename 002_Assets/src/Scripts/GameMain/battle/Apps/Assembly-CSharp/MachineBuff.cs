@@ -1,15 +1,25 @@
 using System.Collections.Generic;
 
-// 宠物身上的一个状态：剩下的回合、触发的效果、对宠物的影响（记在这只宠物的 BuffInformation 里）
-//   stateResult（state_effect）          BuffController.StateEffect：0到4生效时 BuffInformation.buffEffect[stateResult] 加一，
-//                                        消失时减一；隐身记在 BuffInformation.stateInvisible 上
-//   duration（state_duration）            剩下的回合，在宠物自己的回合开始时减一，减到0消失；-1 一直在；0 效果触发一次就消失
-//   cycle（time_gap）                     触发几次出一次效果（0、1 每次都出）
-//   iEvent_trigger（event_trigger）       效果触发的时机，EStateTriggerType 的数值；iEvent_trigger_param 最少的连击数
-//   iEvenBuffKind（effect_result）        效果：1 固定血量 2 最大血量的千分比 3 再得一个状态 4 放一个技能 5 属性加成；
-//                                        iEvenBuffKindValue（result_param）是数值（正数回血，负数扣血）或ID
-//   iDisappear（disappear_type）          不为0时，这个时机（EStateTriggerType 的数值）一到状态就消失
-//   actOnAttribute（effect_target）       对哪些属性的宠物有用（1火 2木 4水 8超，可以相加），0 全部
+// 宠物身上的一个状态：剩下的回合、触发的效果、对宠物的影响（记在这只宠物的 BuffInformation 里）。状态表的一行
+// （InitSystemData.JsonDataParseState 的24列）由 BuffFunction.convert2Buff 转成 StructBuff；各列的意思按读它们的代码定下：
+//   stateResult（state_effect）       BuffController.StateEffect：0 没有；1到4生效时 BuffInformation.buffEffect[stateResult]
+//                                     加一、消失时减一（4 免疫：BuffState 不再加负面状态，清掉身上的）；5 隐身记在 stateInvisible 上
+//   StateType（state_type）            1 正面 2 负面（免疫挡住的是负面的）
+//   iGroup、iLevel（state_group、state_priority）  同组里优先级不低的新状态顶掉旧的（BuffState.canReplace），0 不分组
+//   duration（state_duration）         剩下的回合，在宠物自己一方的回合开始时减一，减到0消失；-1 一直在；0 效果触发一次就消失；
+//                                      在对方的回合里加上的多一回合（StaticClass.AddBuff）
+//   cycle（time_gap）                  触发几次出一次效果（0、1 每次都出）
+//   iEvent_trigger（event_trigger）    效果触发的时机，EStateTriggerType 的数值（0 自己一方的回合开始 1 移动 2 攻击 3 被攻击
+//                                      4 死亡）；iEvent_trigger_param 最少的连击数
+//   iEvenBuffKind（effect_result）     效果（BaseBuff）：0 没有；1 固定血量 2 最大血量的千分比 3 再得一个状态 4 放一个技能
+//                                      （NumericalAnalysis.canBuffTriggerSkill）5 属性加成；iEvenBuffKindValue（result_param）
+//                                      是血量（正数回血，负数扣血）或状态、技能的ID
+//   iDisappear（disappear_type）       不为0时，这个时机（EStateTriggerType 的数值）一到状态就消失
+//   actOnAttribute（effect_target）    对哪些主属性的宠物有用（1火 2木 4水 8超，可以相加），0 全部；队长技能只加给主属性在里面
+//                                      的宠物（PetManager.addLeaderSkill，0 谁都不加）
+//   stateMoveDirection、stateSpeedMoveDirection（no_harm_property、not_harm_rate）  在身上时换成的移动方向（AbstractPet，-1 不能动）
+//   iMoveMode（change_move_type）      不为0时重看会不会飞；additionalPropertyId（additional_property_id）在身上时的属性加成
+// 队长技能是一直在的光环：state_effect 0、effect_result 0、state_duration -1，加成在 additional_property_id
 public class MachineBuff {
 	public int duration;
 	public int cycle;
