@@ -226,6 +226,7 @@ namespace Game.Tests
 				game.Drag("pet10002_7", "grid10");
 				WaitForTeamTurn(game);
 				Assert.Empty(Events(10));
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bomb>());
 				Assert.Equal(new[] { 2057, 1526 - 305, 1174 - 234 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => Pet(game, p).mAttribute.HP));
 				// the heart (event 1) gives back 100
 				game.Drag("pet10003_11", "grid6");

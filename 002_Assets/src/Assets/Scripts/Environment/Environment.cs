@@ -8,4 +8,10 @@ public class Environment : GameBase {
 	{
 		sim.setVisiable(transform, false);
 	}
+
+	// 释放这个环境的物体（事件离开格子后一帧：AbstractSpecialEvent.release 用 Invoke 调）
+	protected void memoryRelease()
+	{
+		MemoryManager.release(gameObject);
+	}
 }
