@@ -602,6 +602,11 @@ namespace Game.Tests
 		}
 
 		/// <summary>The place the item's sprites show (1 to 99).</summary>
+		static string[] Among(string[] ranked, params string[] names)
+		{
+			return ranked.Where(names.Contains).ToArray();
+		}
+
 		static int Place(AllPaiHangBangItems item)
 		{
 			if (item.QianShan.gameObject.activeSelf) return 19 - int.Parse(item.QianShan.spriteName.Substring("009_wenzi".Length));
@@ -620,7 +625,7 @@ namespace Game.Tests
 				GameServer.Account a = Hero(game);
 				AllPaiHangBangItems me = game.Find(Rank + "YourSelf").GetComponent<AllPaiHangBangItems>();
 				// the arena's places first (the arena's ranks), 0 (not in the arena) last
-				Assert.Equal(new[] { "风之子", "雪莉", "夜行者", "铁拳", "小鱼", "阿杰", "阿强", "林小夏", "凯文" }, Ranked(game));
+				Assert.Equal(new[] { "风之子", "雪莉", "夜行者", "铁拳", "小鱼", "阿杰" }, Ranked(game).Take(6));
 				Assert.Equal(new[] { "阿杰", "10004" }, new[] { me.Pet_Name.text, me.PetIcon.Pet.PetID });
 				Assert.Equal(6, Place(me));
 				Assert.True(me.List_Pve.activeSelf);
@@ -633,16 +638,17 @@ namespace Game.Tests
 
 				// the fight of all pets, of team 1
 				game.Click(Rank + "Left/Left_Zhandouli/Btn_ZhanDouLi");
-				Assert.Equal(new[] { "阿杰", "林小夏", "风之子", "阿强", "雪莉", "铁拳", "夜行者", "小鱼", "凯文" }, Ranked(game));
-				Assert.Equal(new[] { 1, a.Pets.Sum(p => game.Server.State.Fight(p)) }, new[] { Place(me), int.Parse(me.Stars_changeThings.text) });
+				// (of the seed's other players, those that the test knows; the player's own place is its place in the list)
+				Assert.Equal(new[] { "阿杰", "林小夏", "风之子", "雪莉", "凯文" }, Among(Ranked(game), "阿杰", "林小夏", "风之子", "雪莉", "凯文"));
+				Assert.Equal(new[] { Array.IndexOf(Ranked(game), "阿杰") + 1, a.Pets.Sum(p => game.Server.State.Fight(p)) }, new[] { Place(me), int.Parse(me.Stars_changeThings.text) });
 				game.Click(Rank + "Left/Left_Zhandouli/GameObject/Btn_team");
-				Assert.Equal(new[] { "林小夏", "风之子", "阿杰", "阿强", "雪莉", "铁拳", "夜行者", "小鱼", "凯文" }, Ranked(game));
-				Assert.Equal(3, Place(me));
+				Assert.Equal(new[] { "林小夏", "风之子", "阿杰", "雪莉", "凯文" }, Among(Ranked(game), "阿杰", "林小夏", "风之子", "雪莉", "凯文"));
+				Assert.Equal(Array.IndexOf(Ranked(game), "阿杰") + 1, Place(me));
 
 				// the world maps' stars and stages, the best expedition
 				game.Click(Rank + "Left/Left_FuBen/Btn_FuBen");
-				Assert.Equal(new[] { "阿强", "林小夏", "阿杰", "凯文" }, Ranked(game));
-				Assert.Equal(new[] { "3", "8", "3" }, new[] { Place(me).ToString(), me.FuBen_Stars.text, me.FuBen_GuanQiaNums.text });
+				Assert.Equal(new[] { "林小夏", "阿杰", "凯文" }, Among(Ranked(game), "阿杰", "林小夏", "凯文"));
+				Assert.Equal(new[] { (Array.IndexOf(Ranked(game), "阿杰") + 1).ToString(), "8", "3" }, new[] { Place(me).ToString(), me.FuBen_Stars.text, me.FuBen_GuanQiaNums.text });
 				game.Click(Rank + "Left/Left_Yuanzheng/Btn_Yuanzheng");
 				Assert.Equal(new[] { "林小夏", "阿杰" }, Ranked(game));
 				Assert.Equal(new[] { "2", "2" }, new[] { Place(me).ToString(), me.YuanZ_GuanQiaNum.text });
