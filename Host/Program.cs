@@ -40,7 +40,7 @@ namespace Host
 			Engine.LoadScene("Login");
 			if (Application.loadedLevelName != "Login")
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
-			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | drag FROM TO | wait SECONDS | quit");
+			output.WriteLine("Commands: tree | click PATH | dclick PATH | type PATH TEXT | drag FROM TO | wait SECONDS | quit");
 			output.Flush();
 			Frame(realTime);
 			while (!Engine.QuitRequested)
@@ -76,11 +76,12 @@ namespace Host
 					foreach (GameObject root in Engine.Roots()) Tree(root.transform, 0, output);
 					break;
 				case "click":
+				case "dclick":
 				case "type":
 					GameObject go = parts.Length < 2 ? null : Find(parts[1]);
 					if (go == null) { output.WriteLine("No active object at " + (parts.Length < 2 ? "(no path)" : parts[1])); break; }
-					bool done = parts[0] == "click" ? UICamera.Click(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
-					output.WriteLine(done ? (parts[0] == "click" ? "clicked " : "typed into ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
+					bool done = parts[0] == "click" ? UICamera.Click(go) : parts[0] == "dclick" ? UICamera.DoubleClick(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
+					output.WriteLine(done ? (parts[0] == "type" ? "typed into " : parts[0] + "ed ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
 					break;
 				case "drag":
 					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));

@@ -83,6 +83,7 @@ namespace GameServer
 					}
 				}
 			}
+			Summons.AddSummoned(s, monsters);
 			a.EntryStage = stageId;
 			a.EntryHid = s.State.NewHid();
 			JsonObject o = Routes.Ok();

@@ -1,17 +1,22 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 技能数值：按技能表的一行（SystemStruct.SkillProperty）算出技能的范围和对每个角色的效果
-//   effect_target    作用对象：1 我方，其他 敌方；召唤技能作用在场地上
-//   effect_area      范围（以放技能的宠物站的格子为中心）：1 自身，2 十字，3 方形，其他 全屏
+// 技能数值：按技能表的一行（SystemStruct.SkillProperty，InitSystemData.JsonDataParseSkill的列）算出技能的范围和对每个角色的效果
+//   froze_time       冷却回合数（PetStaticAttribute.skill_cd；宠物面板显示成几回合）
+//   effect_target    作用对象：1 我方，其他（2）敌方；召唤技能作用在场地上
+//   effect_area      范围（以放技能的宠物站的格子为中心）：0 自身，1 十字，2 方形，其他（3）全屏
 //   effect_distance  十字、方形的格数（0：十字到边，方形1格）
 //   effect_limit     最多几个目标（0 不限），血最少的先选；召唤时是召唤的个数（0 为1个），离自己近的空格子先选
-//   skill_effect     1 召唤宠物，2 召唤守护，3 召唤天气，4 召唤事件；effect_param_1 是召唤物的ID
+//   skill_effect     0、1 普通技能（伤害、回血、加状态），2 召唤宠物，3 召唤守护，4 召唤天气，5 召唤事件；effect_param_1 是召唤物的ID
+//                    （召唤宠物：怪物放的是怪物表的ID，我方宠物放的是宠物表的ID；天气表、事件表的ID）
 //   harm_factor_a/b/c  按放技能的宠物等级的数值：a*等级*等级 + b*等级 + c
-//   harm_param       再加上放技能的宠物攻击力的千分比
+//   harm_param       再加上放技能的宠物攻击力的百分比
 //   harm_property    伤害的属性（0 用放技能的宠物的主属性），和目标的主属性相克（见 BattleValue.AttributeMul）
 //   change_other_cur_hp / change_other_max_hp  再加上目标当前血量、最大血量的千分比
 //   state_ids, state_hit_rate  给目标加的状态，每个按千分比命中
+//   skill_fx         特效：名字里有 skill/Skill 的是大招特写（Pet.closeup 按这个名字生成特写 prefab），其他的是格子上的特效（SkillPE）
+//   skill_type       放技能的动作：0 按范围（对自己 buff，其他 skill），1-5 专门的技能动作（AC.transitToSkillAnimation）
+//   skill_character_hint  放技能时屏幕左边的提示（"0" 或空不提示）
 // 对敌方是扣血，对我方是回血
 public class SkillValue {
 	private const int gridCount = 16;
@@ -52,7 +57,7 @@ public class SkillValue {
 		}
 
 		float value = Adapter.GetBasisValue(skiller.mAttribute.Level, float.Parse(skill.harm_factor_a), float.Parse(skill.harm_factor_b), float.Parse(skill.harm_factor_c));
-		value += skiller.mAttribute.ATK * float.Parse(skill.harm_param) * 0.001f;
+		value += skiller.mAttribute.ATK * float.Parse(skill.harm_param) * 0.01f;
 		if (effect == ESkillTarget.Enemy) {
 			int harmProperty = int.Parse(skill.harm_property);
 			if (harmProperty == 0) {
@@ -91,13 +96,13 @@ public class SkillValue {
 	private SkillResult result(string skillEffect)
 	{
 		switch (skillEffect) {
-		case "1":
-			return SkillResult.SummonPet;
 		case "2":
-			return SkillResult.SummonGuardian;
+			return SkillResult.SummonPet;
 		case "3":
-			return SkillResult.SummonWeather;
+			return SkillResult.SummonGuardian;
 		case "4":
+			return SkillResult.SummonWeather;
+		case "5":
 			return SkillResult.SummonEvent;
 		default:
 			return SkillResult.None;
@@ -128,11 +133,11 @@ public class SkillValue {
 		int dColumn = Mathf.Abs(index % gridColumns - center % gridColumns);
 		int dRow = Mathf.Abs(index / gridColumns - center / gridColumns);
 		switch (areaType) {
-		case 1:
+		case 0:
 			return index == center;
-		case 2:
+		case 1:
 			return (dRow == 0 || dColumn == 0) && (distance <= 0 || dRow + dColumn <= distance);
-		case 3:
+		case 2:
 			return Mathf.Max(dRow, dColumn) <= (distance <= 0 ? 1 : distance);
 		default:
 			return true;
