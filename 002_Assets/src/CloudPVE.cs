@@ -1,7 +1,7 @@
 using System.Collections;
 using Boomlagoon.JSON;
 
-// 天地会（PVE）的战斗：向服务器要这场战斗（编号和对手的队伍），带上自己选的天地会队伍进入战斗
+// 天地会（PVE）的战斗：向服务器要这场战斗（编号、对手的队伍和玩家数据），带上自己选的天地会队伍进入战斗
 public class CloudPVE : Cloud
 {
 	private string userID;
@@ -28,6 +28,8 @@ public class CloudPVE : Cloud
 			yield break;
 
 		PVE.pveID = int.Parse(json["pveid"].Str);
+		// 当天免费次数用完后挑战要花钻石
+		LoadData.LoadBasic(json["basic"].Array);
 		LoadData.InitFightTeamPropertyList(PVE.teamID);
 		LoadData.LoadPlayer2Info(json["pet_team"].Array, json["refit_part"].Obj);
 		Cloud.instance = this;

@@ -313,18 +313,15 @@ namespace GameServer
 		}
 
 		// userid, stageid -> list [record_id, type (1 first clear, 2 lowest team fight, 3 fewest rounds), value (the fight or
-		// the rounds), nickname, level, sex, time] (LUXiangControlls.VideoListcon): the seed's stage_records of the stage,
-		// with their players as they are now
+		// the rounds), nickname, level, sex, time] (LUXiangControlls.VideoListcon): the stage's records (the seed's
+		// stage_records, or those uploaded since: FightModeRoutes.StageRecords), with their players as they are now
 		static string Records(Server s, Request r)
 		{
 			JsonArray list = new JsonArray();
-			foreach (JsonNode rec in (JsonArray)s.Seed["stage_records"])
+			foreach (object[] rec in FightModeRoutes.StageRecords(s, r["stageid"]))
 			{
-				Account p = s.State.FindByName((string)rec[4]);
-				if ((string)rec[1] == r["stageid"] && p != null)
-				{
-					list.Add(Routes.Strings(new string[] { (string)rec[0], (string)rec[2], (string)rec[3], p.Nickname, p.Level.ToString(), p.Sex, (string)rec[5] }));
-				}
+				Account p = (Account)rec[3];
+				list.Add(Routes.Strings(new string[] { (string)rec[0], (string)rec[1], (string)rec[2], p.Nickname, p.Level.ToString(), p.Sex, (string)rec[4] }));
 			}
 			JsonObject o = Routes.Ok();
 			o["list"] = list;

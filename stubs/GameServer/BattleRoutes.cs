@@ -25,6 +25,7 @@ namespace GameServer
 				return Routes.NoAccount();
 			}
 			a.FightRecords.Add(new Dictionary<string, string>(r.Form));
+			FightModeRoutes.KeepStageRecord(s, a, r);
 			return Routes.Text(Routes.Ok());
 		}
 

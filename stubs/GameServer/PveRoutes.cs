@@ -84,7 +84,7 @@ namespace GameServer
 		}
 
 		/// <summary>Runs a route for the account of the posted userid, from the arena's level, its record set for now.</summary>
-		static string With(Server s, Request r, Func<Account, string> route)
+		internal static string With(Server s, Request r, Func<Account, string> route)
 		{
 			Account a = s.State.FindById(r["userid"]);
 			if (a == null)
@@ -179,7 +179,7 @@ namespace GameServer
 			return list;
 		}
 
-		static int CdLeft(Server s, Account a)
+		internal static int CdLeft(Server s, Account a)
 		{
 			return Math.Max(0, (int)Math.Ceiling((a.Arena.CdEnd - s.State.Clock()).TotalSeconds));
 		}
@@ -207,7 +207,7 @@ namespace GameServer
 				List<OwnedPet> team = Defence(f.Opponent);
 				history.Add(Routes.Strings(new string[] { f.Id, f.Opponent.Nickname, f.Opponent.Level.ToString(), team.Count == 0 ? "0" : team[0].PetId,
 					team.Count == 0 ? "1" : team[0].Level.ToString(), f.Win ? "1" : "0", f.Change.ToString(),
-					Math.Max(0, (int)(s.State.Clock() - f.Time).TotalSeconds).ToString(), "0" }));
+					Math.Max(0, (int)(s.State.Clock() - f.Time).TotalSeconds).ToString(), FightModeRoutes.HasVideo(s, f.Id) ? "1" : "0" }));
 			}
 			o["history"] = history;
 			o["bonus"] = s.Seed["arena"]["bonus"].DeepClone();

@@ -26,6 +26,7 @@ namespace GameServer
 			LotteryRoutes.Add(s);   // clientlottery/info, drop: the lottery
 			BattleRoutes.Add(s);    // clientstage/clear: a stage fight's result
 			PveRoutes.Add(s);       // pve/info, opponent, cdclear: the arena
+			FightModeRoutes.Add(s); // pvp/round, move, result, escape; pve/fight, result, recordsave, recordplay; clientstage/recordplay; worldboss/info, attack: the fights of the ladder, the arena, the replays and the world boss
 			AwardRoutes.Add(s);     // clientactivity/sign, onlinetime; clientuser/task, invite, leadboard; clienttask/award; clientstage/record: sign-in, tasks, online award, replays, invites, rankings
 		}
 

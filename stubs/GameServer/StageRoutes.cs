@@ -31,7 +31,8 @@ namespace GameServer
 
 		// userid, stageid (, shipid: an expedition stage) -> area_list [area_pos, is_boss_area, is_init, special_events,
 		// res, pet_pos_limit, special_event_pos_limit], monster [21 columns of SystemStruct.Monster], area_monster (per
-		// area: [monster_id, item_id, item_amount, monster_pos_limit]), weather [weather ids], hid (LoadData.LoadStageEntry).
+		// area: [monster_id, item_id, item_amount, monster_pos_limit]), weather [weather ids], hid, record (the stage's
+		// records: FightModeRoutes.EntryRecords) (LoadData.LoadStageEntry).
 		// stageid 0 (the client's UIClass.CurrentStageID before any stage is set) is the first newbie stage, 1001. Past the
 		// newbie guide (which picks its own stages) a stage of the world maps opens once its pre_stage is cleared.
 		static string Entry(Server s, Request r)
@@ -91,6 +92,7 @@ namespace GameServer
 			o["area_monster"] = entry["area_monster"].DeepClone();
 			o["weather"] = entry["weather"].DeepClone();
 			o["hid"] = a.EntryHid;
+			o["record"] = FightModeRoutes.EntryRecords(s, stageId);
 			return Routes.Text(o);
 		}
 

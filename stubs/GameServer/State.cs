@@ -141,6 +141,8 @@ namespace GameServer
 		public readonly Random Random = new Random();
 		/// <summary>The server's local time (a test may set it): the day of the daily counters, the hours of the energy gifts.</summary>
 		public Func<DateTime> Clock = () => DateTime.Now;
+		/// <summary>The fights of the ladder, the arena and the world boss (FightModeRoutes).</summary>
+		public readonly FightModes Modes = new FightModes();
 		/// <summary>The world news: the seed's, then what happens on the server.</summary>
 		public readonly List<string> WorldNews = new List<string>();
 		int nextUser = 100001;

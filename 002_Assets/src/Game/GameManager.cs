@@ -180,10 +180,10 @@ public class GameManager : ApplicationBase {
 	}
 
 	public void release() {
-		petManager.release();
-		petManager                     =  null;
 		weatherController.release();
 		eventController.release();
+		petManager.release();
+		petManager                     =  null;
 		gridManager.release();
 		weatherController              =  null;
 		eventController                =  null;

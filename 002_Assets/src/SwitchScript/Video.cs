@@ -15,6 +15,9 @@ public class Video
 
 	private int playIndex;
 
+	// 这次等移动时已经给了移动的操作
+	private bool moveGiven;
+
 	// 记不记下操作：buff触发的技能回放时会自己再触发一次，放它们时不记
 	public bool isNoting = true;
 
@@ -68,6 +71,7 @@ public class Video
 	public void startPlay()
 	{
 		playIndex = 0;
+		moveGiven = false;
 	}
 
 	public void noteCommand(int side, string act, int from, int to)
@@ -81,11 +85,14 @@ public class Video
 	{
 		if (playIndex >= commands.Count)
 			return;
-		if (ApplicationBase.GetPetManager().PROCEDURE != ProcedureDefines.PROCEDURE_skillPhase)
+		if (ApplicationBase.GetPetManager().PROCEDURE != ProcedureDefines.PROCEDURE_skillPhase
+			|| !ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction)
+		{
+			moveGiven = false;
 			return;
-		if (!ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction)
-			return;
-		if (!ApplicationBase.GetPetManager().isSkillEmpty() || ApplicationBase.GetPetManager().isMoveFinish())
+		}
+		// 这一方这次只走一步：走的动画还没完(isMoveFinish还是false)时不给下一个操作
+		if (moveGiven || !ApplicationBase.GetPetManager().isSkillEmpty() || ApplicationBase.GetPetManager().isMoveFinish())
 			return;
 		string[] command = commands[playIndex];
 		if ((command[0] == "1") != ProcedureDefines.isPetRound)
@@ -93,6 +100,7 @@ public class Video
 		playIndex++;
 		if (command[1] == "move")
 		{
+			moveGiven = true;
 			moveCallback(int.Parse(command[2]), int.Parse(command[3]));
 		}
 		else if (command[1] == "skill")

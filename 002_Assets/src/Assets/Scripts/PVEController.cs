@@ -311,7 +311,9 @@ public class PVEContoller : MonoBehaviour
 
     void ShowPVELog()
     {
-        UIClass.GenerateCurrentObj("DuiZhanHistoryPanel", gameObject.transform);
+        GameObject log = UIClass.GenerateCurrentObj("DuiZhanHistoryPanel", gameObject.transform);
+        foreach (SystemStruct.PveHistory history in PveHistory)
+            UIClass.GenerateCurrentObj("PveHistoryItem", log.transform).GetComponent<PVEHistoryItem>().Bind(history);
     }
 
     void invokChange()

@@ -25,8 +25,8 @@ public class PvpConfig {
 	// 对手的基本信息
 	public static PlayerStruct.PlayerInfo Opponent;
 
-	// 逃跑确认框：内容、标题、确定、取消
-	public static string[] escapeHint = {"逃跑将扣除积分 ！ ", "提示", "逃跑", "取消"};
+	// 逃跑确认框：内容、标题、确定、取消（PVPConfig里的）
+	public static string[] escapeHint = PVPConfig.escapeHint;
 
 	// 对手：[用户ID, 昵称, 等级]
 	public static void LoadOpponentData(JSONArray opponent)
