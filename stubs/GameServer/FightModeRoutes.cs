@@ -18,7 +18,7 @@ namespace GameServer
 		public int Order;
 		public string PetId;
 		public int Grid;
-		/// <summary>It may have been hit (a pet of the other side came within two grids of it): it may be beaten.</summary>
+		/// <summary>It may have been hit (MarkHits): it may be beaten.</summary>
 		public bool MaybeHit;
 	}
 
@@ -154,7 +154,7 @@ namespace GameServer
 			return new JsonObject { ["step"] = act[0], ["role"] = act[1], ["act"] = act[2], ["startpos"] = act[3], ["endpos"] = act[4] };
 		}
 
-		// userid, role, pvpid, step (the last step the client has) -> list [{step, role, act, startpos, endpos}] of the acts
+		// role, pvpid, step (the last step the client has) -> list [{step, role, act, startpos, endpos}] of the acts
 		// after that step (PvpConnect.RoundRequest). When the opponent is to act (it goes first: nothing was done yet and the
 		// client asks; or the player's last act was its move) it acts now.
 		static string Round(Server s, Request r, LadderBoard b)
@@ -175,7 +175,7 @@ namespace GameServer
 			return Routes.Text(o);
 		}
 
-		// userid, role, pvpid, step, act (move or skill), startpos, endpos -> error (PvpConnect.sendData): the player's act,
+		// role, pvpid, step, act (move or skill), startpos, endpos -> error (PvpConnect.sendData): the player's act,
 		// the next step. A move is followed on the board (a pet the server had on its new grid was beaten); a skill leaves the
 		// server unsure of the board.
 		static string Move(Request r, LadderBoard b)
@@ -310,7 +310,7 @@ namespace GameServer
 
 		// userid, role, pvpid, act=gameover, rlt (1 won, 0 lost) -> rlt ("win" or "lost"), score_pre (the player's score
 		// before), score_change (signed) (PvpConnect.sendGameOverData, then UIFightWin or UIFightLose's ladder panel); escape:
-		// userid, role, pvpid -> error (PvpConnect.sendEscapeData): a loss with the escape's penalty. A fight ends once.
+		// role, pvpid -> error (PvpConnect.sendEscapeData): a loss with the escape's penalty. A fight ends once.
 		static string Result(Server s, LadderBoard b, bool win, bool escape)
 		{
 			if (b.Over)
