@@ -40,7 +40,7 @@ namespace Host
 			Engine.LoadScene("Login");
 			if (Application.loadedLevelName != "Login")
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
-			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | drag FROM TO | wait SECONDS | quit");
+			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | hold PATH SECONDS | drag FROM TO | wait SECONDS | quit");
 			output.Flush();
 			Frame(realTime);
 			while (!Engine.QuitRequested)
@@ -81,6 +81,18 @@ namespace Host
 					if (go == null) { output.WriteLine("No active object at " + (parts.Length < 2 ? "(no path)" : parts[1])); break; }
 					bool done = parts[0] == "click" ? UICamera.Click(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
 					output.WriteLine(done ? (parts[0] == "click" ? "clicked " : "typed into ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
+					break;
+				case "hold":
+					// a finger held on an object for some seconds (NGUI's OnPress), as a long press
+					string held = parts.Length < 3 ? "" : parts[1] + " " + parts[2];
+					float holdFor;
+					GameObject pressed = held.Length == 0 ? null : Find(held.Substring(0, held.LastIndexOf(' ')));
+					if (pressed == null || !float.TryParse(held.Substring(held.LastIndexOf(' ') + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out holdFor))
+					{ output.WriteLine("hold PATH SECONDS (an active object)"); break; }
+					if (!UICamera.Press(pressed, true)) { output.WriteLine("Can't hold " + held + " (no enabled collider)"); break; }
+					for (int i = 0; i < Math.Max(1, (int)Math.Ceiling(holdFor / Engine.FrameTime)) && !Engine.QuitRequested; i++) Frame(realTime);
+					UICamera.Press(pressed, false);
+					output.WriteLine("held " + held);
 					break;
 				case "drag":
 					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));

@@ -185,6 +185,7 @@ namespace GameServer
 				case "sign": return a.MonthDays;
 				case "raid": return a.Raids.Values.Sum();
 				case "login": return 1;
+				case "newbie": return a.Newbie < 14 ? 1 : 0;
 			}
 			return 0;
 		}
@@ -215,7 +216,7 @@ namespace GameServer
 			s.State.Today(a);
 			Today(s, a);
 			JsonArray list = new JsonArray();
-			foreach (JsonNode t in (JsonArray)s.Seed["tasks"])
+			foreach (JsonNode t in ((JsonArray)s.Seed["tasks"]).Where(t => (string)t[4] != "newbie" || a.Newbie < 14))
 			{
 				int target = int.Parse((string)t[5]);
 				int progress = Math.Min(Progress(s, a, (string)t[4]), target);

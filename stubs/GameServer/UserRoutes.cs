@@ -268,7 +268,7 @@ namespace GameServer
 		}
 
 		// userid, select (index into config's init_pet) -> pet, team (LoginController.ChooseCaptain): the captain leads team
-		// "1" with the pets of its init_pet row; the newbie step becomes 5 (captain chosen, newbie stage 3 next). An account
+		// "1" with the pets of its init_pet row; the newbie step becomes 4 (captain chosen, newbie stage 3 next). An account
 		// that has pets already keeps them.
 		static string Choose(Server s, Request r, Account a)
 		{
@@ -291,18 +291,19 @@ namespace GameServer
 					OwnedPet p = s.State.AddPet(a, petId, int.Parse((string)row[i + 1]));
 					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = p.AutoId, Order = a.Team.Count + 1, Leader = i == 0 });
 				}
-				a.Newbie = 5;
+				a.Newbie = NewbieRoutes.CaptainChosen;
 			}
 			return PetAnswer(s, a, "pet");
 		}
 
-		// userid, step -> error (MusicController.callNewbieToServer): keeps the step, answered as serversel's newbie
+		// userid, step -> error (MusicController.callNewbieToServer): keeps the guide's part that the step belongs to
+		// (NewbieRoutes), answered as serversel's newbie
 		static string Newbie(Request r, Account a)
 		{
 			int step;
 			if (int.TryParse(r["step"], out step) && step > 0)
 			{
-				a.Newbie = step;
+				a.Newbie = Math.Max(a.Newbie, NewbieRoutes.StateAfter(step));
 			}
 			return Routes.Text(Routes.Ok());
 		}

@@ -16,8 +16,8 @@ public class UIClass
 
 	//按钮防连点间隔
 	public static float EventGap = 0.3f;
-	//长按显示详情的时间
-	public static float PressEventTime = 0.5f;
+	//长按显示详情的时间：比防连点间隔短（UIMemberDetails 在防连点间隔到时清掉按住的标记，之后的长按就不算了）
+	public static float PressEventTime = 0.2f;
 	//列表生成间隔
 	public static float GenrateGap = 0.1f;
 	//面板滑出的时间和位置
