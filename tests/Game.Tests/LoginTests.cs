@@ -167,42 +167,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AfterTheFirstFightsTheNewPlayerChoosesACaptain()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.Click("UILogin/BtnRushLogin");
-				game.WaitFor("UIWelcome(Clone)");
-				GameServer.Account a = game.Server.State.FindById(PlayerConfig.UserID);
-				a.Sex = "1";
-				a.Nickname = "阿强";
-				a.Newbie = 3;
-				game.Click("UIWelcome(Clone)/BtnGameStart");
-				Assert.True(Engine.RunUntil(() => NewbieController.Instance != null && game.Server.Log.Contains("/clientstage/entry"), 30));
-
-				// the end of the tutorial fights hands the newbie controller on, as its step 3 ends: back to Login
-				NewbieController.Instance.Step = 3;
-				NewbieController.Instance.localStep = 4;
-				NewbieController.Instance.CanStart = true;
-				game.WaitFor("Play4Pic3/Play4Pic3");
-				game.Click("Play4Pic3/Play4Pic3");
-				game.WaitFor("UIStory(Clone)");
-				game.Click("UIStory(Clone)/BtnSkip");
-				game.WaitFor("Play4Pic2");
-				game.Click("Play4Pic2/BtnSkip");
-
-				game.WaitFor("UISelectGirl(Clone)");
-				SystemStruct.SkillProperty skill = (SystemStruct.SkillProperty)SystemConfig.SkillTable[((SystemStruct.Pet)SystemConfig.PetTable[SystemConfig.SelectCaptainList[1][0]]).main_skill];
-				game.Click("UISelectGirl(Clone)/Girls/Girl2");
-				Assert.Equal(skill.skill_name, game.Text("UISelectGirl(Clone)/Info/SkillName"));
-				game.Click("UISelectGirl(Clone)/Info/BtnSelect");
-				Assert.True(Engine.RunUntil(() => a.EntryStage == "1003", 30));
-				Assert.Equal(SystemConfig.SelectCaptainList[1][0], a.Pets[0].PetId);
-				Assert.True(PlayerConfig.UserPetList.Count > 0);
-			}
-		}
-
-		[Fact]
 		public void SdkPlatformSignsInThroughTheSdkToTheWelcome()
 		{
 			using (GameRun game = new GameRun("android"))

@@ -1,4 +1,5 @@
-// 每一屏战斗的开始：提示关卡（第一屏、boss屏、第几屏），然后双方依次入场，入场完从第一个回合开始
+// 每一屏战斗的开始：关卡这一屏有剧情（storyconfig 类型1：关卡ID、第几屏）先放剧情，放完（或跳过）再
+// 提示关卡（第一屏、boss屏、第几屏），然后双方依次入场，入场完从第一个回合开始
 public class ProcedureNewFight : FightProcedure
 {
 	private PetManagerState petManager;
@@ -10,6 +11,14 @@ public class ProcedureNewFight : FightProcedure
 		hintFinish = false;
 		// PVP由先手的一方开始，其他战斗每屏都是我方先
 		ProcedureDefines.isPetRound = GameController.instance.FightMode != EFightMode.PVP || PvpConfig.Role == PvpConfig.Ahead;
+		StoryController.Instance.tempcallback = storyCallback;
+		if (GameController.instance.FightMode != EFightMode.NORMAL || !StoryController.Instance.CheckStory(1))
+			storyCallback();
+	}
+
+	private void storyCallback()
+	{
+		StoryController.Instance.tempcallback = null;
 		GameUIController.instance.hintLevel(hintCallback);
 	}
 
