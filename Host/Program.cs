@@ -40,7 +40,7 @@ namespace Host
 			Engine.LoadScene("Login");
 			if (Application.loadedLevelName != "Login")
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
-			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | hold PATH SECONDS | drag FROM TO | wait SECONDS | quit");
+			output.WriteLine("Commands: tree | click PATH | type PATH TEXT | hold PATH SECONDS | drag FROM TO | tap PATH | wait SECONDS | quit");
 			output.Flush();
 			Frame(realTime);
 			while (!Engine.QuitRequested)
@@ -97,6 +97,9 @@ namespace Host
 				case "drag":
 					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));
 					break;
+				case "tap":
+					output.WriteLine(parts.Length < 2 ? "tap PATH" : Tap(parts[1]));
+					break;
 				case "wait":
 					float seconds;
 					if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
@@ -118,6 +121,20 @@ namespace Host
 
 		/// <summary>Frames a finger takes to move from one point to the other in a drag.</summary>
 		public const int DragFrames = 6;
+
+		/// <summary>A finger that touches an object's screen point and lifts at once (two frames): two taps typed together
+		/// are a double tap in a fight. Returns what the Host answers.</summary>
+		public static string Tap(string path)
+		{
+			Camera camera = Camera.main;
+			if (camera == null) return "No main camera: nothing to tap on";
+			GameObject go = Find(path);
+			if (go == null) return "No active object at " + path;
+			Vector3 a = camera.WorldToScreenPoint(go.transform.position);
+			Input.Queue(a, true);
+			Input.Queue(a, false);
+			return "tapped " + path;
+		}
 
 		/// <summary>A finger that presses at the first object's screen point (Camera.main.WorldToScreenPoint), moves over
 		/// some frames and lifts at the second's: queued on Input, one state a frame, for the frames to come. Returns what

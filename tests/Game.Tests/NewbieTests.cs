@@ -225,8 +225,9 @@ namespace Game.Tests
 			Move(game, "pet10001_1", "grid4");
 			Assert.Equal(Newbie(10), Ok(game, "WordDesc"));
 			WaitForTeamTurn();
-			game.Drag("pet10001_1", "pet10001_1");
-			game.Drag("pet10001_1", "pet10001_1");
+			// a double tap (the Host's two taps typed together)
+			Assert.StartsWith("tapped", Host.Program.Tap("pet10001_1"));
+			Assert.StartsWith("tapped", Host.Program.Tap("pet10001_1"));
 			Assert.True(Engine.RunUntil(() => !TeamTurn(), 10), "the double tap ended the move");
 			StayUntil(game, () => game.Find("WordDesc(Clone)/BtnOk") != null);
 			// the boss area: the captain's skill, then free
