@@ -64,7 +64,7 @@ namespace GameServer
 		/// <summary>"0" until chosen, "1" male, "2" female.</summary>
 		public string Sex = "0";
 		/// <summary>The newbie guide's part done: 0 for a new account, then the part of what the client posts to clientuser/newbie
-		/// (NewbieRoutes; 4 once a captain is chosen), 14 past the guide.</summary>
+		/// (NewbieGuide; 4 once a captain is chosen), 14 past the guide.</summary>
 		public int Newbie;
 		public int Level = 1;
 		public int Exp;

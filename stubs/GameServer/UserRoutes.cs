@@ -291,19 +291,19 @@ namespace GameServer
 					OwnedPet p = s.State.AddPet(a, petId, int.Parse((string)row[i + 1]));
 					a.Team.Add(new TeamSlot { TeamId = "1", AutoId = p.AutoId, Order = a.Team.Count + 1, Leader = i == 0 });
 				}
-				a.Newbie = NewbieRoutes.CaptainChosen;
+				a.Newbie = NewbieGuide.CaptainChosen;
 			}
 			return PetAnswer(s, a, "pet");
 		}
 
 		// userid, step -> error (MusicController.callNewbieToServer): keeps the guide's part that the step belongs to
-		// (NewbieRoutes), answered as serversel's newbie
+		// (NewbieGuide), answered as serversel's newbie
 		static string Newbie(Request r, Account a)
 		{
 			int step;
 			if (int.TryParse(r["step"], out step) && step > 0)
 			{
-				a.Newbie = Math.Max(a.Newbie, NewbieRoutes.StateAfter(step));
+				a.Newbie = Math.Max(a.Newbie, NewbieGuide.StateAfter(step));
 			}
 			return Routes.Text(Routes.Ok());
 		}

@@ -3,11 +3,10 @@
 // 13...53) and reads back, in serversel's newbie, the part of the guide last finished (NewbieController.Start runs the
 // next one: serversel's newbie + 1). So the server keeps the part that a point belongs to, counting only the parts the
 // client can start again: at a restart the guide starts the part over that it was in.
-using System;
 
 namespace GameServer
 {
-	static class NewbieRoutes
+	static class NewbieGuide
 	{
 		/// <summary>The guide's part once a captain is chosen (clientuser/choose): the third newbie stage (1003) is next.</summary>
 		public const int CaptainChosen = 4;
