@@ -398,6 +398,32 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void ARestartDuringTheCaptainsUpgradeStartsItsShortPartAgain()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// left in the captain's upgrade (part 11 kept): the client's part 12, the upgrade alone, with a 哈鲁 left
+				GameServer.Account a = LeftAt(game, 11);
+				game.Server.State.AddPet(a, "10403", 1);
+				game.Click("UIWelcome(Clone)/BtnGameStart");
+				Follow(game);
+				Hold(game, Team);
+				Follow(game);
+				Follow(game);
+				Follow(game);
+				Assert.Equal(Newbie(20), Ok(game, "WordDesc"));
+				Assert.Equal(new[] { "10001:20" }, a.Pets.Select(p => p.PetId + ":" + p.Level));
+				Follow(game);
+				Follow(game);
+				// then the map's second stage, as after part 11
+				Assert.True(Engine.RunUntil(() => a.Newbie == 12 && NewbieController.Instance.Step == 13, 10), "part 12 over");
+				Follow(game);
+				game.WaitFor(Main + "CreateParent/WorldMapPanelTest(Clone)");
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
 		const string Map = Main + "CreateParent/WorldMapPanelTest(Clone)/";
 
 		static void EnterStory(GameRun game)
