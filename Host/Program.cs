@@ -40,7 +40,7 @@ namespace Host
 			Engine.LoadScene("Login");
 			if (Application.loadedLevelName != "Login")
 				output.WriteLine("The Login scene is not there yet (Scenes/Login.json in the asset folder); the engine keeps running.");
-			output.WriteLine("Commands: tree | click PATH | dclick PATH | type PATH TEXT | drag FROM TO | wait SECONDS | quit");
+			output.WriteLine("Commands: tree | click PATH | dclick PATH | type PATH TEXT | hold PATH SECONDS | drag FROM TO | tap PATH | wait SECONDS | quit");
 			output.Flush();
 			Frame(realTime);
 			while (!Engine.QuitRequested)
@@ -83,8 +83,23 @@ namespace Host
 					bool done = parts[0] == "click" ? UICamera.Click(go) : parts[0] == "dclick" ? UICamera.DoubleClick(go) : UICamera.Type(go, parts.Length > 2 ? parts[2] : "");
 					output.WriteLine(done ? (parts[0] == "type" ? "typed into " : parts[0] + "ed ") + parts[1] : "Can't " + parts[0] + " " + parts[1] + " (no enabled collider" + (parts[0] == "type" ? " or input" : "") + ")");
 					break;
+				case "hold":
+					// a finger held on an object for some seconds (NGUI's OnPress), as a long press
+					string held = parts.Length < 3 ? "" : parts[1] + " " + parts[2];
+					float holdFor;
+					GameObject pressed = held.Length == 0 ? null : Find(held.Substring(0, held.LastIndexOf(' ')));
+					if (pressed == null || !float.TryParse(held.Substring(held.LastIndexOf(' ') + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out holdFor))
+					{ output.WriteLine("hold PATH SECONDS (an active object)"); break; }
+					if (!UICamera.Press(pressed, true)) { output.WriteLine("Can't hold " + held + " (no enabled collider)"); break; }
+					for (int i = 0; i < Math.Max(1, (int)Math.Ceiling(holdFor / Engine.FrameTime)) && !Engine.QuitRequested; i++) Frame(realTime);
+					UICamera.Press(pressed, false);
+					output.WriteLine("held " + held);
+					break;
 				case "drag":
 					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));
+					break;
+				case "tap":
+					output.WriteLine(parts.Length < 2 ? "tap PATH" : Tap(parts[1]));
 					break;
 				case "wait":
 					float seconds;
@@ -107,6 +122,20 @@ namespace Host
 
 		/// <summary>Frames a finger takes to move from one point to the other in a drag.</summary>
 		public const int DragFrames = 6;
+
+		/// <summary>A finger that touches an object's screen point and lifts at once (two frames): two taps typed together
+		/// are a double tap in a fight. Returns what the Host answers.</summary>
+		public static string Tap(string path)
+		{
+			Camera camera = Camera.main;
+			if (camera == null) return "No main camera: nothing to tap on";
+			GameObject go = Find(path);
+			if (go == null) return "No active object at " + path;
+			Vector3 a = camera.WorldToScreenPoint(go.transform.position);
+			Input.Queue(a, true);
+			Input.Queue(a, false);
+			return "tapped " + path;
+		}
 
 		/// <summary>A finger that presses at the first object's screen point (Camera.main.WorldToScreenPoint), moves over
 		/// some frames and lifts at the second's: queued on Input, one state a frame, for the frames to come. Returns what
