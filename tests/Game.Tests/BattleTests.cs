@@ -122,7 +122,13 @@ namespace Game.Tests
 			WaitForTeamTurn(game);
 			game.Drag("pet10004_3", "grid14");
 			Assert.True(Engine.RunUntil(() => Cloud.instance.currentScreen == 1, 20), "waited for the second area");
+			// a boss area: its hint (BossRound, RoundBossAnimation) moves its two warning bars across, for 3 s
+			game.WaitFor(Hint + "BossRound(Clone)");
+			Vector3 left = game.Find(Hint + "BossRound(Clone)/leftwarring").transform.localPosition;
+			game.Wait(1);
+			Assert.True(game.Find(Hint + "BossRound(Clone)/leftwarring").transform.localPosition.x > left.x + 100, "the warning bar moves");
 			WaitForTeamTurn(game);
+			Assert.Null(game.Find(Hint + "BossRound(Clone)"));
 			// the second area's monster comes in; the team stays where it was (the area doesn't place it again)
 			Assert.Equal(new[] { "monster50003_2" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name));
 			Assert.Equal(new[] { 14, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => GridOf(game, p)));
