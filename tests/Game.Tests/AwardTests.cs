@@ -286,7 +286,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				DateTime start = DateTime.Now;
+				DateTime start = DateTime.Today.AddHours(1); // the server's day, which the test's minutes don't leave
 				GameServer.Account a = Hero(game);
 				game.Server.State.Clock = () => start;
 				game.EnterMain();
@@ -333,7 +333,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				DateTime start = DateTime.Now;
+				DateTime start = DateTime.Today.AddHours(1);
 				GameServer.Account a = Hero(game);
 				game.Server.State.Clock = () => start;
 				a.Awards.Day = start.Date;
