@@ -67,7 +67,7 @@ namespace GameServer
 			a.ActTimes.TryGetValue(mapId, out used);
 			if (limit > 0 && used >= limit)
 			{
-				int tickets = a.Items.Find(i => i.Key == Ticket).Value;
+				int tickets = a.Held(Ticket);
 				if (r["tickets"] != "1" || tickets <= 0)
 				{
 					return Routes.Fail(1, "今日挑战次数已用完");

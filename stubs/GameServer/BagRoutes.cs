@@ -39,17 +39,6 @@ namespace GameServer
 			return a == null ? Routes.NoAccount() : route(a);
 		}
 
-		static int Held(Account a, string itemId)
-		{
-			KeyValuePair<string, int> i = a.Items.Find(x => x.Key == itemId);
-			return i.Key == null ? 0 : i.Value;
-		}
-
-		static JsonArray Amount(Account a, string itemId)
-		{
-			return Routes.Strings(new string[] { itemId, Held(a, itemId).ToString() });
-		}
-
 		// userid, boxid, num -> basic, pet, item (the new amounts of the boxes, keys and items got), item_get [[item_id,
 		// amount]] (StoreHousePanelControlls.OpenBox): each box one draw of the seed's box_items by weight; a box of the
 		// Treasure table takes its key_amount of its key each
@@ -58,14 +47,14 @@ namespace GameServer
 			string box = r["boxid"];
 			int num;
 			JsonArray draws = (JsonArray)s.Seed["box_items"][box];
-			if (!int.TryParse(r["num"], out num) || num < 1 || draws == null || Held(a, box) < num)
+			if (!int.TryParse(r["num"], out num) || num < 1 || draws == null || a.Held(box) < num)
 			{
 				return Routes.Fail(1, "宝箱数量不足");
 			}
 			JsonArray treasure = s.State.Row("Treasure", box);
 			string key = treasure == null ? null : (string)treasure[1];
 			int keys = treasure == null ? 0 : int.Parse((string)treasure[2]) * num;
-			if (key != null && Held(a, key) < keys)
+			if (key != null && a.Held(key) < keys)
 			{
 				return Routes.Fail(1, "钥匙不足，无法开启宝箱");
 			}
@@ -74,32 +63,18 @@ namespace GameServer
 			JsonArray got = new JsonArray();
 			for (int n = 0; n < num; n++)
 			{
-				JsonNode d = Draw(s, draws);
+				JsonNode d = s.State.Draw(draws);
 				JsonNode same = null;
 				foreach (JsonNode g in got) if ((string)g[0] == (string)d[0]) same = g;
 				if (same != null) same[1] = (int.Parse((string)same[1]) + int.Parse((string)d[1])).ToString();
 				else got.Add(Routes.Strings(new string[] { (string)d[0], (string)d[1] }));
 			}
 			JsonObject o = s.State.Give(a, got);
-			((JsonArray)o["item"]).Add(Amount(a, box));
-			if (key != null) ((JsonArray)o["item"]).Add(Amount(a, key));
+			((JsonArray)o["item"]).Add(a.ItemRow(box));
+			if (key != null) ((JsonArray)o["item"]).Add(a.ItemRow(key));
 			o.Remove("get_bonus");
 			o["item_get"] = got;
 			return Routes.Text(o);
-		}
-
-		/// <summary>One row of [item_id, amount, weight...] drawn by weight with the server's random.</summary>
-		static JsonNode Draw(Server s, JsonArray rows)
-		{
-			int total = 0;
-			foreach (JsonNode row in rows) total += int.Parse((string)row[2]);
-			int at = s.State.Random.Next(total);
-			foreach (JsonNode row in rows)
-			{
-				at -= int.Parse((string)row[2]);
-				if (at < 0) return row;
-			}
-			return rows[rows.Count - 1];
 		}
 
 		// userid, type (2), items "item_id|amount[,item_id|amount...]" -> basic (UIStoreSaleDetail.SaleSameThings, which
@@ -112,7 +87,7 @@ namespace GameServer
 				string[] p = part.Split('|');
 				int amount;
 				JsonArray res = s.State.Row("Res", p[0]);
-				if (p.Length != 2 || res == null || !int.TryParse(p[1], out amount) || amount < 1 || Held(a, p[0]) < amount)
+				if (p.Length != 2 || res == null || !int.TryParse(p[1], out amount) || amount < 1 || a.Held(p[0]) < amount)
 				{
 					return Routes.Fail(1, "物品数量不足");
 				}
@@ -191,7 +166,7 @@ namespace GameServer
 		static string Refresh(Server s, Account a)
 		{
 			BlackMarket b = Today(s, a);
-			if (Held(a, RefreshCard) < 1)
+			if (a.Held(RefreshCard) < 1)
 			{
 				return Routes.Fail(1, "刷新卡不足");
 			}

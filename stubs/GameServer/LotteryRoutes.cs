@@ -63,25 +63,6 @@ namespace GameServer
 			return Routes.Text(o);
 		}
 
-		static int Held(Account a, string itemId)
-		{
-			KeyValuePair<string, int> i = a.Items.Find(x => x.Key == itemId);
-			return i.Key == null ? 0 : i.Value;
-		}
-
-		/// <summary>One row of [item_id, amount, weight] drawn by weight with the server's random.</summary>
-		static JsonArray Draw(Server s, JsonArray rows)
-		{
-			int total = 0;
-			foreach (JsonNode row in rows) total += int.Parse((string)row[2]);
-			int at = s.State.Random.Next(total);
-			foreach (JsonNode row in rows)
-			{
-				at -= int.Parse((string)row[2]);
-				if (at < 0) return (JsonArray)row;
-			}
-			return (JsonArray)rows[rows.Count - 1];
-		}
 
 		static bool Among(JsonArray rows, string id)
 		{
@@ -109,7 +90,7 @@ namespace GameServer
 			{
 				JsonArray tickets = (JsonArray)lottery["tickets"];
 				string ticket = tickets == null ? null : (string)tickets[one ? 0 : 1];
-				if (ticket == null || Held(a, ticket) < 1)
+				if (ticket == null || a.Held(ticket) < 1)
 				{
 					return Routes.Fail(1, "扭蛋券不足");
 				}
@@ -134,12 +115,12 @@ namespace GameServer
 			List<JsonArray> drawn = new List<JsonArray>();
 			for (int n = 0; n < times; n++)
 			{
-				drawn.Add(Draw(s, (JsonArray)lottery["draws"]));
+				drawn.Add(s.State.Draw((JsonArray)lottery["draws"]));
 			}
 			JsonArray sure = (JsonArray)lottery["sure"];
 			if (!one && sure != null && !drawn.Exists(d => Among(sure, (string)d[0])))
 			{
-				drawn[times - 1] = Draw(s, sure);
+				drawn[times - 1] = s.State.Draw(sure);
 			}
 			JsonArray got = new JsonArray();
 			JsonArray ids = new JsonArray();

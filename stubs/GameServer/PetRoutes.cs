@@ -117,7 +117,7 @@ namespace GameServer
 				foreach (string[] part in a.Refits.FindAll(p => p[1] == m.AutoId))
 				{
 					s.State.AddItem(a, part[2], 1);
-					parts.Add(ItemRow(a, part[2]));
+					parts.Add(a.ItemRow(part[2]));
 				}
 				a.Refits.RemoveAll(p => p[1] == m.AutoId);
 			}
@@ -171,7 +171,7 @@ namespace GameServer
 				else
 				{
 					items[id] = (items.ContainsKey(id) ? items[id] : 0) + 1;
-					if (Amount(a, id) < items[id])
+					if (a.Held(id) < items[id])
 					{
 						return Routes.Fail(1, "进化材料不足，无法进化");
 					}
@@ -188,7 +188,7 @@ namespace GameServer
 			foreach (KeyValuePair<string, int> item in items)
 			{
 				s.State.AddItem(a, item.Key, -item.Value);
-				left.Add(ItemRow(a, item.Key));
+				left.Add(a.ItemRow(item.Key));
 			}
 			pet.PetId = (string)evo[2];
 			int max = int.Parse((string)s.State.Row("Pet", pet.PetId)[3]);
@@ -227,7 +227,7 @@ namespace GameServer
 			}
 			string rid = r["rid"];
 			JsonArray part = s.State.Row("Part", rid);
-			if (part == null || Amount(a, rid) < 1)
+			if (part == null || a.Held(rid) < 1)
 			{
 				return Routes.Fail(1, "没有这个改装部件");
 			}
@@ -258,11 +258,11 @@ namespace GameServer
 			else
 			{
 				s.State.AddItem(a, fitted[2], 1);
-				items.Add(ItemRow(a, fitted[2]));
+				items.Add(a.ItemRow(fitted[2]));
 				fitted[2] = rid;
 			}
 			s.State.AddItem(a, rid, -1);
-			items.Insert(0, ItemRow(a, rid));
+			items.Insert(0, a.ItemRow(rid));
 			JsonObject o = Routes.Ok();
 			o["pet"] = new JsonArray(PetRow(s, pet));
 			o["item"] = items;
@@ -333,7 +333,7 @@ namespace GameServer
 			JsonArray items = new JsonArray();
 			foreach (string item in changed)
 			{
-				items.Add(ItemRow(a, item));
+				items.Add(a.ItemRow(item));
 			}
 			JsonObject o = Routes.Ok();
 			o["basic"] = UserRoutes.Basic(s, a);
@@ -365,7 +365,7 @@ namespace GameServer
 				{
 					return Routes.Fail(1, "请选择合成数量");
 				}
-				if (Amount(a, (string)row[1]) < times * int.Parse((string)row[2]))
+				if (a.Held((string)row[1]) < times * int.Parse((string)row[2]))
 				{
 					return Routes.Fail(1, "碎片不足，无法合成");
 				}
@@ -382,7 +382,7 @@ namespace GameServer
 				string made = (string)w.Key[0];
 				string frag = (string)w.Key[1];
 				s.State.AddItem(a, frag, -w.Value * int.Parse((string)w.Key[2]));
-				items.Add(ItemRow(a, frag));
+				items.Add(a.ItemRow(frag));
 				if ((string)s.State.Row("Res", made)[2] == "1")
 				{
 					for (int i = 0; i < w.Value; i++)
@@ -393,7 +393,7 @@ namespace GameServer
 				else
 				{
 					s.State.AddItem(a, made, w.Value);
-					items.Add(ItemRow(a, made));
+					items.Add(a.ItemRow(made));
 				}
 			}
 			JsonObject o = Routes.Ok();
@@ -513,17 +513,6 @@ namespace GameServer
 				if ((string)n[0] == group && (string)n[1] == level.ToString()) return (JsonArray)n;
 			}
 			return null;
-		}
-
-		static int Amount(Account a, string itemId)
-		{
-			int i = a.Items.FindIndex(x => x.Key == itemId);
-			return i < 0 ? 0 : a.Items[i].Value;
-		}
-
-		static JsonArray ItemRow(Account a, string itemId)
-		{
-			return Routes.Strings(new string[] { itemId, Amount(a, itemId).ToString() });
 		}
 
 		static JsonArray PetRow(Server s, OwnedPet p)

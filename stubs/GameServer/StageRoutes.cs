@@ -126,8 +126,7 @@ namespace GameServer
 			int used;
 			a.Raids.TryGetValue(stageId, out used);
 			int free = Math.Min(times, Math.Max(0, 3 - used));
-			KeyValuePair<string, int> tickets = a.Items.Find(i => i.Key == "50006");
-			if (times - free > tickets.Value)
+			if (times - free > a.Held("50006"))
 			{
 				return Routes.Fail(1, "扫荡券不足");
 			}
@@ -174,7 +173,7 @@ namespace GameServer
 			o["get_exp"] = exp * times;
 			if (times > free)
 			{
-				((JsonArray)o["item"]).Add(Routes.Strings(new string[] { "50006", a.Items.Find(i => i.Key == "50006").Value.ToString() }));
+				((JsonArray)o["item"]).Add(a.ItemRow("50006"));
 			}
 			return Routes.Text(o);
 		}

@@ -130,6 +130,19 @@ namespace GameServer
 		public readonly LadderState Ladder = new LadderState();
 		/// <summary>The online awards, tasks and invites (AwardRoutes).</summary>
 		public readonly AwardState Awards = new AwardState();
+
+		/// <summary>How many of the item the bag holds (0: none).</summary>
+		public int Held(string itemId)
+		{
+			KeyValuePair<string, int> i = Items.Find(x => x.Key == itemId);
+			return i.Key == null ? 0 : i.Value;
+		}
+
+		/// <summary>The item's row as the client reads it: [item_id, amount held].</summary>
+		public JsonArray ItemRow(string itemId)
+		{
+			return Routes.Strings(new string[] { itemId, Held(itemId).ToString() });
+		}
 	}
 
 	public class State
@@ -342,6 +355,20 @@ namespace GameServer
 			a.Items.Add(new KeyValuePair<string, int>(itemId, amount));
 		}
 
+		/// <summary>One row of [item_id, amount, weight...] drawn by weight with the server's random.</summary>
+		public JsonArray Draw(JsonArray rows)
+		{
+			int total = 0;
+			foreach (JsonNode row in rows) total += int.Parse((string)row[2]);
+			int at = Random.Next(total);
+			foreach (JsonNode row in rows)
+			{
+				at -= int.Parse((string)row[2]);
+				if (at < 0) return (JsonArray)row;
+			}
+			return (JsonArray)rows[rows.Count - 1];
+		}
+
 		/// <summary>The seed's row of a system table whose first column is id (null when there is none).</summary>
 		public JsonArray Row(string table, string id)
 		{
@@ -463,7 +490,7 @@ namespace GameServer
 				else
 				{
 					AddItem(a, id, amount);
-					items.Add(Routes.Strings(new string[] { id, a.Items.Find(i => i.Key == id).Value.ToString() }));
+					items.Add(a.ItemRow(id));
 				}
 			}
 			JsonObject o = Routes.Ok();

@@ -224,11 +224,7 @@ namespace GameServer
 		{
 			if (itemId == "1") return a.Coins;
 			if (itemId == "2") return a.Diamond;
-			foreach (KeyValuePair<string, int> i in a.Items)
-			{
-				if (i.Key == itemId) return i.Value;
-			}
-			return 0;
+			return a.Held(itemId);
 		}
 
 		/// <summary>Adds (or takes, amount below 0) an item: coins and diamonds to the basic row, others to the bag.</summary>
