@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -14,7 +15,6 @@ namespace Game.Tests
 		const string Main = "UI Root/UIParent/MainScene/";
 		const string Map = Main + "CreateParent/WorldMapPanelTest(Clone)/";
 		const string Grid = Map + "GameObject/Scale/Grid/";
-		const string Panel = Map + "GuanQiaPanel(Clone)/";
 		const string UI = "Fight/UI Root/UIParent/GameUI/";
 		const string Hint = UI + "UIHint/";
 
@@ -22,28 +22,8 @@ namespace Game.Tests
 		/// the team's first turn waits for a finger.</summary>
 		static void EnterStage(GameRun game, string stageId, string player = "hero01")
 		{
-			game.EnterMain(player);
-			game.Click(Main + "ScrollView/fuben");
-			game.Wait(0.1f);
-			game.Click(Grid + stageId);
-			game.Click(Panel + "btnGameStart");
-			game.WaitFor("UILoadingClose(Clone)");
-			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight", 20), "waited for the fight");
-			WaitForTeamTurn(game);
-		}
-
-		/// <summary>Runs the fight until the team's turn waits for a move (a drag, a double tap or the stay button).</summary>
-		static void WaitForTeamTurn(GameRun game)
-		{
-			Assert.True(Engine.RunUntil(() => ApplicationBase.GetPetManager() != null && GameController.instance.isPetControl
-				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase
-				&& ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction, 30), "waited for the team's turn");
-		}
-
-		static Pet Pet(GameRun game, string name)
-		{
-			GameObject go = game.Find(name);
-			return go == null ? null : go.GetComponent<Pet>();
+			game.EnterStage(player, stageId);
+			WaitForTeamTurn();
 		}
 
 		/// <summary>Runs the fight until the condition holds, and gives the damage numbers shown meanwhile (HitObj), in order.</summary>
@@ -61,7 +41,7 @@ namespace Game.Tests
 
 		static int GridOf(GameRun game, string name)
 		{
-			return Pet(game, name).grid.gridNum;
+			return game.Pet(name).grid.gridNum;
 		}
 
 		[Fact]
@@ -78,7 +58,7 @@ namespace Game.Tests
 					new[] { 1, 2, 3 }.Select(i => game.Find(UI + "UIHead/btnHead" + i + "/icon").GetComponent<UISprite>().spriteName));
 				Assert.Null(game.Find(UI + "UIHead/btnHead4/icon"));
 				Assert.Equal("第1回合", game.Text(UI + "RoundLabel"));
-				Assert.Equal(new[] { 2057, 300 }, new[] { "pet10004_3", "monster50001_2" }.Select(p => Pet(game, p).mAttribute.HP));
+				Assert.Equal(new[] { 2057, 300 }, new[] { "pet10004_3", "monster50001_2" }.Select(p => game.Pet(p).mAttribute.HP));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -91,7 +71,7 @@ namespace Game.Tests
 				EnterStage(game, "1004");
 				// 10004 slides two grids down-left (its speed directions go as far as they are free), beside the slime
 				// on grid 2 that 10002 on grid 7 also reaches: two attackers, a combo of 2
-				Pet slime = Pet(game, "monster50001_2"), spirit = Pet(game, "monster50003_15");
+				Pet slime = game.Pet("monster50001_2"), spirit = game.Pet("monster50003_15");
 				game.Drag("pet10004_3", "grid6");
 				Assert.Equal(6, GridOf(game, "pet10004_3"));
 				Assert.True(Engine.RunUntil(() => game.Find(Hint + "ComboDisappear(Clone)/combo") != null
@@ -104,10 +84,10 @@ namespace Game.Tests
 				// and the leader skill's 10) against the wood slime 643 x 1.5 x 1.12, 10002 (level 12, wood) 317 x 1 x 1.12;
 				// 10003 (level 12, water, two hits) against the water tree spirit 222 x 1, twice
 				Assert.Equal(new[] { 1080, 355, 222, 222 }, shown);
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				// the monsters' turn: the tree spirit on 15 stays where it reaches 10003 (on 11) and hits it
 				Assert.Equal(15, GridOf(game, "monster50003_15"));
-				Assert.Equal(1173, Pet(game, "pet10003_11").mAttribute.HP);
+				Assert.Equal(1173, game.Pet("pet10003_11").mAttribute.HP);
 				Assert.Equal("第2回合", game.Text(UI + "RoundLabel"));
 				Assert.Empty(Engine.Exceptions);
 			}
@@ -119,7 +99,7 @@ namespace Game.Tests
 		{
 			EnterStage(game, "1004");
 			game.Drag("pet10004_3", "grid6");
-			WaitForTeamTurn(game);
+			WaitForTeamTurn();
 			game.Drag("pet10004_3", "grid14");
 			Assert.True(Engine.RunUntil(() => Cloud.instance.currentScreen == 1, 20), "waited for the second area");
 			// a boss area: its hint (BossRound, RoundBossAnimation) moves its two warning bars across, for 3 s
@@ -127,7 +107,7 @@ namespace Game.Tests
 			Vector3 left = game.Find(Hint + "BossRound(Clone)/leftwarring").transform.localPosition;
 			game.Wait(1);
 			Assert.True(game.Find(Hint + "BossRound(Clone)/leftwarring").transform.localPosition.x > left.x + 100, "the warning bar moves");
-			WaitForTeamTurn(game);
+			WaitForTeamTurn();
 			Assert.Null(game.Find(Hint + "BossRound(Clone)"));
 			// the second area's monster comes in; the team stays where it was (the area doesn't place it again)
 			Assert.Equal(new[] { "monster50003_2" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name));
@@ -181,7 +161,7 @@ namespace Game.Tests
 				game.Click(Hint + "UIFightWin(Clone)/bottom/btnPlayNext");
 				// 1005, a stage with weather, straight into its fight
 				Assert.True(Engine.RunUntil(() => UIClass.CurrentStageID == 1005 && Application.loadedLevelName == "Fight" && game.Find(Hint + "UIFightWin(Clone)") == null, 20));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Equal(new[] { "1005", (40 - 6 - 6).ToString() }, new[] { a.EntryStage, a.Energy.ToString() });
 				Assert.Equal(new[] { "pet10004_3", "pet10002_7", "pet10003_11" }, ApplicationBase.GetPetManager().getPets().Select(p => p.name));
 				Assert.Empty(Engine.Exceptions);
@@ -228,7 +208,7 @@ namespace Game.Tests
 				Assert.Null(game.Find(pause));
 				game.Drag("pet10004_3", "grid6");
 				Assert.Equal(6, GridOf(game, "pet10004_3"));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 
 				// leaving: the pause panel's exit, its confirm, and the fight is lost
 				game.Click(UI + "UIHead/pauseBtn");
@@ -255,9 +235,9 @@ namespace Game.Tests
 				// (on 7) and 10003 on its left, more than anywhere else
 				game.Drag("pet10003_11", "grid10");
 				Assert.Equal(10, GridOf(game, "pet10003_11"));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Equal(11, GridOf(game, "monster50003_15"));
-				Assert.Equal(new[] { 1525, 1173 }, new[] { "pet10002_7", "pet10003_11" }.Select(p => Pet(game, p).mAttribute.HP));
+				Assert.Equal(new[] { 1525, 1173 }, new[] { "pet10002_7", "pet10003_11" }.Select(p => game.Pet(p).mAttribute.HP));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -12,46 +13,17 @@ namespace Game.Tests
 	/// and fire terrain), the states (1107) and the drops (1108). The monsters are statues that stand and never attack.</summary>
 	public class EnvTests
 	{
-		const string Main = "UI Root/UIParent/MainScene/";
-		const string Map = Main + "CreateParent/WorldMapPanelTest(Clone)/";
-		const string Grid = Map + "GameObject/Scale/Grid/";
-		const string Panel = Map + "GuanQiaPanel(Clone)/";
 		const string Root = "Fight/UI Root/UIParent/";
 		const string UI = Root + "GameUI/";
 		const string Hint = UI + "UIHint/";
 
-		/// <summary>From the main screen: the map, the stage's panel, its start, through the loading into the fight.</summary>
-		static void EnterStage(GameRun game, string stageId)
-		{
-			game.EnterMain("env01");
-			game.Click(Main + "ScrollView/fuben");
-			game.Wait(0.1f);
-			game.Click(Grid + stageId);
-			game.Click(Panel + "btnGameStart");
-			game.WaitFor("UILoadingClose(Clone)");
-			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight", 20), "waited for the fight");
-		}
-
-		/// <summary>Runs the fight until the team's turn waits for a move (a drag, a double tap or the stay button).</summary>
-		static void WaitForTeamTurn(GameRun game)
-		{
-			Assert.True(Engine.RunUntil(() => ApplicationBase.GetPetManager() != null && GameController.instance.isPetControl
-				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase
-				&& ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction, 30), "waited for the team's turn");
-		}
 
 		/// <summary>The team attacks from where it stands; the fight runs to the team's next turn.</summary>
 		static void StayAndWaitForNextTurn(GameRun game)
 		{
 			game.Click(UI + "UIHead/StayAttackBtn");
 			Assert.True(Engine.RunUntil(() => !ProcedureDefines.isPetRound, 20), "waited for the monsters' round");
-			WaitForTeamTurn(game);
-		}
-
-		static Pet Pet(GameRun game, string name)
-		{
-			GameObject go = game.Find(name);
-			return go == null ? null : go.GetComponent<Pet>();
+			WaitForTeamTurn();
 		}
 
 		static List<Pet> Everyone() { return ApplicationBase.GetPetManager().getAll().ToList(); }
@@ -89,8 +61,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1101");
-				WaitForTeamTurn(game);
+				game.EnterStage("env01", "1101");
+				WaitForTeamTurn();
 				// a clear sky (weather 3): no hint, nothing happens
 				Assert.IsType<NormalWeather>(Weather());
 				Assert.Null(game.Find(Hint + "WeatherHint(Clone)"));
@@ -102,7 +74,7 @@ namespace Game.Tests
 				Assert.Equal(5, Weather().mAttribute.ID);
 				Assert.All(Everyone(), p => Assert.Equal((int)p.mAttribute.MaxHP, p.mAttribute.HP));
 				// the team's next round begins with the strike: every pet and monster loses a tenth of its life
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Equal(5, Everyone().Count);
 				Assert.All(Everyone(), p => Assert.Equal(AfterStrikes(p, 1), p.mAttribute.HP));
 				Assert.Empty(Engine.Exceptions);
@@ -114,16 +86,16 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1103");
+				game.EnterStage("env01", "1103");
 				Assert.True(Engine.RunUntil(() => game.Find(Hint + "WeatherHint(Clone)/Label") != null, 20), "waited for the hint");
 				Assert.Equal("雷电来袭！站在雷云下的宠物会受到伤害", game.Text(Hint + "WeatherHint(Clone)/Label"));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.All(Everyone(), p => Assert.Equal(AfterStrikes(p, 1), p.mAttribute.HP));
 				// the monsters' round brings no strike, the team's next one does
 				game.Click(UI + "UIHead/StayAttackBtn");
 				Assert.True(Engine.RunUntil(() => !ProcedureDefines.isPetRound, 20), "waited for the monsters' round");
 				Assert.All(Everyone(), p => Assert.Equal(AfterStrikes(p, 1), p.mAttribute.HP));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.All(Everyone(), p => Assert.Equal(AfterStrikes(p, 2), p.mAttribute.HP));
 				Assert.Null(game.Find(Hint + "WeatherHint(Clone)"));
 				Assert.Empty(Engine.Exceptions);
@@ -140,24 +112,24 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1102");
+				game.EnterStage("env01", "1102");
 				Assert.True(Engine.RunUntil(() => game.Find(Hint + "WeatherHint(Clone)/Label") != null, 20), "waited for the hint");
 				Assert.Equal("大雾弥漫！宠物的视野受到了影响", game.Text(Hint + "WeatherHint(Clone)/Label"));
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				// the team (column 3) sees the grids it stands on and those it can attack: columns 2 and 3
 				Assert.Equal(new[] { 0, 1, 4, 5, 8, 9, 12, 13 }, Fogged());
 				Assert.All(ApplicationBase.GetGridManager().getGrids(), g => Assert.Equal(g.mAttribute.flagFog, g.mAttribute.fog.GetComponent<Renderer>().enabled));
-				Assert.False(Pet(game, "monster50100_9").GetVisible());
+				Assert.False(game.Pet("monster50100_9").GetVisible());
 				// a pet goes into no fog: dropped on grid 9, 10003 goes back
-				Assert.DoesNotContain(9, Pet(game, "pet10003_11").CanStayIndex);
+				Assert.DoesNotContain(9, game.Pet("pet10003_11").CanStayIndex);
 				game.Drag("pet10003_11", "grid9");
-				Assert.Equal(11, Pet(game, "pet10003_11").grid.gridNum);
+				Assert.Equal(11, game.Pet("pet10003_11").grid.gridNum);
 				// on grid 10 it sees column 1 around it: the statue on 9 comes out of the fog
 				game.Drag("pet10003_11", "grid10");
 				Assert.True(Engine.RunUntil(() => ApplicationBase.GetPetManager().PROCEDURE != ProcedureDefines.PROCEDURE_skillPhase, 10), "waited for the attack");
 				Assert.Equal(new[] { 0, 1, 4, 8, 12 }, Fogged());
-				Assert.True(Pet(game, "monster50100_9").GetVisible());
-				Assert.False(Pet(game, "monster50100_1").GetVisible());
+				Assert.True(game.Pet("monster50100_9").GetVisible());
+				Assert.False(game.Pet("monster50100_1").GetVisible());
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -167,17 +139,17 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1104");
-				WaitForTeamTurn(game);
+				game.EnterStage("env01", "1104");
+				WaitForTeamTurn();
 				// weather 6 gives property 1 (attack +10) to each of the team, over the captain's skill's (10004, fire)
-				Assert.Equal(new[] { "1", "1" }, Pet(game, "pet10004_3").mAttribute.additionalProperty.Select(a => a.additional_property_id));
-				Assert.Equal(new[] { "1" }, Pet(game, "pet10002_7").mAttribute.additionalProperty.Select(a => a.additional_property_id));
-				Assert.Empty(Pet(game, "monster50100_2").mAttribute.additionalProperty);
+				Assert.Equal(new[] { "1", "1" }, game.Pet("pet10004_3").mAttribute.additionalProperty.Select(a => a.additional_property_id));
+				Assert.Equal(new[] { "1" }, game.Pet("pet10002_7").mAttribute.additionalProperty.Select(a => a.additional_property_id));
+				Assert.Empty(game.Pet("monster50100_2").mAttribute.additionalProperty);
 				// 10004 and 10002 hit the fire statue on grid 2 (BattleValue): (633 + 10 + 10) x 1 x 1.12 (a combo of 2)
 				// and (317 + 10) x 0.5 (wood against fire) x 1.12
 				game.Click(UI + "UIHead/StayAttackBtn");
 				Assert.Equal(new[] { 731, 183 }, DamageShownUntil(() => !ProcedureDefines.isPetRound));
-				Assert.Equal(3000 - 731 - 183, Pet(game, "monster50100_2").mAttribute.HP);
+				Assert.Equal(3000 - 731 - 183, game.Pet("monster50100_2").mAttribute.HP);
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -187,11 +159,11 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1102");
-				WaitForTeamTurn(game);
+				game.EnterStage("env01", "1102");
+				WaitForTeamTurn();
 				// the burn (211) a skill's hit puts on (Skill.Effect), on the statue on grid 1, out of everyone's reach: in
 				// the team's round it lasts its 3 rounds, losing 2% of its life at the start of each
-				Pet statue = Pet(game, "monster50100_1");
+				Pet statue = game.Pet("monster50100_1");
 				statue.gainNewBuff(211);
 				Assert.True(ShowsState(statue, 211));
 				var life = new List<int>();
@@ -214,29 +186,29 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1105");
+				game.EnterStage("env01", "1105");
 				// the chip is new to this player: its tips first
 				game.WaitFor(Root + "MoshiDesc(Clone)/BtnOk");
 				Assert.Equal("模式说明", game.Text(Root + "MoshiDesc(Clone)/Title"));
 				game.Click(Root + "MoshiDesc(Clone)/BtnOk");
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Equal(new[] { "Chip", "Heart", "Bomb" }, new[] { 2, 6, 10 }.SelectMany(Events));
 				// the bomb (event 3) under 10002 blows up after the attack: it and the four around lose a fifth of their
 				// life (10002 on it, 10003 on its right; the statue on its left also took 10002's hit)
 				game.Drag("pet10002_7", "grid10");
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Empty(Events(10));
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bomb>());
-				Assert.Equal(new[] { 2057, 1526 - 305, 1174 - 234 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => Pet(game, p).mAttribute.HP));
+				Assert.Equal(new[] { 2057, 1526 - 305, 1174 - 234 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => game.Pet(p).mAttribute.HP));
 				// the heart (event 1) gives back 100
 				game.Drag("pet10003_11", "grid6");
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Empty(Events(6));
-				Assert.Equal(1174 - 234 + 100, Pet(game, "pet10003_11").mAttribute.HP);
+				Assert.Equal(1174 - 234 + 100, game.Pet("pet10003_11").mAttribute.HP);
 				// the chip (event 6) counts on the menu
 				Assert.Equal("", game.Text(UI + "UIMenu/chipNum"));
 				game.Drag("pet10004_3", "grid2");
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Empty(Events(2));
 				Assert.Equal(1, GameUIController.instance.chipCount);
 				Assert.Equal("1", game.Text(UI + "UIMenu/chipNum"));
@@ -249,25 +221,25 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1106");
+				game.EnterStage("env01", "1106");
 				game.WaitFor(Root + "ObstacleDesc(Clone)/BtnOk");
 				Assert.Equal("地形说明", game.Text(Root + "ObstacleDesc(Clone)/Title"));
 				game.Click(Root + "ObstacleDesc(Clone)/BtnOk");
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				Assert.Equal(new[] { "Stone", "PropertyTerrain", "Tornado" }, new[] { 1, 6, 9 }.SelectMany(Events));
 				// the stone on grid 1 ends 10004's way left: grid 2 is the last it reaches
-				Assert.Contains(2, Pet(game, "pet10004_3").CanStayIndex);
-				Assert.DoesNotContain(1, Pet(game, "pet10004_3").CanStayIndex);
-				Assert.DoesNotContain(0, Pet(game, "pet10004_3").CanStayIndex);
+				Assert.Contains(2, game.Pet("pet10004_3").CanStayIndex);
+				Assert.DoesNotContain(1, game.Pet("pet10004_3").CanStayIndex);
+				Assert.DoesNotContain(0, game.Pet("pet10004_3").CanStayIndex);
 				// 10003 slides left towards grid 8; passing over the tornado on grid 9, it is caught there
-				Assert.Contains(8, Pet(game, "pet10003_11").CanStayIndex);
+				Assert.Contains(8, game.Pet("pet10003_11").CanStayIndex);
 				game.Drag("pet10003_11", "grid8");
-				Assert.Equal(9, Pet(game, "pet10003_11").grid.gridNum);
-				WaitForTeamTurn(game);
+				Assert.Equal(9, game.Pet("pet10003_11").grid.gridNum);
+				WaitForTeamTurn();
 				// 10002 on the fire terrain (property 1, attack +10): its words, then its hit on the statue on grid 5,
 				// with 10003's two from grid 9, a combo of 3: (317 + 10) x 0.5 (wood against fire) x 1.24
 				game.Drag("pet10002_7", "grid6");
-				Assert.Equal(new[] { "1" }, Pet(game, "pet10002_7").mAttribute._terrainAdditionalProperty);
+				Assert.Equal(new[] { "1" }, game.Pet("pet10002_7").mAttribute._terrainAdditionalProperty);
 				List<int> shown = DamageShownUntil(() => game.Find(Hint + "Strengthen") != null);
 				Assert.Equal("火焰地形：攻击提高", game.Text(Hint + "Strengthen"));
 				Assert.Equal(203, shown[0]);
@@ -281,12 +253,12 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				EnterStage(game, "1107");
-				WaitForTeamTurn(game);
-				Pet captain = Pet(game, "pet10004_3"), wasp = Pet(game, "monster50103_2"), statue = Pet(game, "monster50104_10");
+				game.EnterStage("env01", "1107");
+				WaitForTeamTurn();
+				Pet captain = game.Pet("pet10004_3"), wasp = game.Pet("monster50103_2"), statue = game.Pet("monster50104_10");
 				// the captain's skill (204) is on the fire pets: 10004 only, with its property, and stays
 				Assert.Equal(new[] { 204 }, States(captain));
-				Assert.Empty(States(Pet(game, "pet10002_7")));
+				Assert.Empty(States(game.Pet("pet10002_7")));
 				Assert.Equal(new[] { 301 }, States(statue));
 				// in its round the wasp on grid 2 stings the pet beside it (skill 141): the poison (302) on 10004, put on in
 				// the monsters' round, takes a twentieth of its life at each of the team's next three rounds, then ends
@@ -299,7 +271,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { 301, 303 }, States(statue));
 				Assert.Equal(new[] { "1" }, statue.mAttribute.additionalProperty.Select(a => a.additional_property_id));
 				var life = new List<int>();
-				WaitForTeamTurn(game);
+				WaitForTeamTurn();
 				life.Add(captain.mAttribute.HP);
 				for (int round = 1; round < 3; round++)
 				{
@@ -319,8 +291,8 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Server.State.FindByName("env01");
-				EnterStage(game, "1108");
-				WaitForTeamTurn(game);
+				game.EnterStage("env01", "1108");
+				WaitForTeamTurn();
 				// the two guards beside the team fall at once: the one on grid 2 drops two storm crystals (26100, a box
 				// flying to the box counter), the one on grid 6 a pet (10005, an egg flying to the pet counter)
 				game.Click(UI + "UIHead/StayAttackBtn");

@@ -109,6 +109,42 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => MainSceneContoller.Instance != null && MainSceneContoller.Instance.teampet.transform.childCount > 0, 5), "waited for the team");
 		}
 
+		/// <summary>From the main screen as that player: the map, the stage's panel (the team chosen in it, when given), its
+		/// start, through the loading into the fight.</summary>
+		public void EnterStage(string player, string stageId, string team = null)
+		{
+			const string Map = "UI Root/UIParent/MainScene/CreateParent/WorldMapPanelTest(Clone)/";
+			EnterMain(player);
+			Click("UI Root/UIParent/MainScene/ScrollView/fuben");
+			Wait(0.1f);
+			Click(Map + "GameObject/Scale/Grid/" + stageId);
+			if (team != null) Click(Map + "GuanQiaPanel(Clone)/Teams/" + team);
+			Click(Map + "GuanQiaPanel(Clone)/btnGameStart");
+			WaitFor("UILoadingClose(Clone)");
+			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight", 20), "waited for the fight");
+		}
+
+		/// <summary>Whether the team's turn waits for a move (a drag, a double tap or the stay button).</summary>
+		public static bool TeamTurn()
+		{
+			return ApplicationBase.GetPetManager() != null && GameController.instance != null && GameController.instance.isPetControl
+				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase
+				&& ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction;
+		}
+
+		/// <summary>Runs the fight until the team's turn waits for a move.</summary>
+		public static void WaitForTeamTurn()
+		{
+			Assert.True(Engine.RunUntil(TeamTurn, 30), "waited for the team's turn");
+		}
+
+		/// <summary>The fight's pet (or monster) of that name, while it stands.</summary>
+		public Pet Pet(string name)
+		{
+			GameObject go = Find(name);
+			return go == null ? null : go.GetComponent<Pet>();
+		}
+
 		public void Dispose()
 		{
 			Server.Dispose();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -31,12 +32,6 @@ namespace Game.Tests
 		static GameServer.Account Account(GameRun game, string name)
 		{
 			return game.Server.State.FindByName(name);
-		}
-
-		static bool TeamTurn()
-		{
-			return GameController.instance != null && GameController.instance.isPetControl && ApplicationBase.GetPetManager() != null
-				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase && ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction;
 		}
 
 		/// <summary>Runs the fight's loading and its entry, until the first side's turn waits for its move.</summary>

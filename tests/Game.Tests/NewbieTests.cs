@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -17,22 +18,15 @@ namespace Game.Tests
 		const string Story = "UIStory(Clone)/";
 		const string Team = "PetTeamList/MemberDetail(Clone)/PetIcon";
 
-		static bool TeamTurn()
-		{
-			return ApplicationBase.GetPetManager() != null && GameController.instance != null && GameController.instance.isPetControl
-				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase
-				&& ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction;
-		}
-
 		static void WaitForTeamTurn()
 		{
-			Assert.True(Engine.RunUntil(TeamTurn, 30), "waited for the team's turn");
+			GameRun.WaitForTeamTurn();
 			Engine.Step();
 		}
 
 		static int GridOf(GameRun game, string pet)
 		{
-			return game.Find(pet).GetComponent<Pet>().grid.gridNum;
+			return game.Pet(pet).grid.gridNum;
 		}
 
 		/// <summary>A move on the team's turn (a drag), and the fight until that move is over.</summary>

@@ -13,10 +13,6 @@ namespace Game.Tests
 	/// summoners (a pet, a guardian, a weather, an event); 1153, the shadow wizard's summoner and wizard against team 1.</summary>
 	public class SkillTests
 	{
-		const string Main = "UI Root/UIParent/MainScene/";
-		const string Map = Main + "CreateParent/WorldMapPanelTest(Clone)/";
-		const string Grid = Map + "GameObject/Scale/Grid/";
-		const string Panel = Map + "GuanQiaPanel(Clone)/";
 		const string UI = "Fight/UI Root/UIParent/GameUI/";
 		const string Head = UI + "UIHead/btnHead";
 		const string Skill = UI + "UISkill/";
@@ -25,24 +21,14 @@ namespace Game.Tests
 		/// team's first turn waits for a finger.</summary>
 		static void EnterStage(GameRun game, string stageId, string team = "1")
 		{
-			game.EnterMain("skill01");
-			game.Click(Main + "ScrollView/fuben");
-			game.Wait(0.1f);
-			game.Click(Grid + stageId);
-			game.Click(Panel + "Teams/" + team);
-			game.Click(Panel + "btnGameStart");
-			game.WaitFor("UILoadingClose(Clone)");
-			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight", 20), "waited for the fight");
+			game.EnterStage("skill01", stageId, team);
 			WaitForTeamTurn(game);
 		}
 
 		/// <summary>Runs the fight until the team's turn waits for a move, and no skill is on its way.</summary>
 		static void WaitForTeamTurn(GameRun game)
 		{
-			Assert.True(Engine.RunUntil(() => ApplicationBase.GetPetManager() != null && GameController.instance.isPetControl
-				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase
-				&& ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction && ApplicationBase.GetPetManager().isSkillEmpty(), 40),
-				"waited for the team's turn");
+			Assert.True(Engine.RunUntil(() => GameRun.TeamTurn() && ApplicationBase.GetPetManager().isSkillEmpty(), 40), "waited for the team's turn");
 		}
 
 		/// <summary>The team attacks from where it stands (nobody is beside the dummies): the round ends, the next begins.</summary>
@@ -54,13 +40,7 @@ namespace Game.Tests
 			WaitForTeamTurn(game);
 		}
 
-		static Pet Pet(GameRun game, string name)
-		{
-			GameObject go = game.Find(name);
-			return go == null ? null : go.GetComponent<Pet>();
-		}
-
-		static int HP(GameRun game, string name) { return Pet(game, name).mAttribute.HP; }
+		static int HP(GameRun game, string name) { return game.Pet(name).mAttribute.HP; }
 
 		static bool Visible(GameRun game, string path) { return game.Find(path).GetComponent<UISprite>().alpha == 1; }
 
@@ -119,7 +99,7 @@ namespace Game.Tests
 				game.Click(Head + "1");
 				Assert.Equal(new[] { "拔刀斩", "对全体敌人造成伤害（特写 Skill001）" }, new[] { "skillName", "skillDescribe" }.Select(l => game.Text(Skill + l)));
 				Assert.Equal(new[] { 4, 12 }, RangeShown());
-				Assert.Equal(Pet(game, "pet10250_3").grid.mAttribute.position, game.Find("skillHighlight").transform.position);
+				Assert.Equal(game.Pet("pet10250_3").grid.mAttribute.position, game.Find("skillHighlight").transform.position);
 				game.Wait(0.5f);
 
 				// the launch: the doors close, the close-up plays to its end and calls back, the doors open
@@ -193,7 +173,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				EnterStage(game, "1151");
-				Pet leader = Pet(game, "pet10250_3");
+				Pet leader = game.Pet("pet10250_3");
 				List<SystemStruct.Pet> owners = SystemConfig.PetTable.Values.Cast<SystemStruct.Pet>()
 					.Where(p => SystemConfig.SkillTable.ContainsKey(p.main_skill)
 						&& GameBase.analysis.isCloseupSkill(new SkillInformation(leader, HashCenter.skill(p.main_skill))))
@@ -256,12 +236,12 @@ namespace Game.Tests
 				game.Wait(0.5f);
 				game.Click(Skill + "btnConfirm");
 				NumbersShownUntilSkillsEnd();
-				Pet wolf = Pet(game, "pet10290_2");
+				Pet wolf = game.Pet("pet10290_2");
 				Assert.Equal(new[] { 2, 20, 1 }, new[] { wolf.grid.gridNum, wolf.mAttribute.Level, wolf.mAttribute.PetType });
 				Assert.Contains(wolf, ApplicationBase.GetPetManager().getPets());
 				// a guardian, on the empty grid nearest to 守卫队长 in its column (effect_area 1)
 				LaunchSkill(game, 2);
-				Assert.Equal(6, Pet(game, "pet10291_6").grid.gridNum);
+				Assert.Equal(6, game.Pet("pet10291_6").grid.gridNum);
 				// a weather: the fog (weather 2) over the grids the team can't reach
 				LaunchSkill(game, 3);
 				AbstractWeather weather = UnityEngine.Object.FindObjectOfType<AbstractWeather>();
@@ -298,7 +278,7 @@ namespace Game.Tests
 				Assert.Equal("暗影箭！", game.Text(UI + "UICharactorHint/Label"));
 				// the imp (50203) on the empty grid nearest to the summoner; the arrow on the weakest pet (all alike: the first),
 				// monsters being level 0: 5 x 0 + 50, 100% of the attack 60, wood on fire x 0.5
-				Pet imp = Pet(game, "monster50203_0");
+				Pet imp = game.Pet("monster50203_0");
 				Assert.Equal(new[] { 0, 2 }, new[] { imp.grid.gridNum, imp.mAttribute.PetType });
 				Assert.Contains(imp, ApplicationBase.GetPetManager().getMonsters());
 				Assert.Equal(new[] { "55" }, turn.Numbers);
@@ -370,7 +350,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				EnterStage(game, "1151");
-				Pet swordsman = Pet(game, "pet10250_3"), dummy = Pet(game, "monster50200_4");
+				Pet swordsman = game.Pet("pet10250_3"), dummy = game.Pet("monster50200_4");
 				// effect_area 0 itself; 1 a cross effect_distance long (0: to the edges); 2 a square (0: one grid); 3 everywhere,
 				// where only the grids of the side aimed at count (effect_target 1 the skiller's side, 2 the other)
 				Assert.Equal(new[] { 3 }, Range(swordsman, Row("201", f => { f[0] = "1"; f[1] = "0"; })));
@@ -383,7 +363,7 @@ namespace Game.Tests
 				dummy.mAttribute.HP = 5000;
 				Assert.Equal(new[] { 4 }, Range(swordsman, Row("201", f => { f[3] = "1"; })));
 				dummy.mAttribute.HP = 99999;
-				Pet(game, "monster50200_12").mAttribute.HP = 7000;
+				game.Pet("monster50200_12").mAttribute.HP = 7000;
 				Assert.Equal(new[] { 12 }, Range(swordsman, Row("201", f => { f[3] = "1"; })));
 				// a summon (skill_effect 2 a pet, 3 a guardian, 5 an event) aims at the empty grids of the range nearest to the
 				// skiller, effect_limit of them (0: one); a weather (4) at no grid
@@ -395,8 +375,8 @@ namespace Game.Tests
 				// per mille); on a friend the same, as a heal; not on the side not aimed at
 				Assert.Equal(1665, Adapter.SkillCalculate(dummy, swordsman, HashCenter.skill("201")).damage);
 				Assert.Equal(1665 + 10000, Adapter.SkillCalculate(dummy, swordsman, Row("201", f => { f[5] = "100"; })).damage);
-				Assert.Equal(-(300 + 810 / 2), Adapter.SkillCalculate(swordsman, Pet(game, "pet10284_7"), HashCenter.skill("244")).damage);
-				Assert.Equal(0, Adapter.SkillCalculate(swordsman, Pet(game, "pet10284_7"), HashCenter.skill("201")).damage);
+				Assert.Equal(-(300 + 810 / 2), Adapter.SkillCalculate(swordsman, game.Pet("pet10284_7"), HashCenter.skill("244")).damage);
+				Assert.Equal(0, Adapter.SkillCalculate(swordsman, game.Pet("pet10284_7"), HashCenter.skill("201")).damage);
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
