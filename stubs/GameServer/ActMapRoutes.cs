@@ -14,19 +14,14 @@ namespace GameServer
 
 		public static void Add(Server s)
 		{
-			s.Route("/clientuser/activitymap", r => ActivityMap(s, r));
+			s.Route("/clientuser/activitymap", r => Routes.With(s, r, a => ActivityMap(s, r, a)));
 		}
 
 		// userid -> list [the 13 columns of a Map row, is_need_show] (every activity map: the client shows those open
 		// today and those marked is_need_show), daily {map_id: the times entered today}, energy_time [the hours the energy
 		// gift starts] (UIGuanQiaAct.GetActivityMapInfo)
-		static string ActivityMap(Server s, Request r)
+		static string ActivityMap(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			Today(s, a);
 			JsonObject daily = new JsonObject();
 			foreach (var t in a.ActTimes)

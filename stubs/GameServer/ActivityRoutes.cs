@@ -10,21 +10,15 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientactivity/signinfo", r => SignInfo(s, r));
-			s.Route("/clientactivity/bonus", r => Bonus(s, r));
+			s.Route("/clientactivity/signinfo", r => Routes.With(s, r, a => SignInfo(s, r, a)));
+			s.Route("/clientactivity/bonus", r => Routes.With(s, r, a => Bonus(s, r, a)));
 		}
 
 		// userid, aid, condition (, bonus_code) -> State.Give's answer (basic, pet, item, get_bonus); the energy gift also
 		// energy_get (the hour) and get_items (MainSceneContoller.getServerNewbieGift, GetTili; UIShouChongPanel;
 		// SettingController.GetItem). A gift taken already, or not open, is refused with the text the client shows.
-		static string Bonus(Server s, Request r)
+		static string Bonus(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
-			s.State.Today(a);
 			switch (r["aid"])
 			{
 				case "6":
@@ -96,14 +90,8 @@ namespace GameServer
 		// userid -> signed ("1": signed today in the 7-day sign-in), condition (days signed), count_signed and
 		// count_condition (the same for the monthly sign-in), sign_bonus [day, item_id, amount], count_bonus
 		// [day, item_id, amount] (LoginController.GetSignedInfo)
-		static string SignInfo(Server s, Request r)
+		static string SignInfo(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
-			s.State.Today(a);
 			JsonObject sign = (JsonObject)s.Seed["sign"];
 			JsonObject o = Routes.Ok();
 			o["signed"] = a.SevenSignedToday ? "1" : "0";

@@ -35,19 +35,13 @@ namespace GameServer
 		public static void Add(Server s)
 		{
 			Load(s);
-			s.Route("/clientactivity/sign", r => With(s, r, a => Sign(s, r, a)));
-			s.Route("/clientactivity/onlinetime", r => With(s, r, a => OnlineTime(s)));
-			s.Route("/clientuser/task", r => With(s, r, a => Tasks(s, a)));
-			s.Route("/clienttask/award", r => With(s, r, a => TaskAward(s, r, a)));
-			s.Route("/clientstage/record", r => With(s, r, a => Records(s, r)));
-			s.Route("/clientuser/invite", r => With(s, r, a => Invite(s, r, a)));
-			s.Route("/clientuser/leadboard", r => With(s, r, a => Leaderboard(s, a)));
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			return a == null ? Routes.NoAccount() : route(a);
+			s.Route("/clientactivity/sign", r => Routes.With(s, r, a => Sign(s, r, a)));
+			s.Route("/clientactivity/onlinetime", r => Routes.With(s, r, a => OnlineTime(s)));
+			s.Route("/clientuser/task", r => Routes.With(s, r, a => Tasks(s, a)));
+			s.Route("/clienttask/award", r => Routes.With(s, r, a => TaskAward(s, r, a)));
+			s.Route("/clientstage/record", r => Routes.With(s, r, a => Records(s, r)));
+			s.Route("/clientuser/invite", r => Routes.With(s, r, a => Invite(s, r, a)));
+			s.Route("/clientuser/leadboard", r => Routes.With(s, r, a => Leaderboard(s, a)));
 		}
 
 		/// <summary>The returning players' sign-in days (signed up to yesterday), mails and invites from the seed.</summary>
@@ -78,7 +72,6 @@ namespace GameServer
 		// the 8th day on, the seven-day sign-in gives its 7th day's reward; the monthly one ends with the seed's days.
 		static string Sign(Server s, Request r, Account a)
 		{
-			s.State.Today(a);
 			bool month = r["type"] == "30";
 			if (month ? a.MonthSignedToday : a.SevenSignedToday)
 			{
@@ -213,7 +206,6 @@ namespace GameServer
 		// the monthly sign-in days, today's rushes)
 		static string Tasks(Server s, Account a)
 		{
-			s.State.Today(a);
 			Today(s, a);
 			JsonArray list = new JsonArray();
 			foreach (JsonNode t in ((JsonArray)s.Seed["tasks"]).Where(t => (string)t[4] != "newbie" || a.Newbie < 14))
@@ -232,7 +224,6 @@ namespace GameServer
 		// userid, tid -> State.Give's answer (AwardShow.EntryTask): a done task's reward, once (a daily task's once a day)
 		static string TaskAward(Server s, Request r, Account a)
 		{
-			s.State.Today(a);
 			Today(s, a);
 			JsonNode task = ((JsonArray)s.Seed["tasks"]).FirstOrDefault(t => (string)t[0] == r["tid"]);
 			if (task == null)

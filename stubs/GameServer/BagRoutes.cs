@@ -26,17 +26,11 @@ namespace GameServer
 
 		public static void Add(Server s)
 		{
-			s.Route("/clientbag/treasure", r => With(s, r, a => Treasure(s, r, a)));
-			s.Route("/clientbag/sell", r => With(s, r, a => Sell(s, r, a)));
-			s.Route("/clientuser/black", r => With(s, r, a => Black(s, a)));
-			s.Route("/clientuser/blackrefresh", r => With(s, r, a => Refresh(s, a)));
-			s.Route("/clientshop/black", r => With(s, r, a => Buy(s, r, a)));
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			return a == null ? Routes.NoAccount() : route(a);
+			s.Route("/clientbag/treasure", r => Routes.With(s, r, a => Treasure(s, r, a)));
+			s.Route("/clientbag/sell", r => Routes.With(s, r, a => Sell(s, r, a)));
+			s.Route("/clientuser/black", r => Routes.With(s, r, a => Black(s, a)));
+			s.Route("/clientuser/blackrefresh", r => Routes.With(s, r, a => Refresh(s, a)));
+			s.Route("/clientshop/black", r => Routes.With(s, r, a => Buy(s, r, a)));
 		}
 
 		// userid, boxid, num -> basic, pet, item (the new amounts of the boxes, keys and items got), item_get [[item_id,

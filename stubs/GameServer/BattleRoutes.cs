@@ -11,19 +11,14 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientstage/clear", r => Clear(s, r));
-			s.Route("/clientstage/recordsave", r => RecordSave(s, r));
+			s.Route("/clientstage/clear", r => Routes.With(s, r, a => Clear(s, r, a)));
+			s.Route("/clientstage/recordsave", r => Routes.With(s, r, a => RecordSave(s, r, a)));
 		}
 
 		// userid, stageid, types (the stage's records the fight broke), power, round, combo, skill, dbclick, team, refit,
 		// video -> error (Recorder.save, after a won stage fight that broke a record): the record is kept with the account
-		static string RecordSave(Server s, Request r)
+		static string RecordSave(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			a.FightRecords.Add(new Dictionary<string, string>(r.Form));
 			FightModeRoutes.KeepStageRecord(s, a, r);
 			return Routes.Text(Routes.Ok());
@@ -34,13 +29,8 @@ namespace GameServer
 		// a bit for each Stagestar condition ever met), next_stage (the world map's stage after it, "0" for none) and
 		// diamond (the first clear's diamonds, "0" after) (DataUpdate.ClearStage, then UIFightWin). Refused: a hid that is
 		// not the account's last entry (a result is taken once).
-		static string Clear(Server s, Request r)
+		static string Clear(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			string stageId = r["stageid"];
 			JsonObject entry = (JsonObject)s.Seed["entries"][stageId];
 			if (entry == null || a.EntryHid == "" || r["hid"] != a.EntryHid || stageId != a.EntryStage)

@@ -101,7 +101,7 @@ namespace GameServer
 			s.Route("/pve/result", r => WithArena(s, r, (a, f) => ArenaResult(s, r, a, f)));
 			s.Route("/pve/recordsave", r => WithArena(s, r, (a, f) => ArenaVideoSave(r, f)));
 			s.Route("/pve/recordplay", r => WithArena(s, r, (a, f) => ArenaVideoPlay(f)));
-			s.Route("/clientstage/recordplay", r => StageVideoPlay(s, r));
+			s.Route("/clientstage/recordplay", r => Routes.With(s, r, a => StageVideoPlay(s, r, a)));
 			s.Route("/worldboss/info", r => WithBoss(s, r, (a, b) => BossInfo(s, a, b)));
 			s.Route("/worldboss/attack", r => WithBoss(s, r, (a, b) => BossAttack(r, a, b)));
 		}
@@ -400,17 +400,15 @@ namespace GameServer
 		/// one it defended).</summary>
 		static string WithArena(Server s, Request r, Func<Account, ArenaRun, string> route)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
+			return Routes.With(s, r, a =>
 			{
-				return Routes.NoAccount();
-			}
-			ArenaRun f;
-			if (!s.State.Modes.Arena.TryGetValue(r["pveid"], out f) || (f.Attacker != a && f.Defender != a))
-			{
-				return Routes.Fail(1, "战斗不存在");
-			}
-			return route(a, f);
+				ArenaRun f;
+				if (!s.State.Modes.Arena.TryGetValue(r["pveid"], out f) || (f.Attacker != a && f.Defender != a))
+				{
+					return Routes.Fail(1, "战斗不存在");
+				}
+				return route(a, f);
+			});
 		}
 
 		/// <summary>Whether the arena fight of this id has a video to play (PveRoutes' history).</summary>
@@ -528,27 +526,13 @@ namespace GameServer
 		// userid, stageid, recordid -> area_list, monster, area_monster, weather (the stage's, as clientstage/entry), pet_team,
 		// refit_part (the team of the fight recorded, from Recorder's text), video (CloudVideo.videoRequest, from the stage's
 		// replays list). The seed's records have no video.
-		static string StageVideoPlay(Server s, Request r)
+		static string StageVideoPlay(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			StageVideo v = s.State.Modes.StageVideos.FirstOrDefault(x => x.Id == r["recordid"] && x.StageId == r["stageid"]);
 			JsonObject entry = (JsonObject)s.Seed["entries"][r["stageid"]];
 			if (v == null || entry == null)
 			{
 				return Routes.Fail(1, "录像不存在");
-			}
-			JsonArray monsters = new JsonArray();
-			foreach (JsonNode area in (JsonArray)entry["area_monster"])
-			{
-				foreach (JsonNode m in (JsonArray)area)
-				{
-					JsonNode row = ((JsonArray)s.Seed["monsters"]).FirstOrDefault(x => (string)x[0] == (string)m[0]);
-					if (row != null && !monsters.Any(x => (string)x[0] == (string)m[0])) monsters.Add(row.DeepClone());
-				}
 			}
 			JsonArray team = new JsonArray();
 			foreach (string pet in v.Team.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
@@ -562,11 +546,7 @@ namespace GameServer
 				if (refits[p[0]] == null) refits[p[0]] = new JsonArray();
 				((JsonArray)refits[p[0]]).Add(Routes.Strings(new string[] { p[1], p[2] }));
 			}
-			JsonObject o = Routes.Ok();
-			o["area_list"] = entry["areas"].DeepClone();
-			o["monster"] = monsters;
-			o["area_monster"] = entry["area_monster"].DeepClone();
-			o["weather"] = entry["weather"].DeepClone();
+			JsonObject o = StageRoutes.EntryAnswer(s, entry);
 			o["pet_team"] = team;
 			o["refit_part"] = refits;
 			o["video"] = v.Video;
@@ -580,37 +560,35 @@ namespace GameServer
 		/// must be the account's last entry, into the world boss's stage.</summary>
 		static string WithBoss(Server s, Request r, Func<Account, WorldBossDay, string> route)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
+			return Routes.With(s, r, a =>
 			{
-				return Routes.NoAccount();
-			}
-			JsonNode seed = s.Seed["world_boss"];
-			if (a.EntryStage != (string)seed["stage"] || r["hid"] != a.EntryHid)
-			{
-				return Routes.Fail(1, "战斗已结束");
-			}
-			WorldBossDay b;
-			if (!s.State.Modes.BossOf.TryGetValue(a, out b) || (b.Rewarded.Contains(a) && b.Day != s.State.Clock().Date))
-			{
-				DateTime today = s.State.Clock().Date;
-				b = s.State.Modes.Bosses.FirstOrDefault(x => x.Day == today);
-				if (b == null)
+				JsonNode seed = s.Seed["world_boss"];
+				if (a.EntryStage != (string)seed["stage"] || r["hid"] != a.EntryHid)
 				{
-					JsonArray entry = (JsonArray)s.Seed["entries"][(string)seed["stage"]]["area_monster"][0][0];
-					JsonNode monster = ((JsonArray)s.Seed["monsters"]).First(m => (string)m[0] == (string)entry[0]);
-					b = new WorldBossDay { Day = today, MaxHp = int.Parse((string)monster[11]) };
-					b.Hp = b.MaxHp;
-					foreach (JsonNode d in (JsonArray)seed["damage"])
-					{
-						b.Damage.Add(new KeyValuePair<Account, int>(s.State.FindByName((string)d[0]), (int)d[1]));
-						b.Hp -= (int)d[1];
-					}
-					s.State.Modes.Bosses.Add(b);
+					return Routes.Fail(1, "战斗已结束");
 				}
-				s.State.Modes.BossOf[a] = b;
-			}
-			return route(a, b);
+				WorldBossDay b;
+				if (!s.State.Modes.BossOf.TryGetValue(a, out b) || (b.Rewarded.Contains(a) && b.Day != s.State.Clock().Date))
+				{
+					DateTime today = s.State.Clock().Date;
+					b = s.State.Modes.Bosses.FirstOrDefault(x => x.Day == today);
+					if (b == null)
+					{
+						JsonArray entry = (JsonArray)s.Seed["entries"][(string)seed["stage"]]["area_monster"][0][0];
+						JsonNode monster = ((JsonArray)s.Seed["monsters"]).First(m => (string)m[0] == (string)entry[0]);
+						b = new WorldBossDay { Day = today, MaxHp = int.Parse((string)monster[11]) };
+						b.Hp = b.MaxHp;
+						foreach (JsonNode d in (JsonArray)seed["damage"])
+						{
+							b.Damage.Add(new KeyValuePair<Account, int>(s.State.FindByName((string)d[0]), (int)d[1]));
+							b.Hp -= (int)d[1];
+						}
+						s.State.Modes.Bosses.Add(b);
+					}
+					s.State.Modes.BossOf[a] = b;
+				}
+				return route(a, b);
+			});
 		}
 
 		/// <summary>When the world boss's hours end: the activity map's (activity_maps: its start and seconds) of its day.</summary>

@@ -16,7 +16,7 @@ namespace GameServer
 			s.Route("/user/login", r => Login(s, r));
 			s.Route("/user/register", r => Register(s, r));
 			s.Route("/user/sdklogin", r => SdkLogin(s, r));
-			s.Route("/user/bind", r => Bind(s, r));
+			s.Route("/user/bind", r => Routes.With(s, r, a => Bind(s, r, a)));
 		}
 
 		/// <summary>The server list of a login answer ({sid, index, name, host, state}, as LoadData.LoadServerList reads it).</summary>
@@ -125,13 +125,8 @@ namespace GameServer
 		}
 
 		// userid, uname, pwd, mobile -> error (SettingController.BindUserID): the account logs in with that name from now on
-		static string Bind(Server s, Request r)
+		static string Bind(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			string why = Check(s, r["uname"], r["pwd"], a);
 			if (why != null)
 			{

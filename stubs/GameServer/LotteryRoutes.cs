@@ -18,8 +18,8 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientlottery/info", r => With(s, r, a => Info(s, a)));
-			s.Route("/clientlottery/drop", r => With(s, r, a => Drop(s, r, a)));
+			s.Route("/clientlottery/info", r => Routes.With(s, r, a => Info(s, a)));
+			s.Route("/clientlottery/drop", r => Routes.With(s, r, a => Drop(s, r, a)));
 			// the returning players' free draws taken, so many seconds before the server started
 			foreach (KeyValuePair<string, JsonNode> p in (JsonObject)s.Seed["lottery"]["players"])
 			{
@@ -30,12 +30,6 @@ namespace GameServer
 					a.Lottery.FreeTaken[t.Key] = s.State.Clock().AddSeconds(-(int)t.Value);
 				}
 			}
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			return a == null ? Routes.NoAccount() : route(a);
 		}
 
 		/// <summary>The seconds until the type's next free draw (0: it is free now; -1: the type has none).</summary>

@@ -11,20 +11,15 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientstage/autofetch", r => AutoFetch(s, r));
+			s.Route("/clientstage/autofetch", r => Routes.With(s, r, a => AutoFetch(s, r, a)));
 		}
 
 		// userid, wid -> basic, pet (new pets), item (new amounts), get_items [item_id, amount] (NebulaContoller.rushyzstage,
 		// shown by UIFightWin): once a day for a warship, runs again the expedition's stages from today's count up to the
 		// best expedition's (Fetch), for their energy; each drops one item of its drop table, drawn with the server's
 		// random. Today's count becomes the best's.
-		static string AutoFetch(Server s, Request r)
+		static string AutoFetch(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			WarshipRoutes.Today(s, a);
 			WarshipDaily today;
 			if (!a.Warship.Daily.TryGetValue(r["wid"], out today))

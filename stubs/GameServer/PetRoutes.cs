@@ -14,19 +14,13 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientbag/upgrade", r => With(s, r, a => Upgrade(s, r, a)));
-			s.Route("/clientbag/evolution", r => With(s, r, a => Evolution(s, r, a)));
-			s.Route("/clientbag/refit", r => With(s, r, a => Refit(s, r, a)));
-			s.Route("/clientbag/decompose", r => With(s, r, a => Decompose(s, r, a)));
-			s.Route("/clientbag/compose", r => With(s, r, a => Compose(s, r, a)));
-			s.Route("/clientbag/team", r => With(s, r, a => Team(s, r, a)));
-			s.Route("/clientshop/unlock", r => With(s, r, a => Unlock(s, a)));
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			return a == null ? Routes.NoAccount() : route(a);
+			s.Route("/clientbag/upgrade", r => Routes.With(s, r, a => Upgrade(s, r, a)));
+			s.Route("/clientbag/evolution", r => Routes.With(s, r, a => Evolution(s, r, a)));
+			s.Route("/clientbag/refit", r => Routes.With(s, r, a => Refit(s, r, a)));
+			s.Route("/clientbag/decompose", r => Routes.With(s, r, a => Decompose(s, r, a)));
+			s.Route("/clientbag/compose", r => Routes.With(s, r, a => Compose(s, r, a)));
+			s.Route("/clientbag/team", r => Routes.With(s, r, a => Team(s, r, a)));
+			s.Route("/clientshop/unlock", r => Routes.With(s, r, a => Unlock(s, a)));
 		}
 
 		// userid, upid, items (the material pets' auto ids, by commas) -> basic, pet [the pet's row], pet_remove [the

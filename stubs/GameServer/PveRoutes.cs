@@ -86,17 +86,15 @@ namespace GameServer
 		/// <summary>Runs a route for the account of the posted userid, from the arena's level, its record set for now.</summary>
 		internal static string With(Server s, Request r, Func<Account, string> route)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
+			return Routes.With(s, r, a =>
 			{
-				return Routes.NoAccount();
-			}
-			if (a.Level < OpenLevel)
-			{
-				return Routes.Fail(1, string.Format("战队等级达到{0}级开启竞技场", OpenLevel));
-			}
-			Visit(s, a);
-			return route(a);
+				if (a.Level < OpenLevel)
+				{
+					return Routes.Fail(1, string.Format("战队等级达到{0}级开启竞技场", OpenLevel));
+				}
+				Visit(s, a);
+				return route(a);
+			});
 		}
 
 		/// <summary>The first visit puts the account at the end of the rank list and starts the seed's times; a new day

@@ -60,20 +60,18 @@ namespace GameServer
 
 		static string With(Server s, Request r, Func<Account, string> route)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
+			return Routes.With(s, r, a =>
 			{
-				return Routes.NoAccount();
-			}
-			if (!a.Ladder.Visited)
-			{
-				a.Ladder.Visited = true;
-				foreach (LadderFight f in a.Ladder.History)
+				if (!a.Ladder.Visited)
 				{
-					f.Time = s.State.Clock().AddSeconds(-f.Ago);
+					a.Ladder.Visited = true;
+					foreach (LadderFight f in a.Ladder.History)
+					{
+						f.Time = s.State.Clock().AddSeconds(-f.Ago);
+					}
 				}
-			}
-			return route(a);
+				return route(a);
+			});
 		}
 
 		static int Rate(Account a)
@@ -144,21 +142,8 @@ namespace GameServer
 				rand.Add(s.State.Random.Next(100).ToString());
 			}
 			o["rand"] = rand;
-			JsonArray team = new JsonArray();
-			JsonObject refits = new JsonObject();
-			foreach (TeamSlot t in opponent.Team.Where(t => t.TeamId == "1").OrderBy(t => t.Order))
-			{
-				OwnedPet p = opponent.Pets.First(x => x.AutoId == t.AutoId);
-				team.Add(Routes.Strings(new string[] { p.AutoId, p.PetId, p.Level.ToString(), t.Order.ToString(), t.Leader ? "1" : "0",
-					s.State.Fight(p).ToString(), p.AtkAdded.ToString(), p.HpAdded.ToString() }));
-				JsonArray parts = new JsonArray();
-				foreach (string[] part in opponent.Refits.Where(x => x[1] == p.AutoId))
-				{
-					parts.Add(Routes.Strings(new string[] { part[0], part[2] }));
-				}
-				if (parts.Count > 0) refits[p.AutoId] = parts;
-			}
-			o["pet_team"] = team;
+			JsonObject refits;
+			o["pet_team"] = FightModeRoutes.TeamRows(s, opponent, "1", out refits);
 			o["refit_part"] = refits;
 			return Routes.Text(o);
 		}

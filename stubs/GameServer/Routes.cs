@@ -1,5 +1,6 @@
 // Stand-in for the game's server: every group of routes, by the part of the client that posts to it, and the few
 // helpers they share to write their answers.
+using System;
 using System.Collections.Generic;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -54,6 +55,18 @@ namespace GameServer
 		public static string NoAccount()
 		{
 			return Fail(3001, "登录已失效，请重新登录");
+		}
+
+		/// <summary>Runs a route for the account of the posted userid, its day's counts started afresh on a new day.</summary>
+		public static string With(Server s, Request r, Func<Account, string> route)
+		{
+			Account a = s.State.FindById(r["userid"]);
+			if (a == null)
+			{
+				return NoAccount();
+			}
+			s.State.Today(a);
+			return route(a);
 		}
 
 		public static JsonArray Strings(IEnumerable<string> items)

@@ -11,21 +11,10 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientshop/coin", r => With(s, r, a => Coin(s, a)));
-			s.Route("/clientshop/energy", r => With(s, r, a => Energy(s, a)));
-			s.Route("/clientbag/buy", r => With(s, r, a => Bag(s, a)));
-			s.Route("/clientcharge/chargeback", r => With(s, r, a => ChargeBack(s, a)));
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
-			s.State.Today(a);
-			return route(a);
+			s.Route("/clientshop/coin", r => Routes.With(s, r, a => Coin(s, a)));
+			s.Route("/clientshop/energy", r => Routes.With(s, r, a => Energy(s, a)));
+			s.Route("/clientbag/buy", r => Routes.With(s, r, a => Bag(s, a)));
+			s.Route("/clientcharge/chargeback", r => Routes.With(s, r, a => ChargeBack(s, a)));
 		}
 
 		static string Price(Server s, int column)

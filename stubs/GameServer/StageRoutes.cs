@@ -5,6 +5,7 @@
 // are WarshipRoutes.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -13,20 +14,9 @@ namespace GameServer
 	{
 		public static void Add(Server s)
 		{
-			s.Route("/clientstage/entry", r => Entry(s, r));
-			s.Route("/clientstage/raids", r => With(s, r, a => Raids(s, r, a)));
-			s.Route("/clientstage/mapaward", r => With(s, r, a => MapAward(s, r, a)));
-		}
-
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
-			s.State.Today(a);
-			return route(a);
+			s.Route("/clientstage/entry", r => Routes.With(s, r, a => Entry(s, r, a)));
+			s.Route("/clientstage/raids", r => Routes.With(s, r, a => Raids(s, r, a)));
+			s.Route("/clientstage/mapaward", r => Routes.With(s, r, a => MapAward(s, r, a)));
 		}
 
 		// userid, stageid (, shipid: an expedition stage) -> area_list [area_pos, is_boss_area, is_init, special_events,
@@ -35,13 +25,8 @@ namespace GameServer
 		// records: FightModeRoutes.EntryRecords) (LoadData.LoadStageEntry).
 		// stageid 0 (the client's UIClass.CurrentStageID before any stage is set) is the first newbie stage, 1001. Past the
 		// newbie guide (which picks its own stages) a stage of the world maps opens once its pre_stage is cleared.
-		static string Entry(Server s, Request r)
+		static string Entry(Server s, Request r, Account a)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
-			{
-				return Routes.NoAccount();
-			}
 			string stageId = r["stageid"] == "0" ? "1001" : r["stageid"];
 			JsonArray stage = s.State.Row("Stage", stageId);
 			JsonObject entry = (JsonObject)s.Seed["entries"][stageId];
@@ -69,29 +54,9 @@ namespace GameServer
 			}
 			s.State.SpendEnergy(a, energy);
 
-			JsonArray monsters = new JsonArray();
-			JsonArray seedMonsters = (JsonArray)s.Seed["monsters"];
-			foreach (JsonNode area in (JsonArray)entry["area_monster"])
-			{
-				foreach (JsonNode m in (JsonArray)area)
-				{
-					foreach (JsonNode row in seedMonsters)
-					{
-						if ((string)row[0] == (string)m[0] && !Contains(monsters, (string)m[0]))
-						{
-							monsters.Add(row.DeepClone());
-						}
-					}
-				}
-			}
-			Summons.AddSummoned(s, monsters);
+			JsonObject o = EntryAnswer(s, entry);
 			a.EntryStage = stageId;
 			a.EntryHid = s.State.NewHid();
-			JsonObject o = Routes.Ok();
-			o["area_list"] = entry["areas"].DeepClone();
-			o["monster"] = monsters;
-			o["area_monster"] = entry["area_monster"].DeepClone();
-			o["weather"] = entry["weather"].DeepClone();
 			o["hid"] = a.EntryHid;
 			o["record"] = FightModeRoutes.EntryRecords(s, stageId);
 			return Routes.Text(o);
@@ -230,16 +195,26 @@ namespace GameServer
 			return Routes.Text(o);
 		}
 
-		static bool Contains(JsonArray rows, string id)
+		/// <summary>A stage's entry answer: its areas, the rows of its monsters and of those they summon, where they stand and
+		/// its weather (clientstage/entry, and the replay of a stage's fight).</summary>
+		public static JsonObject EntryAnswer(Server s, JsonObject entry)
 		{
-			foreach (JsonNode row in rows)
+			JsonArray monsters = new JsonArray();
+			foreach (JsonNode area in (JsonArray)entry["area_monster"])
 			{
-				if ((string)row[0] == id)
+				foreach (JsonNode m in (JsonArray)area)
 				{
-					return true;
+					JsonNode row = ((JsonArray)s.Seed["monsters"]).FirstOrDefault(x => (string)x[0] == (string)m[0]);
+					if (row != null && !monsters.Any(x => (string)x[0] == (string)m[0])) monsters.Add(row.DeepClone());
 				}
 			}
-			return false;
+			Summons.AddSummoned(s, monsters);
+			JsonObject o = Routes.Ok();
+			o["area_list"] = entry["areas"].DeepClone();
+			o["monster"] = monsters;
+			o["area_monster"] = entry["area_monster"].DeepClone();
+			o["weather"] = entry["weather"].DeepClone();
+			return o;
 		}
 	}
 }

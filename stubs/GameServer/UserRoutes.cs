@@ -14,19 +14,19 @@ namespace GameServer
 		{
 			s.Route("/clientuser/login", r => Login(s, r));
 			s.Route("/clientuser/register", r => Register(s, r));
-			s.Route("/clientuser/serversel", r => With(s, r, a => ServerSel(s, r, a)));
-			s.Route("/clientuser/gender", r => With(s, r, a => Gender(r, a)));
-			s.Route("/clientuser/nickname", r => With(s, r, a => Nickname(s, r, a)));
-			s.Route("/clientuser/choose", r => With(s, r, a => Choose(s, r, a)));
-			s.Route("/clientuser/basic", r => With(s, r, a => Answer("basic", Basic(s, a))));
-			s.Route("/clientuser/newbie", r => With(s, r, a => Newbie(r, a)));
-			s.Route("/clientuser/pet", r => With(s, r, a => PetAnswer(s, a, "list")));
-			s.Route("/clientuser/item", r => With(s, r, a => Answer("list", ItemList(a))));
-			s.Route("/clientuser/petrefit", r => With(s, r, a => Answer("list", RefitList(a))));
-			s.Route("/clientuser/stage", r => With(s, r, a => Stage(a)));
-			s.Route("/clientuser/tujian", r => With(s, r, a => Answer("list", Routes.Strings(a.Tujian))));
-			s.Route("/clientuser/mail", r => With(s, r, a => Mail(s, r, a)));
-			s.Route("/clientuser/worldnews", r => With(s, r, a => WorldNews(s, r, a)));
+			s.Route("/clientuser/serversel", r => Routes.With(s, r, a => ServerSel(s, r, a)));
+			s.Route("/clientuser/gender", r => Routes.With(s, r, a => Gender(r, a)));
+			s.Route("/clientuser/nickname", r => Routes.With(s, r, a => Nickname(s, r, a)));
+			s.Route("/clientuser/choose", r => Routes.With(s, r, a => Choose(s, r, a)));
+			s.Route("/clientuser/basic", r => Routes.With(s, r, a => Answer("basic", Basic(s, a))));
+			s.Route("/clientuser/newbie", r => Routes.With(s, r, a => Newbie(r, a)));
+			s.Route("/clientuser/pet", r => Routes.With(s, r, a => PetAnswer(s, a, "list")));
+			s.Route("/clientuser/item", r => Routes.With(s, r, a => Answer("list", ItemList(a))));
+			s.Route("/clientuser/petrefit", r => Routes.With(s, r, a => Answer("list", RefitList(a))));
+			s.Route("/clientuser/stage", r => Routes.With(s, r, a => Stage(a)));
+			s.Route("/clientuser/tujian", r => Routes.With(s, r, a => Answer("list", Routes.Strings(a.Tujian))));
+			s.Route("/clientuser/mail", r => Routes.With(s, r, a => Mail(s, r, a)));
+			s.Route("/clientuser/worldnews", r => Routes.With(s, r, a => WorldNews(s, r, a)));
 		}
 
 		// userid, sid ("": the one server) -> list [[time, text]]: the world news of the server that this account was not given yet (UIWorldNotice)
@@ -42,13 +42,6 @@ namespace GameServer
 				list.Add(Routes.Strings(new string[] { s.State.Clock().ToString("HH:mm"), s.State.WorldNews[a.WorldNewsSeen] }));
 			}
 			return Answer("list", list);
-		}
-
-		/// <summary>Runs a route for the account of the posted userid.</summary>
-		static string With(Server s, Request r, Func<Account, string> route)
-		{
-			Account a = s.State.FindById(r["userid"]);
-			return a == null ? Routes.NoAccount() : route(a);
 		}
 
 		static string Answer(string key, JsonNode value)
@@ -190,7 +183,6 @@ namespace GameServer
 				return Routes.Fail(1, "服务器不存在");
 			}
 			a.LastSid = sid;
-			s.State.Today(a);
 			JsonObject o = Routes.Ok();
 			o["basic"] = Basic(s, a);
 			o["buy_energy_times"] = a.BuyEnergyTimes.ToString();

@@ -91,14 +91,11 @@ namespace GameServer
 		/// only when its level opens the warship (Configparams[10], SystemConfig.ConfigInfo.OpenWarshipLevel).</summary>
 		static string With(Server s, Request r, bool leveled, Func<Account, string> route)
 		{
-			Account a = s.State.FindById(r["userid"]);
-			if (a == null)
+			return Routes.With(s, r, a =>
 			{
-				return Routes.NoAccount();
-			}
-			Today(s, a);
-			string closed = leveled ? Closed(s, a) : null;
-			return closed ?? route(a);
+				Today(s, a);
+				return (leveled ? Closed(s, a) : null) ?? route(a);
+			});
 		}
 
 		/// <summary>Today's expeditions start afresh on a new day (the server's State.Clock).</summary>
