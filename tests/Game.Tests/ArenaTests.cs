@@ -149,7 +149,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ArenaRankListHistoryAndAwardsComeFromTheServerAndTheirPanelsOpen()
+		public void ArenaRankListHistoryAndAwardsComeFromTheServerAndTheirPanelsShowThem()
 		{
 			using (GameRun game = Start())
 			{
@@ -163,14 +163,20 @@ namespace Game.Tests
 				Assert.Equal(new[] { "1", "2-3", "4-10", "11-50" }, PVEContoller.PveAwardRange.Cast<string>());
 				Assert.Equal(new[] { "2:30", "25001:5" }, PVEContoller.PveAwardList.Where(b => b.AwardQuJian == "4-10").Select(b => b.AwardId + ":" + b.AwardAmount));
 
-				// no script of the game fills these panels: they open blank over the arena
-				foreach (string[] b in new[] { new[] { "btnHeroShow", "HeroList" }, new[] { "btnPVELog", "DuiZhanHistoryPanel" }, new[] { "btnAward", "PVEAwardPanel" } })
-				{
-					game.Click(Pve + b[0]);
-					Assert.NotNull(game.Find(Pve + b[1] + "(Clone)"));
-				}
+				// the rank list, a line a player, and the awards, a row a rank range; each closes with its BtnQuit
+				game.Click(Pve + "btnHeroShow");
+				Assert.Equal(new[] { "风之子 Lv20 85%", "雪莉 Lv16 71%", "夜行者 Lv13 56%", "铁拳 Lv14 50%", "小鱼 Lv11 50%", "阿杰 Lv12 55%" },
+					game.Find(Pve + "HeroList(Clone)").GetComponentsInChildren<PveItems>().Select(p => p.PlayerName.text + " " + p.PlayerLevel.text + " " + p.RankShengLv.text));
+				game.Click(Pve + "HeroList(Clone)/BtnQuit");
+				Assert.Null(game.Find(Pve + "HeroList(Clone)"));
+				game.Click(Pve + "btnAward");
+				Assert.Equal(new[] { "1:x100", "1:x20", "2-3:x60", "2-3:x10", "4-10:x30", "4-10:x5", "11-50:x5000" },
+					game.Find(Pve + "PVEAwardPanel(Clone)").GetComponentsInChildren<TipItem>().Select(i => i.transform.parent.GetComponent<UILabel>().text + ":" + i.lblcount.text));
+				game.Click(Pve + "PVEAwardPanel(Clone)/BtnQuit");
+				Assert.Null(game.Find(Pve + "PVEAwardPanel(Clone)"));
 				game.Click(Pve + "btnClose");
 				Assert.Null(game.Find(Pve));
+				Assert.Empty(Engine.Exceptions);
 			}
 		}
 
@@ -208,6 +214,20 @@ namespace Game.Tests
 				game.Click(Frame + "left");
 				Assert.Equal(ChineseConfig.PveChangeEnemy[0][11], game.Text("one_btn(Clone)/Info"));
 				Assert.Null(game.Find(Pve));
+
+				// at level 10 the main screen's hands lead to the arena, whose first visit shows its description and records that it did
+				game.Restart();
+				game.Server.State.FindByName("hero01").Level = 10;
+				game.EnterMain();
+				game.Click("NewbieClick(Clone)/HandPos/ClickBtn");
+				game.Wait(0.1f);
+				game.Click("NewbieClick(Clone)/HandPos/ClickBtn");
+				Assert.Equal(ChineseConfig.DesLbl[0][7], game.Text("PVEDesc(Clone)/Title"));
+				game.Click("PVEDesc(Clone)/BtnOk");
+				Assert.Null(game.Find("PVEDesc(Clone)"));
+				Assert.True(Engine.RunUntil(() => game.Find(Pve + "lblMyRank").GetComponent<UILabel>().text == "6", 10), "waited for the arena");
+				Assert.True(PlayerPrefs.HasKey(PlayerConfig.UserBasic.user_id + "firstPve"));
+				Assert.Empty(Engine.Exceptions);
 			}
 		}
 

@@ -193,12 +193,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PauseStopsTheTouchesUntilResumedAndLeavingCountsAsLost()
+		public void PauseAndThePropertiesDescriptionStopTheTouchesUntilClosedAndLeavingCountsAsLost()
 		{
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Server.State.FindByName("hero01");
 				EnterStage(game, "1004");
+				// the properties' description (the menu's button) stops the touches as the pause does, until its BtnOk closes it
+				game.Click(UI + "UIMenu/btnPropertyRestraint");
+				Assert.Equal(ChineseConfig.DesLbl[0][0], game.Text("PropertyDesc(Clone)/Title"));
+				game.Drag("pet10004_3", "grid6");
+				Assert.Equal(3, GridOf(game, "pet10004_3"));
+				game.Click("PropertyDesc(Clone)/BtnOk");
+				Assert.Null(game.Find("PropertyDesc(Clone)"));
+
 				game.Click(UI + "UIHead/pauseBtn");
 				string pause = Hint + "UIPause(Clone)/";
 				Assert.Equal(new[] { "音乐", "高清画质", "战斗加速" }, new[] { "lblMusic", "lblHD", "lblSpeed" }.Select(l => game.Text(pause + l)));

@@ -233,6 +233,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AtLevelTwentyTheMainScreensHandOpensTheExpeditionWithItsDescriptionThenItsHandLeadsToTheMap()
+		{
+			using (GameRun game = new GameRun())
+			{
+				game.Server.State.FindByName("hero01").Level = 20;
+				game.EnterMain();
+				game.Click("NewbieClick(Clone)/HandPos/ClickBtn");
+				Assert.Equal(ChineseConfig.DesLbl[0][10], game.Text("FightETDesc(Clone)/Title"));
+				game.Click("FightETDesc(Clone)/Btns/BtnOk");
+				Assert.Null(game.Find("FightETDesc(Clone)"));
+				Assert.True(PlayerPrefs.HasKey(PlayerConfig.UserBasic.user_id + "isOpenedYZ"));
+				// its hand, on the start, leads to the map
+				game.Wait(0.1f);
+				game.Click("NewbieClick(Clone)/HandPos/ClickBtn");
+				game.WaitFor("XingYunDesc(Clone)");
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void EnteringTheNextStageTakesItsEnergyAndStartsTheLoading()
 		{
 			using (GameRun game = new GameRun())

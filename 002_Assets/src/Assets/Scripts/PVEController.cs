@@ -359,12 +359,21 @@ public class PVEContoller : MonoBehaviour
 
     void ShowAwardList()
     {
-        UIClass.GenerateCurrentObj("PVEAwardPanel", gameObject.transform);
+        GameObject award = UIClass.GenerateCurrentObj("PVEAwardPanel", gameObject.transform);
+        foreach (string range in PveAwardRange)
+        {
+            GameObject row = UIClass.GenerateCurrentObj("Label", award.transform);
+            row.GetComponent<UILabel>().text = range;
+            foreach (SystemStruct.PVEAward item in PveAwardList.FindAll(a => a.AwardQuJian == range))
+                UIClass.GenerateCurrentObj("GetItem", row.transform).GetComponent<TipItem>().BindIcon(item.AwardId, int.Parse(item.AwardAmount));
+        }
     }
 
     void ShowHeroList()
     {
-        UIClass.GenerateCurrentObj("HeroList", gameObject.transform);
+        GameObject list = UIClass.GenerateCurrentObj("HeroList", gameObject.transform);
+        foreach (SystemStruct.PveRank rank in PveRankList)
+            UIClass.GenerateCurrentObj("PveRankItem", list.transform).GetComponent<PveItems>().bind(rank);
     }
 
     void ChangeTeam()
