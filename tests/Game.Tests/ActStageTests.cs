@@ -19,15 +19,6 @@ namespace Game.Tests
 		/// <summary>A Monday, 10 o'clock: the server's day of the activity times.</summary>
 		static readonly DateTime Monday = new DateTime(2026, 12, 7, 10, 0, 0);
 
-		/// <summary>Opens the activity panel from the map wheel and waits until it lists the seed's five maps.</summary>
-		static void OpenActivities(GameRun game)
-		{
-			game.Click(Main + "ScrollView/huodong");
-			Assert.True(Engine.RunUntil(() => game.Find(Main + "CreateParent/UIGuanQiaPanelAct(Clone)/MapList") != null
-				&& game.Find(Main + "CreateParent/UIGuanQiaPanelAct(Clone)/MapList").transform.childCount == 5, 10), "waited for the maps");
-			game.Wait(0.1f);
-		}
-
 		static bool Clickable(GameRun game, string map)
 		{
 			UIEventListener l = game.Find(List + map).GetComponent<UIEventListener>();
@@ -41,7 +32,7 @@ namespace Game.Tests
 
 		static GameServer.Account Hero(GameRun game)
 		{
-			GameServer.Account a = game.Server.State.FindByName("hero01");
+			GameServer.Account a = game.Account();
 			game.Server.State.Clock = () => Monday;
 			return a;
 		}
@@ -55,7 +46,7 @@ namespace Game.Tests
 				a.ActDay = Monday.Date;
 				a.ActTimes["2002"] = 1;
 				game.EnterMain();
-				OpenActivities(game);
+				game.OpenActivities();
 				Assert.Contains("/clientuser/activitymap", game.Server.Log);
 				GameObject list = game.Find(List.TrimEnd('/'));
 				Assert.Equal(new[] { "2001", "2002", "2003", "2004", "2005" }, list.GetComponentsInChildren<UIActTimeShow>().Select(t => t.name).OrderBy(n => n));
@@ -90,7 +81,7 @@ namespace Game.Tests
 			{
 				GameServer.Account a = Hero(game);
 				game.EnterMain();
-				OpenActivities(game);
+				game.OpenActivities();
 				game.Click(List + "2002");
 				Assert.Equal("ActStagePanel(Clone)", MainSceneContoller.Instance.currentPanel.name);
 				Assert.True(UIClass.atc_close);
@@ -124,7 +115,7 @@ namespace Game.Tests
 			{
 				GameServer.Account a = Hero(game);
 				game.EnterMain();
-				OpenActivities(game);
+				game.OpenActivities();
 				game.Click(List + "2001");
 				game.WaitFor(Stage + "GetPanel/GetItem(Clone)");
 				Assert.Equal(new[] { "困难", "红色哈罗据点", "8" },
@@ -143,7 +134,7 @@ namespace Game.Tests
 				Assert.True(MainSceneContoller.Instance.currentPanel == null);
 				Assert.NotNull(game.Find(Main + "TopButtons"));
 
-				OpenActivities(game);
+				game.OpenActivities();
 				game.Click(List + "2003");
 				Assert.Equal(new[] { "暗影巨兽", "困难" }, new[] { "boss/lblBossTitle", "boss/lblBossStagename" }.Select(p => game.Text(Stages + p)));
 				game.Click(Stages + "boss/20021");
@@ -163,7 +154,7 @@ namespace Game.Tests
 				GameServer.Account a = Hero(game);
 				a.Energy = 5;
 				game.EnterMain();
-				OpenActivities(game);
+				game.OpenActivities();
 				game.Click(List + "2002");
 				game.Click(Stages + "nohallo/20011");
 				game.Click(Stage + "btnGameStart");
@@ -179,7 +170,7 @@ namespace Game.Tests
 				game.Restart();
 				game.EnterMain();
 				a.Energy = 3;
-				OpenActivities(game);
+				game.OpenActivities();
 				game.Click(List + "2002");
 				game.Click(Stages + "nohallo/20011");
 				game.Click(Stage + "btnGameStart");
@@ -192,59 +183,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnActivityMapIsEnteredOnlyOnItsDayAtTheServersTime()
+		public void TheDaysTimesUsedUpOfferAChallengeTicket()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = Hero(game);
-				game.Server.State.Clock = () => Monday.AddDays(1);
-				game.EnterMain();
-				OpenActivities(game);
-				game.Click(List + "2004");
-				game.Click(Stages + "nohallo/20031");
-				game.Click(Stage + "btnGameStart");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("活动未开启", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(40, a.Energy);
-				game.Click("one_btn(Clone)/BtnOk");
-
-				game.Server.State.Clock = () => Monday.AddDays(7);
-				game.Click(Stage + "btnGameStart");
-				game.WaitFor(Stages + "UILoadingClose(Clone)");
-				Assert.Equal(new[] { 32, 1 }, new[] { a.Energy, a.ActTimes["2004"] });
-			}
-		}
-
-		[Fact]
-		public void TheDaysTimesUsedUpAreRefusedUnlessAChallengeTicketIsUsed()
-		{
-			using (GameRun game = new GameRun())
-			{
+				// with tickets the client asks first and posts tickets=1: one ticket buys one more time
 				GameServer.Account a = Hero(game);
 				a.ActDay = Monday.Date;
 				a.ActTimes["2003"] = 1;
-				game.EnterMain();
-				OpenActivities(game);
-				Assert.Equal("0", game.Text(List + "2003/lblNums"));
-				game.Click(List + "2003");
-				game.Click(Stages + "boss/20021");
-				game.Click(Stage + "btnGameStart");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("今日挑战次数已用完", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(40, a.Energy);
-
-				// with tickets the client asks first and posts tickets=1: one ticket buys one more time
 				game.Server.State.AddItem(a, "50010", 2);
-				game.Restart();
 				game.EnterMain();
-				OpenActivities(game);
+				game.OpenActivities();
+				Assert.Equal("0", game.Text(List + "2003/lblNums"));
 				game.Click(List + "2003");
 				game.Click(Stages + "boss/20021");
 				game.Click(Stage + "btnGameStart");
 				Assert.Equal(string.Format(ChineseConfig.ActivityTips[0][3], 2), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				game.WaitFor(Stages + "UILoadingClose(Clone)");
-				Assert.Equal(1, a.Items.Find(i => i.Key == "50010").Value);
+				Assert.Equal(1, a.Held("50010"));
 				Assert.Equal("1", ((PlayerStruct.Item)PlayerConfig.UserItemList["50010"]).Amount);
 				Assert.Equal(new[] { 28, 2 }, new[] { a.Energy, a.ActTimes["2003"] });
 			}

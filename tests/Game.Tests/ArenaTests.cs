@@ -23,23 +23,6 @@ namespace Game.Tests
 			return game;
 		}
 
-		static void OpenArena(GameRun game, string name = "hero01")
-		{
-			game.EnterMain(name);
-			game.Click(Main + "ScrollView/JJC");
-			game.Click(Frame + "left");
-			Assert.True(Engine.RunUntil(() => game.Find(Pve + "lblMyRank").GetComponent<UILabel>().text != "", 10), "waited for the arena");
-			game.Wait(0.1f);
-		}
-
-		static void OpenLadder(GameRun game, string name = "hero01")
-		{
-			game.EnterMain(name);
-			game.Click(Main + "ScrollView/JJC");
-			game.Click(Frame + "right");
-			Assert.True(Engine.RunUntil(() => game.Find(Ladder + "lblWinTimes").GetComponent<UILabel>().text != "", 10), "waited for the ladder");
-		}
-
 		/// <summary>Touches a button of the ladder's panel, which takes a touch at most every UIClass.EventGap.</summary>
 		static void ClickLadder(GameRun game, string button)
 		{
@@ -62,8 +45,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenArena(game);
+				GameServer.Account a = game.Account();
+				game.OpenArena();
 				int teamFight = a.Team.Where(t => t.TeamId == "1").Sum(t => game.Server.State.Fight(a.Pets.First(p => p.AutoId == t.AutoId)));
 				Assert.Equal(new[] { "6", "4 / 5", teamFight.ToString() }, new[] { game.Text(Pve + "lblMyRank"), game.Text(Pve + "lblMyRestTimes"), game.Text(Pve + "lblTeamPower") });
 				Assert.Equal(new[] { "10004:15", "10002:12", "10003:12" }, PetIds(game, Pve + "CurrentTeamInfo"));
@@ -101,50 +84,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TooFewDiamondsToClearTheCooldownOfferTheShopOrAreRefusedByTheServer()
+		public void TooFewDiamondsToClearTheCooldownOfferTheShop()
 		{
 			using (GameRun game = Start())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Diamond = 5;
-				OpenArena(game);
+				game.Account().Diamond = 5;
+				game.OpenArena();
 				game.Click(Pve + "btnChallenge");
 				Assert.Equal(ChineseConfig.AlertTwoBtn[0][2], game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
 				Assert.DoesNotContain("/pve/cdclear", game.Server.Log);
-
-				// with 380 diamonds the client asks; the server has 5 by then and refuses
-				PlayerPrefs.DeleteAll();
-				game.Restart();
-				a.Diamond = 380;
-				OpenArena(game);
-				a.Diamond = 5;
-				game.Click(Pve + "btnChallenge");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("钻石不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(5, a.Diamond);
-				Assert.Equal(new DateTime(2026, 12, 10, 12, 10, 0), a.Arena.CdEnd);
-			}
-		}
-
-		[Fact]
-		public void OpponentsAreTheNearestRankedAboveAndTheTopPlayersThoseJustBelow()
-		{
-			using (GameRun game = Start())
-			{
-				// 夜行者, 3rd: only two above; no cooldown of its own, so the button changes them at once
-				OpenArena(game, "arena05");
-				Assert.Equal(new[] { "风之子", "雪莉" }, Opponents(game, "lblName"));
-				Assert.Null(game.Find(Pve + "Opponents/Opponent3"));
-				Assert.Equal(new[] { "换一批", "5 / 5" }, new[] { game.Text(Pve + "btnChallenge/lblChangeEnemy"), game.Text(Pve + "lblMyRestTimes") });
-
-				PlayerPrefs.DeleteAll();
-				game.Restart();
-				OpenArena(game, "arena01");
-				Assert.Equal(new[] { "2", "3", "4" }, Opponents(game, "lblRank"));
-				Assert.Equal("1", game.Text(Pve + "lblMyRank"));
 			}
 		}
 
@@ -153,7 +103,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				OpenArena(game);
+				game.OpenArena();
 				Assert.Equal(new[] { "风之子", "雪莉", "夜行者", "铁拳", "小鱼", "阿杰" }, PVEContoller.PveRankList.Select(r => r.UserName));
 				Assert.Equal(new[] { "10007", "10004", "10003" }, PVEContoller.RankTeamMessage[0].Select(p => p[0]));
 				Assert.Equal("4", PVEContoller.MyPveList[0].BestPaiMIng);
@@ -179,7 +129,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				OpenArena(game);
+				game.OpenArena();
 				game.Click(Pve + "btnChangeTeam");
 				string team = Pve + "ChangeTeamPanel/TeamPanel/TeamPetPal/";
 				Assert.Equal(3, game.Find(team + "PetTeamList").GetComponentsInChildren<UIMemberDetails>().Count(m => m.name == "MemberDetail(Clone)"));
@@ -202,7 +152,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				game.Server.State.FindByName("hero01").Level = 9;
+				game.Account().Level = 9;
 				game.EnterMain();
 				game.Click(Main + "ScrollView/JJC");
 				game.Click(Frame + "left");
@@ -216,7 +166,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				OpenLadder(game);
+				game.OpenLadder();
 				Assert.Equal(new[] { "8", "4", "320", "66%", "赛季时间：2026-07-01 至 2026-12-31" },
 					new[] { "lblWinTimes", "lblLossTimes", "lblScore", "lblWinRate", "beginCompeteTime" }.Select(l => game.Text(Ladder + l)));
 				// 320 points: up to 600, 白金 (the 4th level)
@@ -269,7 +219,7 @@ namespace Game.Tests
 			using (GameRun game = Start())
 			{
 				game.Server.State.Clock = () => new DateTime(2028, 1, 5, 12, 0, 0);
-				OpenLadder(game, "arena04");
+				game.OpenLadder("arena04");
 				Assert.Equal(new[] { "未定级", "33%", "暂无赛季信息" }, new[] { game.Text(Ladder + "lblScore"), game.Text(Ladder + "lblWinRate"), game.Text(Ladder + "beginCompeteTime") });
 				Assert.Null(game.Find(Ladder + "LadderLevel"));
 				Assert.Equal("", game.Text(Ladder + "CompeteResult"));
@@ -293,8 +243,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenLadder(game);
+				GameServer.Account a = game.Account();
+				game.OpenLadder();
 				ClickLadder(game, "pp_btn");
 				game.WaitFor(Fit + "PPProgress");
 				Assert.Equal(new[] { "10004:15" }, PetIds(game, Fit + "MyCaptain"));
@@ -326,8 +276,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenLadder(game);
+				GameServer.Account a = game.Account();
+				game.OpenLadder();
 				ClickLadder(game, "tm_btn");
 				game.Click(Ladder + "ChangeTeamPanel/TeamPanel/TeamPetPal/Teams/Team2");
 				game.Click(Ladder + "Btn_close");

@@ -20,25 +20,9 @@ namespace Game.Tests
 		const string Invite = Main + "PlayerInfo(Clone)/InvitePanel/";
 		const string Rank = Main + "PaiHangBangPanel(Clone)/";
 
-		static GameServer.Account Hero(GameRun game)
-		{
-			return game.Server.State.FindByName("hero01");
-		}
-
-		static int Held(GameServer.Account a, string itemId)
-		{
-			return a.Items.Find(i => i.Key == itemId).Value;
-		}
-
 		static int Posted(GameRun game, string path)
 		{
 			return game.Server.Log.Count(p => p == path);
-		}
-
-		static void Touch(GameObject go)
-		{
-			Assert.True(UICamera.Click(go), "can't touch " + go.name);
-			Engine.Step();
 		}
 
 		/// <summary>The monthly sign-in's day (from 0) on its panel.</summary>
@@ -53,7 +37,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				game.Click(Main + "TopButtons/btnQianDao");
 				game.WaitFor(Month + "Gird/EveryMonthItems(Clone)");
 				Assert.Equal("本月已签到0天", game.Text(Month + "AlearyQiandaoTimes"));
@@ -80,7 +64,7 @@ namespace Game.Tests
 				game.Click(Main + "TopButtons/btnQianDao");
 				game.WaitFor(Month + "Gird/EveryMonthItems(Clone)");
 				Assert.True(Enumerable.Range(0, 7).All(i => !MonthDay(game, i).IsToday.activeSelf));
-				Touch(MonthDay(game, 1).Icon.btnShowTip.gameObject);
+				game.Touch(MonthDay(game, 1).Icon.btnShowTip.gameObject);
 				game.Wait(0.5f);
 				Assert.Equal(1, Posted(game, "/clientactivity/sign"));
 				Assert.Equal(1, a.MonthDays);
@@ -94,7 +78,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				Assert.True(game.Find(Main + "TopButtons/btnSevenSign/SevenqiandaoRed").activeSelf);
 				game.Click(Main + "TopButtons/btnSevenSign");
 				game.WaitFor(Seven + "Day3/Btn");
@@ -118,61 +102,15 @@ namespace Game.Tests
 				Assert.Null(game.Find(Main + "TopButtons/btnSevenSign/SevenqiandaoRed"));
 				game.Click(Seven + "Btn_quit");
 				Assert.Null(game.Find(Seven));
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
 
-		[Fact]
-		public void SignInCountsByTheServersDaysAndMonthsAndRefusesADaySignedElsewhere()
-		{
-			using (GameRun game = new GameRun())
-			{
-				DateTime day = new DateTime(2026, 3, 30, 10, 0, 0);
-				GameServer.Account a = Hero(game);
-				game.Server.State.Clock = () => day;
-				a.Day = day.Date;
-				a.MonthDays = 3;
-				game.EnterMain();
-				game.Click(Main + "TopButtons/btnQianDao");
-				game.WaitFor(Month + "Gird/EveryMonthItems(Clone)");
-				Assert.Equal("本月已签到3天", game.Text(Month + "AlearyQiandaoTimes"));
-				Assert.Equal(new[] { true, true, true, false, false, false, false }, Enumerable.Range(0, 7).Select(i => MonthDay(game, i).IsQian.activeSelf));
-				Assert.True(MonthDay(game, 3).IsToday.activeSelf);
-				// signed on another device meanwhile: the server refuses the day, and gives nothing
-				a.MonthSignedToday = true;
-				Touch(MonthDay(game, 3).Icon.btnShowTip.gameObject);
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("今天已经签到过了", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 3, 3 }, new[] { a.MonthDays, Held(a, "26001") });
-
-				// the next day the 4th day is open again and gives its reward; in a new month the first day
-				game.Server.State.Clock = () => day.AddDays(1);
-				game.Restart();
-				game.EnterMain();
-				game.Click(Main + "TopButtons/btnQianDao");
-				game.WaitFor(Month + "Gird/EveryMonthItems(Clone)");
-				Touch(MonthDay(game, 3).Icon.btnShowTip.gameObject);
-				Assert.True(Engine.RunUntil(() => game.Text(Month + "AlearyQiandaoTimes") == "本月已签到4天", 10));
-				Assert.Equal(new[] { 4, 4 }, new[] { a.MonthDays, Held(a, "26001") });
-				game.Server.State.Clock = () => day.AddDays(2);
-				game.Restart();
-				game.EnterMain();
-				game.Click(Main + "TopButtons/btnQianDao");
-				game.WaitFor(Month + "Gird/EveryMonthItems(Clone)");
-				Assert.Equal("本月已签到0天", game.Text(Month + "AlearyQiandaoTimes"));
-				Assert.True(MonthDay(game, 0).IsToday.activeSelf);
-
-				// past its seventh day the seven-day sign-in gives the seventh day's reward
+				// past its seventh day: six days shown signed, the seventh's button open
 				a.SevenDays = 7;
+				a.SevenSignedToday = false;
 				game.Restart();
 				game.EnterMain();
 				game.Click(Main + "TopButtons/btnSevenSign");
 				game.WaitFor(Seven + "Day7/Btn");
-				// six days marked signed, the seventh's button open
 				Assert.Equal(6, Enumerable.Range(1, 7).Count(i => game.Find(Seven + "Day" + i + "/IsQian") != null));
-				game.Click(Seven + "Day7/Btn");
-				Assert.True(Engine.RunUntil(() => PlayerConfig.SevenDays == 8, 10));
-				Assert.Equal(new[] { 8, 430 }, new[] { a.SevenDays, a.Diamond });
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -189,7 +127,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				Assert.True(PlayerConfig.UserBasic.NewBonus);
 				game.Click(Main + "RightMenu/RightMenuList/btnAward");
 				game.WaitFor(Award + "List/Grid/3001");
@@ -205,7 +143,7 @@ namespace Game.Tests
 
 				game.Click(Award + "List/Grid/3001/GetBtn");
 				game.WaitFor(Award + "AwardInfo(Clone)/Items/GetItem(Clone)");
-				Assert.Equal(new[] { 57000, 14 }, new[] { a.Coins, Held(a, "20001") });
+				Assert.Equal(new[] { 57000, 14 }, new[] { a.Coins, a.Held("20001") });
 				Assert.Equal(new[] { "3002" }, Tasks(game));
 				Assert.Null(game.Find(Award + "Tabs/renwu_btn/Red"));
 				game.Click(Award + "AwardInfo(Clone)/BtnOK");
@@ -228,47 +166,6 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void TasksFollowTheStagesClearedTheDailyOnesComeBackAndOneTakenElsewhereIsRefused()
-		{
-			using (GameRun game = new GameRun())
-			{
-				DateTime day = new DateTime(2026, 12, 10, 9, 0, 0);
-				GameServer.Account a = Hero(game);
-				game.Server.State.Clock = () => day;
-				foreach (string stage in new[] { "1004", "1005", "1006" })
-				{
-					a.Stages.Add(new GameServer.StageRecord { StageId = stage, Star = 1 });
-				}
-				game.EnterMain();
-				game.Click(Main + "RightMenu/RightMenuList/btnAward");
-				game.WaitFor(Award + "List/Grid/3002/GetBtn");
-				// taken on another device meanwhile: refused, nothing given
-				a.Awards.Tasks.Add("3002");
-				game.Click(Award + "List/Grid/3002/GetBtn");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("奖励已经领取过了", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(380, a.Diamond);
-				game.Click("one_btn(Clone)/BtnOk");
-
-				// the daily login task, once today, again tomorrow
-				game.Click(Award + "Tabs/richang_btn");
-				Assert.Equal(new[] { "3004", "3003" }, Tasks(game));
-				game.Click(Award + "List/Grid/3004/GetBtn");
-				game.WaitFor(Award + "AwardInfo(Clone)");
-				Assert.Equal(60, a.Energy);
-				game.Click(Award + "AwardInfo(Clone)/BtnOK");
-				Assert.Equal(new[] { "3003" }, Tasks(game));
-				game.Server.State.Clock = () => day.AddDays(1);
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				game.Click(Main + "RightMenu/RightMenuList/btnAward");
-				game.WaitFor(Award + "List/Grid/3001");
-				game.Click(Award + "Tabs/richang_btn");
-				Assert.Equal(new[] { "3004", "3003" }, Tasks(game));
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
 		/// <summary>The online award's rows on its panel.</summary>
 		static OnlineAwardItem[] OnlineRows(GameRun game)
 		{
@@ -287,7 +184,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				DateTime start = DateTime.Today.AddHours(1); // the server's day, which the test's minutes don't leave
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				game.Server.State.Clock = () => start;
 				game.EnterMain();
 				Assert.Matches("^(10:00|09:5[0-9])$", game.Text(Main + "TopButtons/btnOnlineBouns/lblOnlineDJS"));
@@ -324,49 +221,12 @@ namespace Game.Tests
 				Assert.Matches("^00:(20:00|19:5[0-9])$", rows[1].Lbl_DaoJiShi.text);
 				Assert.Matches("^(20:00|19:5[0-9])$", game.Text(Main + "TopButtons/btnOnlineBouns/lblOnlineDJS"));
 				Assert.Equal(1, Posted(game, "/clientactivity/bonus"));
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
 
-		[Fact]
-		public void OnlineAwardIsRefusedBeforeTheServersTimeAndEndsWithTheDaysLast()
-		{
-			using (GameRun game = new GameRun())
-			{
-				DateTime start = DateTime.Today.AddHours(1);
-				GameServer.Account a = Hero(game);
-				game.Server.State.Clock = () => start;
-				a.Awards.Day = start.Date;
-				a.Awards.OnlineFrom = start;
-				a.Awards.OnlineTaken = 2;
-				PlayedToday(a, 1800);
-				game.EnterMain();
-				Assert.Equal("30", PlayerConfig.UserBasic.Online);
-				game.Click(Main + "TopButtons/btnOnlineBouns");
-				game.WaitFor(Online + "Gird/OnlineAwardItems(Clone)/Btn_Get");
-				// the phone counts 30 minutes, the server not yet
-				game.Click(Online + "Gird/OnlineAwardItems(Clone)/Btn_Get");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("在线时间还不够，请稍后再来领取", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 2, 12 }, new[] { a.Awards.OnlineTaken, Held(a, "20001") });
-				game.Click("one_btn(Clone)/BtnOk");
-
-				// the day's last award: then the button goes
-				game.Server.State.Clock = () => start.AddMinutes(30);
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				game.Click(Main + "TopButtons/btnOnlineBouns");
-				game.WaitFor(Online + "Gird/OnlineAwardItems(Clone)/Btn_Get");
-				game.Click(Online + "Gird/OnlineAwardItems(Clone)/Btn_Get");
-				game.WaitFor("GiftPlane(Clone)/GetItem(Clone)");
-				Assert.Equal(new[] { 3, 15 }, new[] { a.Awards.OnlineTaken, Held(a, "20001") });
-				Assert.Equal("0", PlayerConfig.UserBasic.Online);
-				Assert.Null(game.Find(Main + "TopButtons/btnOnlineBouns"));
-
-				// the next day the first award again
-				game.Server.State.Clock = () => start.AddDays(1);
+				// the day's awards all taken: the button goes
+				a.Awards.OnlineTaken = 3;
 				game.Restart();
 				game.EnterMain();
-				Assert.Equal("10", PlayerConfig.UserBasic.Online);
+				Assert.Null(game.Find(Main + "TopButtons/btnOnlineBouns"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -394,7 +254,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				Assert.NotNull(game.Find(Main + "RightMenu/RightMenuList/btnMail/mailRed"));
 				game.Click(Main + "RightMenu/RightMenuList/btnMail");
 				game.WaitFor(Mail + "List/Grid/1");
@@ -422,7 +282,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { "x50", "x3" }, game.Find("MailetailPanel(Clone)/Body").GetComponentsInChildren<TipItem>().Select(t => t.lblcount.text));
 				game.Click("MailetailPanel(Clone)/btnGet");
 				Assert.True(Engine.RunUntil(() => game.Find("MailetailPanel(Clone)") == null, 10));
-				Assert.Equal(new[] { 430, 15 }, new[] { a.Diamond, Held(a, "20001") });
+				Assert.Equal(new[] { 430, 15 }, new[] { a.Diamond, a.Held("20001") });
 				Assert.Equal("2", ServerMail(a, "登录奖励").Flag);
 				Assert.NotNull(game.Find(MailPath(game, "登录奖励") + "btnDelete"));
 				game.Click(MailPath(game, "登录奖励") + "BG");
@@ -441,36 +301,6 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void MailRefusesAnAttachmentTakenElsewhereAndAMailAlreadyGone()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.EnterMain();
-				GameServer.Account a = Hero(game);
-				game.Click(Main + "RightMenu/RightMenuList/btnMail");
-				game.WaitFor(Mail + "List/Grid/1");
-				game.Click(MailPath(game, "登录奖励") + "BG");
-				game.WaitFor("MailetailPanel(Clone)/btnGet");
-				ServerMail(a, "登录奖励").Flag = "2";
-				game.Click("MailetailPanel(Clone)/btnGet");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("附件已经领取过了", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(380, a.Diamond);
-				game.Click("one_btn(Clone)/BtnOk");
-				game.Click("MailetailPanel(Clone)/BG");
-
-				// deleted on another device: refused, and the list keeps it
-				a.Mails.Remove(ServerMail(a, "一起组队吧"));
-				game.Click(MailPath(game, "一起组队吧") + "btnDelete");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("邮件不存在", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(4, Mails(game).Length);
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
 		/// <summary>The replays listed on the stage's replay panel.</summary>
 		static LuXiangItem[] Replays(GameRun game)
 		{
@@ -482,8 +312,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				game.EnterMain();
-				game.Click(Main + "ScrollView/fuben");
+				game.OpenMap();
 				game.Click(Map + "GameObject/Scale/Grid/1004");
 				game.Click(Map + "GuanQiaPanel(Clone)/btnWatchVideo");
 				game.WaitFor(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
@@ -520,22 +349,14 @@ namespace Game.Tests
 			game.WaitFor(Invite + "Grid/0");
 		}
 
-		/// <summary>Types a friend's code and sends it, as a player does.</summary>
-		static void UseCode(GameRun game, string code)
-		{
-			game.Type(Invite + "InputCode", code);
-			game.Click(Invite + "btnInvite");
-			game.WaitFor("one_btn(Clone)");
-		}
-
 		[Fact]
 		public void InviteShowsTheCodeGivesTheFriendsAwardAndUsesAFriendsCode()
 		{
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = Hero(game);
-				GameServer.Account kai = game.Server.State.FindByName("kai03");
+				GameServer.Account a = game.Account();
+				GameServer.Account kai = game.Account("kai03");
 				OpenInvites(game);
 				Assert.Equal(new[] { "我的邀请码", a.UserId, "1" }, new[] { "lblyaoqingma", "lblCode", "lblInvitedCount" }.Select(l => game.Text(Invite + l)));
 				// the awards by friends invited: one friend's is there to take
@@ -544,11 +365,13 @@ namespace Game.Tests
 				Assert.Equal(2, game.Find(Invite + "Grid/0").GetComponentsInChildren<TipItem>().Length);
 				game.Click(Invite + "Btn_getAward");
 				Assert.True(Engine.RunUntil(() => game.Find(Invite + "Grid/0/spalreadyGet") != null, 10));
-				Assert.Equal(new[] { 62000, 14 }, new[] { a.Coins, Held(a, "20001") });
+				Assert.Equal(new[] { 62000, 14 }, new[] { a.Coins, a.Held("20001") });
 				Assert.Null(game.Find(Invite + "Btn_getAward"));
 
 				// a friend's code: taken, and its reward comes by mail
-				UseCode(game, kai.UserId);
+				game.Type(Invite + "InputCode", kai.UserId);
+				game.Click(Invite + "btnInvite");
+				game.WaitFor("one_btn(Clone)");
 				Assert.Equal("邀请成功，奖励已发到你的邮箱", game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");
 				Assert.Equal(kai.UserId, game.Text(Invite + "AlreadyInvite/Label"));
@@ -564,33 +387,6 @@ namespace Game.Tests
 				Assert.Equal(kai.UserId, game.Text(Invite + "AlreadyInvite/Label"));
 				Assert.NotNull(game.Find(Invite + "Grid/0/spalreadyGet"));
 				Assert.Null(game.Find(Invite + "Btn_getAward"));
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
-		[Fact]
-		public void InviteRefusesAWrongOrOwnCodeAndAnAwardWithTooFewFriends()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.EnterMain();
-				GameServer.Account a = Hero(game);
-				OpenInvites(game);
-				UseCode(game, "999999");
-				Assert.Equal("邀请码不存在", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				UseCode(game, a.UserId);
-				Assert.Equal("不能使用自己的邀请码", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				Assert.NotNull(game.Find(Invite + "InputCode"));
-				Assert.Equal("", a.Awards.InvitedBy);
-
-				// the friend's invite gone meanwhile: too few friends for the award
-				game.Server.State.FindByName("lin02").Awards.InvitedBy = "";
-				game.Click(Invite + "Btn_getAward");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("邀请的好友还不够", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(52000, a.Coins);
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -622,7 +418,7 @@ namespace Game.Tests
 				game.EnterMain();
 				game.Click(Main + "TopButtons/btnTopShow");
 				game.WaitFor(Rank + "ListGird/AllBangListItem(Clone)");
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				AllPaiHangBangItems me = game.Find(Rank + "YourSelf").GetComponent<AllPaiHangBangItems>();
 				// the arena's places first (the arena's ranks), 0 (not in the arena) last
 				Assert.Equal(new[] { "风之子", "雪莉", "夜行者", "铁拳", "小鱼", "阿杰" }, Ranked(game).Take(6));

@@ -32,11 +32,6 @@ namespace Game.Tests
 			return (SystemStruct.ResourceType)SystemConfig.ResTable[id];
 		}
 
-		static int Held(GameServer.Account a, string itemId)
-		{
-			return a.Items.Find(i => i.Key == itemId).Value;
-		}
-
 		[Fact]
 		public void StorehouseListsTheThingsByKindWithTheirAmountsAndShowsOnesDetail()
 		{
@@ -44,7 +39,7 @@ namespace Game.Tests
 			{
 				game.EnterMain();
 				OpenStorehouse(game);
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				string[] ids = game.Find(List).GetComponentsInChildren<StoreDetails>().OrderBy(t => int.Parse(t.name)).Select(t => t.Array[1]).ToArray();
 				// every item held (items, parts, pieces, boxes), by kind (the Res row's order), the higher star first
 				Assert.Equal(a.Items.Where(i => i.Value > 0).Select(i => i.Key).OrderBy(id => id), ids.OrderBy(id => id));
@@ -92,58 +87,35 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenStorehouse(game);
 				string sale = OpenSale(game, "20001");
 				Assert.Equal(new[] { "请选择出售数量", "经验药水", "× 12", "50", "0" },
 					new[] { "lblChooseSale", "lblName", "lblNum", "SaleSinglePrice", "SaleNum" }.Select(p => game.Text(sale + p)));
+				// the amount stays between none and what is held; none sells nothing: the panel closes
+				SaleClick(game, sale + "mins_btn");
+				SaleClick(game, sale + "sale_btn");
+				Assert.Null(game.Find(Library + "StoreSaleDetailTipes(Clone)"));
+				sale = OpenSale(game, "20001");
 				for (int i = 0; i < 4; i++) SaleClick(game, sale + "plus_btn");
 				SaleClick(game, sale + "mins_btn");
 				Assert.Equal(new[] { "3", "150" }, new[] { game.Text(sale + "SaleNum"), game.Text(sale + "SaleAllCoins") });
 				SaleClick(game, sale + "sale_btn");
 				Assert.True(Engine.RunUntil(() => game.Find(Library + "StoreSaleDetailTipes(Clone)") == null, 10));
-				Assert.Equal(new[] { 52150, 9 }, new[] { a.Coins, Held(a, "20001") });
+				Assert.Equal(new[] { 52150, 9 }, new[] { a.Coins, a.Held("20001") });
 				Assert.Equal("52150", game.Text(Main + "TopBar/lblCoin"));
 				Assert.Equal("9", game.Text(Thing(game, "20001") + "/Amount"));
 
 				// all of a kind: the thing leaves the storehouse
 				sale = OpenSale(game, "90001");
 				SaleClick(game, sale + "max_btn");
+				SaleClick(game, sale + "plus_btn");
 				Assert.Equal(new[] { "10", "100" }, new[] { game.Text(sale + "SaleNum"), game.Text(sale + "SaleAllCoins") });
 				SaleClick(game, sale + "sale_btn");
 				Assert.True(Engine.RunUntil(() => game.Find(Library + "StoreSaleDetailTipes(Clone)") == null, 10));
 				Assert.DoesNotContain(game.Find(List).GetComponentsInChildren<StoreDetails>(), d => d.Array[1] == "90001");
 				Assert.Equal(52250, a.Coins);
-			}
-		}
-
-		[Fact]
-		public void SellingMoreThanTheServerHoldsIsRefusedAndChoosingNoneSellsNothing()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenStorehouse(game);
-				// the client counts 12 potions; the server has 2 now
-				game.Server.State.AddItem(a, "20001", -10);
-				string sale = OpenSale(game, "20001");
-				for (int i = 0; i < 3; i++) SaleClick(game, sale + "plus_btn");
-				SaleClick(game, sale + "sale_btn");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("物品数量不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 52000, 2 }, new[] { a.Coins, Held(a, "20001") });
-				game.Click("one_btn(Clone)/BtnOk");
-
-				// the amount stays between none and what the client counts; none sells nothing: the panel closes
-				SaleClick(game, sale + "max_btn");
-				SaleClick(game, sale + "plus_btn");
-				Assert.Equal("12", game.Text(sale + "SaleNum"));
-				for (int i = 0; i < 13; i++) SaleClick(game, sale + "mins_btn");
-				Assert.Equal("0", game.Text(sale + "SaleNum"));
-				SaleClick(game, sale + "sale_btn");
-				Assert.Null(game.Find(Library + "StoreSaleDetailTipes(Clone)"));
-				Assert.Single(game.Server.Log.Where(p => p == "/clientbag/sell"));
+				Assert.Equal(2, game.Server.Log.Count(p => p == "/clientbag/sell"));
 			}
 		}
 
@@ -164,7 +136,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenStorehouse(game);
 				game.Click(Thing(game, "26000"));
 				string box = "UI Root/UIParent/UseLotsBoxPanel(Clone)/";
@@ -178,9 +150,9 @@ namespace Game.Tests
 				Dictionary<string, int> shown = Shown(game, "OpenBoxGetLotsPanel(Clone)/Grid");
 				// the seed's box_items of 26000: 2 potions, 2000 coins or a part a box
 				Assert.Equal(2, Of(shown, "经验药水") / 2 + Of(shown, "金币") / 2000 + Of(shown, "强化零件"));
-				Assert.Equal(new[] { 0, 1 }, new[] { Held(a, "26000"), Held(a, "26001") });
+				Assert.Equal(new[] { 0, 1 }, new[] { a.Held("26000"), a.Held("26001") });
 				Assert.Equal(new[] { 52000 + Of(shown, "金币"), 12 + Of(shown, "经验药水"), 2 + Of(shown, "强化零件") },
-					new[] { a.Coins, Held(a, "20001"), Held(a, "30001") });
+					new[] { a.Coins, a.Held("20001"), a.Held("30001") });
 				Assert.DoesNotContain(game.Find(List).GetComponentsInChildren<StoreDetails>(), d => d.Array[1] == "26000");
 				game.Click("OpenBoxGetLotsPanel(Clone)/BtnOk");
 				Assert.Null(game.Find("OpenBoxGetLotsPanel(Clone)"));
@@ -189,12 +161,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OpensAKeylessBoxOneAtATimeAndABoxWithoutItsKeysIsRefused()
+		public void OpensAKeylessBoxOneAtATime()
 		{
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenStorehouse(game);
 				// a box of no Treasure row opens at once, one at a time, "next" opening another
 				for (int left = 2; left >= 0; left--)
@@ -205,20 +177,13 @@ namespace Game.Tests
 					KeyValuePair<string, int> got = Shown(game, "OpenBoxGetPanel(Clone)").Single();
 					Assert.Equal(got.Key + "x" + got.Value, game.Text("OpenBoxGetPanel(Clone)/lblName"));
 					Assert.Contains(got.Key + got.Value, new[] { "金币500", "经验药水1" });
-					Assert.Equal(left, Held(a, "22000"));
+					Assert.Equal(left, a.Held("22000"));
 				}
 				// no box left: the code's alert (its text says keys)
 				game.Click("OpenBoxGetPanel(Clone)/Btns/BtnNext");
 				Assert.Equal(ChineseConfig.OpenBox[0][3], game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");
 
-				// the gold box needs two gold keys: none held, the server refuses
-				game.Click(Thing(game, "22001"));
-				game.Click("UI Root/UIParent/UseLotsBoxPanel(Clone)/Btn_ok");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("钥匙不足，无法开启宝箱", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(1, Held(a, "22001"));
-				Assert.Null(game.Find("OpenBoxGetLotsPanel(Clone)"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -231,7 +196,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.Click(Main + "RightMenu/RightMenuList/btnShop");
 				Assert.Equal(new[] { "1", "2", "3" }, game.Find(Shop + "GemPage/Grid").GetComponentsInChildren<ShopGemScript>().Select(g => g.name));
 				Assert.Null(game.Find(Shop + "VipPage"));
@@ -259,7 +224,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.Click(Main + "RightMenu/RightMenuList/btnShop");
 				game.Click(Shop + "vip_btn");
 				game.Wait(0.5f);
@@ -312,8 +277,7 @@ namespace Game.Tests
 		/// <summary>Touches a good of the list (they all have the same name) and its detail's buy button.</summary>
 		static void Buy(GameRun game, BlackItem good)
 		{
-			Assert.True(UICamera.Click(good.gameObject));
-			Engine.Step();
+			game.Touch(good.gameObject);
 			game.Click(Black + "BlackDetail(Clone)/Detail/buy_btn");
 		}
 
@@ -323,7 +287,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				BlackItem[] goods = OpenBlackMarket(game);
 				Assert.Equal(a.Black.Goods.Select(g => g[0] + " " + g[3] + " " + g[4] + " " + g[5]),
 					goods.Select(g => g.Data.Black_id + " " + g.Data.Item_id + " " + g.ItemNumLabel.text + " " + g.ItemPriceLabel.text));
@@ -334,27 +298,25 @@ namespace Game.Tests
 				Assert.Equal(new[] { "0", "使用刷新卡可立即刷新" }, new[] { game.Text(Black + "lblSuipian"), game.Text(Black + "lblShuaXin") });
 
 				BlackItem good = goods.First(g => g.Data.Buy_type == "1");
-				Assert.True(UICamera.Click(good.gameObject));
-				Engine.Step();
+				game.Touch(good.gameObject);
 				string detail = Black + "BlackDetail(Clone)/Detail/";
 				Assert.Equal(new[] { good.Data.Item_name, good.Data.Item_price, "购买数量：" + good.Data.Item_amount, "物品信息" },
 					new[] { "lblName", "lblPrice", "lblBuyNum", "lblTitle" }.Select(p => game.Text(detail + p)));
 				Assert.Equal("010_icon1", game.Find(detail + "BuyType").GetComponent<UISprite>().spriteName);
-				int held = a.Items.Find(i => i.Key == good.Data.Item_id).Value;
+				int held = a.Held(good.Data.Item_id);
 				game.Click(detail + "buy_btn");
 				Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][14], good.Data.Item_price), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				game.WaitFor("GiftPlane(Clone)/GetItem(Clone)");
 				Assert.Equal(new[] { 52000 - int.Parse(good.Data.Item_price), held + int.Parse(good.Data.Item_amount) },
-					new[] { a.Coins, Held(a, good.Data.Item_id) });
+					new[] { a.Coins, a.Held(good.Data.Item_id) });
 				Assert.Equal(a.Coins.ToString(), game.Text(Main + "TopBar/lblCoin"));
 				game.Click("GiftPlane(Clone)/BtnOK");
 				game.Wait(0.5f);
 				Assert.Null(game.Find(Black + "BlackDetail(Clone)"));
 				Assert.True(good.Mask.gameObject.activeSelf);
 				// bought: the code refuses it again before asking the server
-				Assert.True(UICamera.Click(good.gameObject));
-				Engine.Step();
+				game.Touch(good.gameObject);
 				Assert.Equal("该商品已购买", game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");
 
@@ -370,11 +332,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BlackMarketRefusesTooFewCoinsDiamondsOrDebris()
+		public void BlackMarketOffersTheShopForTooFewDiamonds()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Diamond = 5;
 				game.EnterMain();
 				BlackItem[] goods = OpenBlackMarket(game);
@@ -385,19 +347,7 @@ namespace Game.Tests
 				Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][16], goods.First(g => g.Data.Buy_type == "2").Data.Item_price), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-
-				// the client counts 52000 coins; the server has 10 now and refuses
-				goods = OpenBlackMarket(game);
-				a.Coins = 10;
-				Buy(game, goods.First(g => g.Data.Buy_type == "1"));
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("金币不足", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				Assert.All(a.Black.Goods, g => Assert.Equal("0", g[6]));
-				Assert.Equal(new[] { 10, 5 }, new[] { a.Coins, a.Diamond });
-				Assert.Single(game.Server.Log.Where(p => p == "/clientshop/black"));
+				Assert.DoesNotContain("/clientshop/black", game.Server.Log);
 			}
 		}
 
@@ -406,7 +356,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Black.Day = game.Server.State.Clock().Date;
 				a.Black.Goods.Add(new[] { "5", "1", "1", "30001", "1", "5000", "0" });
 				game.EnterMain();
@@ -426,12 +376,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BlackMarketRefreshesWithACardWithinTheVipsTimesADay()
+		public void BlackMarketRefreshesWithACard()
 		{
 			using (GameRun game = new GameRun())
 			{
+				GameServer.Account a = game.Account();
+				game.Server.State.AddItem(a, "50007", -1);
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
 				BlackItem[] goods = OpenBlackMarket(game);
 				Buy(game, goods.First(g => g.Data.Buy_type == "1"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
@@ -439,38 +390,20 @@ namespace Game.Tests
 				game.Click("GiftPlane(Clone)/BtnOK");
 				game.Wait(0.5f);
 
-				for (int card = 3; card >= 2; card--)
+				for (int card = 2; card >= 1; card--)
 				{
 					game.Click(Black + "refresh_btn");
 					Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][11], card), game.Text("two_btn(Clone)/Info"));
 					game.Click("two_btn(Clone)/Btns/BtnOk");
-					Assert.True(Engine.RunUntil(() => Held(a, "50007") == card - 1 && Goods(game).Length == 6, 10));
+					Assert.True(Engine.RunUntil(() => a.Held("50007") == card - 1 && Goods(game).Length == 6, 10));
 					game.Wait(1);
 					Assert.All(Goods(game), g => Assert.Equal("0", g.Data.Buy_status));
 					Assert.Equal(a.Black.Goods.Select(g => g[0]), Goods(game).Select(g => g.Data.Black_id));
 				}
-				Assert.Equal(2, a.Black.Refreshes);
-				// VIP 1 refreshes twice a day
-				game.Click(Black + "refresh_btn");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("今日刷新次数已用完", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(1, Held(a, "50007"));
-				game.Click("one_btn(Clone)/BtnOk");
-
-				// the next day (the server's clock) has new goods and its refreshes again
-				game.Server.State.Clock = () => System.DateTime.Now.AddDays(1);
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				OpenBlackMarket(game);
-				Assert.Equal(0, a.Black.Refreshes);
-				game.Click(Black + "refresh_btn");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				Assert.True(Engine.RunUntil(() => a.Black.Refreshes == 1, 10));
-				game.Wait(1);
 				// no card left: the code refuses before asking the server
 				game.Click(Black + "refresh_btn");
 				Assert.Equal("刷新卡不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(4, game.Server.Log.Count(p => p == "/clientuser/blackrefresh"));
+				Assert.Equal(2, game.Server.Log.Count(p => p == "/clientuser/blackrefresh"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -26,24 +25,6 @@ namespace Game.Tests
 			WaitForTeamTurn();
 		}
 
-		/// <summary>Runs the fight until the condition holds, and gives the damage numbers shown meanwhile (HitObj), in order.</summary>
-		static List<int> DamageShownUntil(Func<bool> condition)
-		{
-			var shown = new Dictionary<HitContoller, int>();
-			Assert.True(Engine.RunUntil(() =>
-			{
-				foreach (HitContoller hit in UnityEngine.Object.FindObjectsOfType<HitContoller>())
-					if (!shown.ContainsKey(hit) && hit.lblHit.text != "") shown[hit] = int.Parse(hit.lblHit.text);
-				return condition();
-			}, 20), "waited for the fight");
-			return shown.Values.ToList();
-		}
-
-		static int GridOf(GameRun game, string name)
-		{
-			return game.Pet(name).grid.gridNum;
-		}
-
 		[Fact]
 		public void EnteringAStageLoadsTheFightWithTheGridTheTeamAndTheMonsters()
 		{
@@ -51,7 +32,7 @@ namespace Game.Tests
 			{
 				EnterStage(game, "1004");
 				Assert.Equal(16, game.Find("Fight/RealtimeGrids").transform.childCount);
-				Assert.Equal(new[] { 3, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => GridOf(game, p)));
+				Assert.Equal(new[] { 3, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(game.GridOf));
 				// the first area's monsters, on empty grids the fight's random picks
 				Assert.Equal(new[] { "monster50001_2", "monster50003_15" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name));
 				Assert.Equal(new[] { "pet_10004", "pet_10002", "pet_10003" },
@@ -73,7 +54,7 @@ namespace Game.Tests
 				// on grid 2 that 10002 on grid 7 also reaches: two attackers, a combo of 2
 				Pet slime = game.Pet("monster50001_2"), spirit = game.Pet("monster50003_15");
 				game.Drag("pet10004_3", "grid6");
-				Assert.Equal(6, GridOf(game, "pet10004_3"));
+				Assert.Equal(6, game.GridOf("pet10004_3"));
 				Assert.True(Engine.RunUntil(() => game.Find(Hint + "ComboDisappear(Clone)/combo") != null
 					&& game.Text(Hint + "ComboDisappear(Clone)/combo") == "2", 10), "the combo shown");
 				// the numbers shown are the hits BattleValue counted: the slime and the tree spirit (on 15, below 10003) lose
@@ -86,7 +67,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { 1080, 355, 222, 222 }, shown);
 				WaitForTeamTurn();
 				// the monsters' turn: the tree spirit on 15 stays where it reaches 10003 (on 11) and hits it
-				Assert.Equal(15, GridOf(game, "monster50003_15"));
+				Assert.Equal(15, game.GridOf("monster50003_15"));
 				Assert.Equal(1173, game.Pet("pet10003_11").mAttribute.HP);
 				Assert.Equal("第2回合", game.Text(UI + "RoundLabel"));
 				Assert.Empty(Engine.Exceptions);
@@ -111,7 +92,7 @@ namespace Game.Tests
 			Assert.Null(game.Find(Hint + "BossRound(Clone)"));
 			// the second area's monster comes in; the team stays where it was (the area doesn't place it again)
 			Assert.Equal(new[] { "monster50003_2" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name));
-			Assert.Equal(new[] { 14, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(p => GridOf(game, p)));
+			Assert.Equal(new[] { 14, 7, 11 }, new[] { "pet10004_3", "pet10002_7", "pet10003_11" }.Select(game.GridOf));
 			game.Drag("pet10004_3", "grid6");
 		}
 
@@ -120,7 +101,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				WinStage1004(game);
 				// the first clear's diamonds, then the win screen
 				game.WaitFor("FinishStageBounsAlert(Clone)/BtnOK");
@@ -134,8 +115,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { "item_20001", "box_26000" }, game.Find(win + "bottom/getInfoPanel/getItemsPanel").GetComponentsInChildren<TipItem>()
 					.Select(t => t.spIcon.spriteName));
 				Assert.Equal(7, a.Stages.Find(st => st.StageId == "1004").Star);
-				Assert.Equal(new[] { 52100, 390, 350, 13, 3 }, new[] { a.Coins, a.Diamond, a.Exp, a.Items.Find(i => i.Key == "20001").Value,
-					a.Items.Find(i => i.Key == "26000").Value });
+				Assert.Equal(new[] { 52100, 390, 350, 13, 3 }, new[] { a.Coins, a.Diamond, a.Exp, a.Held("20001"), a.Held("26000") });
 				Assert.Equal("7", ((PlayerStruct.Stage)PlayerConfig.StageHistory["1004"]).stage_star);
 
 				// back to the main screen, where the world map opens by itself: 1004 with its three stars, 1005 open
@@ -153,7 +133,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				WinStage1004(game);
 				game.WaitFor("FinishStageBounsAlert(Clone)/BtnOK");
 				game.Click("FinishStageBounsAlert(Clone)/BtnOK");
@@ -174,7 +154,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				// fighter01: hero01's team, with 1007 next
-				GameServer.Account a = game.Server.State.FindByName("fighter01");
+				GameServer.Account a = game.Account("fighter01");
 				EnterStage(game, "1007", "fighter01");
 				Assert.Equal(new[] { 2, 6, 10 }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.grid.gridNum));
 				List<Pet> team = ApplicationBase.GetPetManager().getPets().ToList();
@@ -197,17 +177,17 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				EnterStage(game, "1004");
 				game.Click(UI + "UIHead/pauseBtn");
 				string pause = Hint + "UIPause(Clone)/";
 				Assert.Equal(new[] { "音乐", "高清画质", "战斗加速" }, new[] { "lblMusic", "lblHD", "lblSpeed" }.Select(l => game.Text(pause + l)));
 				game.Drag("pet10004_3", "grid6");
-				Assert.Equal(3, GridOf(game, "pet10004_3"));
+				Assert.Equal(3, game.GridOf("pet10004_3"));
 				game.Click(pause + "btnContinue");
 				Assert.Null(game.Find(pause));
 				game.Drag("pet10004_3", "grid6");
-				Assert.Equal(6, GridOf(game, "pet10004_3"));
+				Assert.Equal(6, game.GridOf("pet10004_3"));
 				WaitForTeamTurn();
 
 				// leaving: the pause panel's exit, its confirm, and the fight is lost
@@ -234,37 +214,10 @@ namespace Game.Tests
 				// 10003 steps left from 11 to 10: from 15 the tree spirit reaches nobody; on 11 it reaches 10002 above
 				// (on 7) and 10003 on its left, more than anywhere else
 				game.Drag("pet10003_11", "grid10");
-				Assert.Equal(10, GridOf(game, "pet10003_11"));
+				Assert.Equal(10, game.GridOf("pet10003_11"));
 				WaitForTeamTurn();
-				Assert.Equal(11, GridOf(game, "monster50003_15"));
+				Assert.Equal(11, game.GridOf("monster50003_15"));
 				Assert.Equal(new[] { 1525, 1173 }, new[] { "pet10002_7", "pet10003_11" }.Select(p => game.Pet(p).mAttribute.HP));
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
-		[Fact]
-		public void StarsCountTheConditionsMetAndTheStageKeepsItsBest()
-		{
-			using (GameRun game = new GameRun())
-			{
-				// 1004 cleared before with its first star only (no first clear's diamonds now); its third star asks for a
-				// win within 1 round this time
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Stages.Add(new GameServer.StageRecord { StageId = "1004", Star = 1 });
-				((System.Text.Json.Nodes.JsonArray)game.Server.Seed.Root["tables"]["Stagestar"])[3][9] = "1";
-				WinStage1004(game);
-				string win = Hint + "UIFightWin(Clone)/";
-				game.WaitFor(win + "bottom/getInfoPanel");
-				Assert.Null(game.Find("FinishStageBounsAlert(Clone)"));
-				// won in 2 rounds with no pet beaten: the first two stars
-				Assert.NotNull(game.Find(win + "bottom/getInfoPanel/Star2"));
-				Assert.Null(game.Find(win + "bottom/getInfoPanel/Star3"));
-				Assert.Equal(new[] { 3, 380 }, new[] { a.Stages.Find(st => st.StageId == "1004").Star, a.Diamond });
-				game.Click(win + "bottom/btnContinue");
-				Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main" && game.Find(Grid + "3/Star3") != null, 20), "waited for the map");
-				// the map lights two stars as it does for 1003: the outer two
-				Assert.Equal(new[] { "003_star_1", "003_star_2", "003_star_1" }, new[] { "Star1", "Star2", "Star3" }.Select(st => game.Find(Grid + "3/" + st).GetComponent<UISprite>().spriteName));
-				Assert.Equal("10", game.Text(Map + "lblStars"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

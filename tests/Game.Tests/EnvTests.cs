@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,15 +16,6 @@ namespace Game.Tests
 		const string UI = Root + "GameUI/";
 		const string Hint = UI + "UIHint/";
 
-
-		/// <summary>The team attacks from where it stands; the fight runs to the team's next turn.</summary>
-		static void StayAndWaitForNextTurn(GameRun game)
-		{
-			game.Click(UI + "UIHead/StayAttackBtn");
-			Assert.True(Engine.RunUntil(() => !ProcedureDefines.isPetRound, 20), "waited for the monsters' round");
-			WaitForTeamTurn();
-		}
-
 		static List<Pet> Everyone() { return ApplicationBase.GetPetManager().getAll().ToList(); }
 
 		/// <summary>The fight's weather (a weather changed goes at the end of the frame).</summary>
@@ -42,19 +32,6 @@ namespace Game.Tests
 		static List<int> States(Pet p) { return p.mAttribute.buff.buffList.Select(b => b.buffStruct.iID).ToList(); }
 
 		static bool ShowsState(Pet p, int id) { return p.transform.Find("state" + id) != null; }
-
-		/// <summary>Runs the fight until the condition holds, and gives the damage numbers shown meanwhile (HitObj), in order.</summary>
-		static List<int> DamageShownUntil(Func<bool> condition)
-		{
-			var shown = new Dictionary<HitContoller, int>();
-			Assert.True(Engine.RunUntil(() =>
-			{
-				foreach (HitContoller hit in UnityEngine.Object.FindObjectsOfType<HitContoller>())
-					if (!shown.ContainsKey(hit) && hit.lblHit.text != "") shown[hit] = int.Parse(hit.lblHit.text);
-				return condition();
-			}, 20), "waited for the fight");
-			return shown.Values.ToList();
-		}
 
 		[Fact]
 		public void AMonsterTurnsTheClearSkyToLightningThatStrikesEveryoneFromTheTeamsNextRound()
@@ -123,7 +100,7 @@ namespace Game.Tests
 				// a pet goes into no fog: dropped on grid 9, 10003 goes back
 				Assert.DoesNotContain(9, game.Pet("pet10003_11").CanStayIndex);
 				game.Drag("pet10003_11", "grid9");
-				Assert.Equal(11, game.Pet("pet10003_11").grid.gridNum);
+				Assert.Equal(11, game.GridOf("pet10003_11"));
 				// on grid 10 it sees column 1 around it: the statue on 9 comes out of the fog
 				game.Drag("pet10003_11", "grid10");
 				Assert.True(Engine.RunUntil(() => ApplicationBase.GetPetManager().PROCEDURE != ProcedureDefines.PROCEDURE_skillPhase, 10), "waited for the attack");
@@ -169,13 +146,13 @@ namespace Game.Tests
 				var life = new List<int>();
 				for (int round = 0; round < 3; round++)
 				{
-					StayAndWaitForNextTurn(game);
+					game.StayForNextTurn();
 					life.Add(statue.mAttribute.HP);
 				}
 				Assert.Equal(new[] { 2940, 2880, 2820 }, life);
 				Assert.Empty(States(statue));
 				Assert.False(ShowsState(statue, 211));
-				StayAndWaitForNextTurn(game);
+				game.StayForNextTurn();
 				Assert.Equal(2820, statue.mAttribute.HP);
 				Assert.Empty(Engine.Exceptions);
 			}
@@ -234,7 +211,7 @@ namespace Game.Tests
 				// 10003 slides left towards grid 8; passing over the tornado on grid 9, it is caught there
 				Assert.Contains(8, game.Pet("pet10003_11").CanStayIndex);
 				game.Drag("pet10003_11", "grid8");
-				Assert.Equal(9, game.Pet("pet10003_11").grid.gridNum);
+				Assert.Equal(9, game.GridOf("pet10003_11"));
 				WaitForTeamTurn();
 				// 10002 on the fire terrain (property 1, attack +10): its words, then its hit on the statue on grid 5,
 				// with 10003's two from grid 9, a combo of 3: (317 + 10) x 0.5 (wood against fire) x 1.24
@@ -275,7 +252,7 @@ namespace Game.Tests
 				life.Add(captain.mAttribute.HP);
 				for (int round = 1; round < 3; round++)
 				{
-					StayAndWaitForNextTurn(game);
+					game.StayForNextTurn();
 					life.Add(captain.mAttribute.HP);
 				}
 				Assert.Equal(new[] { stung - 102, stung - 204, stung - 306 }, life);
@@ -290,7 +267,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("env01");
+				GameServer.Account a = game.Account("env01");
 				game.EnterStage("env01", "1108");
 				WaitForTeamTurn();
 				// the two guards beside the team fall at once: the one on grid 2 drops two storm crystals (26100, a box
@@ -308,7 +285,7 @@ namespace Game.Tests
 				string win = Hint + "UIFightWin(Clone)/bottom/getInfoPanel/";
 				game.WaitFor(win + "getItemsPanel");
 				Assert.Equal(2, game.Find(win + "getItemsPanel").GetComponentsInChildren<TipItem>().Length);
-				Assert.Equal(2, a.Items.Find(i => i.Key == "26100").Value);
+				Assert.Equal(2, a.Held("26100"));
 				Assert.Equal(new[] { "10004", "10002", "10003", "10005" }, a.Pets.Select(p => p.PetId));
 				Assert.Empty(Engine.Exceptions);
 			}

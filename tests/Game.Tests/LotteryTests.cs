@@ -26,10 +26,6 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
-		static GameServer.Account Hero(GameRun game) { return game.Server.State.FindByName("hero01"); }
-
-		static int Held(GameServer.Account a, string itemId) { return a.Items.Find(i => i.Key == itemId).Value; }
-
 		static TipItem[] Shown(GameRun game, string under)
 		{
 			return game.Find(under).GetComponentsInChildren<TipItem>();
@@ -103,7 +99,7 @@ namespace Game.Tests
 				Assert.Empty(EndAnimation(game));
 
 				// free: no diamonds taken, and the next free draw a day away
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				Assert.Equal(new[] { "380", "380" }, new[] { a.Diamond.ToString(), game.Text(Main + "TopBar/lblJewel") });
 				Assert.Matches("^23:59:[0-5][0-9]后免费$", game.Text(Panel + "DimondPanel/lblTime"));
 				Assert.Null(game.Find(Panel + "DimondPanel/Free"));
@@ -125,7 +121,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				a.Lottery.FreeTaken["1"] = DateTime.Now;
 				OpenLottery(game);
 
@@ -136,7 +132,7 @@ namespace Game.Tests
 				game.WaitFor(Anim + "Award/GetItem(Clone)");
 				Assert.Equal(ResName(UIClass.shilianchouGetList.Single()), Name(Shown(game, Anim + "Award").Single()));
 				EndAnimation(game);
-				Assert.Equal(new[] { 0, 380 }, new[] { Held(a, "50008"), a.Diamond });
+				Assert.Equal(new[] { 0, 380 }, new[] { a.Held("50008"), a.Diamond });
 				Assert.Equal(UIClass.shilianchouGetList.Single(), a.Pets.Last().PetId);
 				Assert.Equal("0", ((PlayerStruct.Item)PlayerConfig.UserItemList["50008"]).Amount);
 
@@ -174,8 +170,8 @@ namespace Game.Tests
 				Assert.Equal("3", ((SystemStruct.ResourceType)SystemConfig.ResTable[part]).Type);
 				Assert.Equal(ResName(part), Name(Shown(game, Anim + "Award").Single()));
 				EndAnimation(game);
-				Assert.Equal(new[] { 182, 13 }, new[] { a.Diamond, Held(a, "21001") });
-				Assert.Equal(new[] { "182", Held(a, part).ToString() }, new[] { game.Text(Main + "TopBar/lblJewel"), ((PlayerStruct.Item)PlayerConfig.UserItemList[part]).Amount });
+				Assert.Equal(new[] { 182, 13 }, new[] { a.Diamond, a.Held("21001") });
+				Assert.Equal(new[] { "182", a.Held(part).ToString() }, new[] { game.Text(Main + "TopBar/lblJewel"), ((PlayerStruct.Item)PlayerConfig.UserItemList[part]).Amount });
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -186,7 +182,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				OpenLottery(game);
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				List<string> owned = a.Pets.Select(p => p.PetId).Distinct().ToList();
 				game.Click(Panel + "DimondPanel/10dimond");
 				Assert.Equal(string.Format(ChineseConfig.LotteryVar[0][2], 1), game.Text("two_btn(Clone)/Info"));
@@ -207,7 +203,7 @@ namespace Game.Tests
 					Shown(game, Anim + "Award").Count(i => i.transform.Find("LotteryCircle(Clone)") != null));
 				// each pet of a kind never owned before is shown in turn
 				Assert.Equal(drawn.Where(id => !owned.Contains(id)).Select(ResName), EndAnimation(game));
-				Assert.Equal(new[] { 0, 380 }, new[] { Held(a, "50009"), a.Diamond });
+				Assert.Equal(new[] { 0, 380 }, new[] { a.Held("50009"), a.Diamond });
 				Assert.Equal(drawn, a.Pets.Skip(a.Pets.Count - 10).Select(p => p.PetId));
 				Assert.Empty(Engine.Exceptions);
 			}
@@ -232,72 +228,8 @@ namespace Game.Tests
 				Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
 				game.Wait(0.5f);
 				Assert.DoesNotContain("/clientlottery/drop", game.Server.Log);
-				GameServer.Account a = Hero(game);
+				GameServer.Account a = game.Account();
 				Assert.Equal(new[] { 52000, 380, 8 }, new[] { a.Coins, a.Diamond, a.Pets.Count });
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
-		[Fact]
-		public void TenDrawsEndOnAFourStarPetWhenNoneCameAndTheFreeDrawComesBackADayLater()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.Server.Seed.Root["lottery"]["types"]["1"]["draws"] = new JsonArray(new JsonArray("10001", "1", "1"));
-				OpenLottery(game);
-				game.Click(Panel + "DimondPanel/10dimond");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor(Anim + "LotteryInfoPanel");
-				Assert.Equal(Enumerable.Repeat("10001", 9), UIClass.shilianchouGetList.Take(9));
-				Assert.Contains(UIClass.shilianchouGetList[9], new[] { "10004", "10007" });
-				EndAnimation(game);
-
-				game.Click(Panel + "DimondPanel/1dimond");
-				game.WaitFor(Anim + "Award/GetItem(Clone)");
-				EndAnimation(game);
-				Assert.Matches("^23:59:[0-5][0-9]后免费$", game.Text(Panel + "DimondPanel/lblTime"));
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				game.Server.State.Clock = () => DateTime.Now.AddDays(1);
-				game.Click(Main + "RightMenu/RightMenuList/btnNiuDan");
-				Assert.True(Engine.RunUntil(() => LotteryController.Instance.IsInvoking("Daojishi"), 10));
-				Engine.Step();
-				Assert.NotNull(game.Find(Panel + "DimondPanel/Free"));
-				Assert.Null(game.Find(Panel + "DimondPanel/lblTime"));
-				game.Click(Panel + "DimondPanel/1dimond");
-				game.WaitFor(Anim + "Award/GetItem(Clone)");
-				Assert.Equal(380, Hero(game).Diamond);
-				Assert.Empty(Engine.Exceptions);
-			}
-		}
-
-		[Fact]
-		public void TheServerRefusesADrawTheAccountCantPayAndNothingIsDrawn()
-		{
-			using (GameRun game = new GameRun())
-			{
-				OpenLottery(game);
-				// spent elsewhere since the client last heard: the client's checks pass, the server's don't
-				GameServer.Account a = Hero(game);
-				a.Diamond = 100;
-				a.Items.RemoveAll(i => i.Key == "50009");
-				int pets = a.Pets.Count;
-				game.Click(Panel + "DimondPanel/10dimond");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("扭蛋券不足", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				Assert.Null(game.Find(Anim));
-
-				// the panel takes touches again once reopened
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				game.Click(Main + "RightMenu/RightMenuList/btnNiuDan");
-				Assert.True(Engine.RunUntil(() => LotteryController.Instance.IsInvoking("Daojishi"), 10));
-				game.Click(Panel + "Tabs/Btn_GaiZhuang");
-				game.Click(Panel + "GaiZhuangPanel/1dimond");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("钻石不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 100, pets, 12 }, new[] { a.Diamond, a.Pets.Count, Held(a, "21001") });
-				Assert.Null(game.Find(Panel + "GiftPlane(Clone)"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

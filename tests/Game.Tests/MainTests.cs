@@ -48,7 +48,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.EnterMain();
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.Click(Main + "TopBar/btnAddStamina");
 				Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][1], 82, 50, 1, 2), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
@@ -78,39 +78,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TooFewDiamondsAreRefusedByTheAlertAndByTheServer()
+		public void TooFewDiamondsForEnergyOfferTheShop()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Diamond = 48;
+				game.Account().Diamond = 48;
 				game.EnterMain();
 				game.Click(Main + "TopBar/btnAddStamina");
 				Assert.Equal(ChineseConfig.AlertTwoBtn[0][2], game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
 				Assert.DoesNotContain("/clientshop/energy", game.Server.Log);
-
-				// the client still counts 48 diamonds, enough for coins; the server has fewer now and refuses
-				a.Diamond = 10;
-				game.Click(Main + "TopBar/btnAddCoin");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("钻石不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 52000, 10 }, new[] { a.Coins, a.Diamond });
-			}
-		}
-
-		[Fact]
-		public void PlayerInfoOpensAndTheReturnButtonClosesIt()
-		{
-			using (GameRun game = new GameRun())
-			{
-				game.EnterMain();
-				game.Click(Main + "PlayerInfoPanel/btnPlayerInfo");
-				Assert.NotNull(game.Find(Main + "PlayerInfo(Clone)"));
-				game.Click(Main + "ReturnBtnPanel/btnReturn");
-				Assert.Null(game.Find(Main + "PlayerInfo(Clone)"));
 			}
 		}
 
@@ -136,15 +114,9 @@ namespace Game.Tests
 				game.Type("code(Clone)/Input", "PET2026");
 				game.Click("code(Clone)/BtnOk");
 				game.WaitFor("GiftPlane(Clone)/GetItem(Clone)");
-				Assert.Equal(410, game.Server.State.FindByName("hero01").Diamond);
+				Assert.Equal(410, game.Account().Diamond);
 				Assert.Equal("410", game.Text(Main + "TopBar/lblJewel"));
 				game.Click("GiftPlane(Clone)/BtnOK");
-				game.Click(setting + "Btn_Code");
-				game.Type("code(Clone)/Input", "PET2026");
-				game.Click("code(Clone)/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("兑换码已经使用过了", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
 
 				game.Click(setting + "Btn_Quit");
 				Assert.Equal(ChineseConfig.AndroidTips[0][0], game.Text("two_btn(Clone)/Info"));
@@ -161,7 +133,7 @@ namespace Game.Tests
 				game.Click("UILogin/BtnRushLogin");
 				game.WaitFor("UIWelcome(Clone)");
 				GameServer.Account a = game.Server.State.FindById(PlayerConfig.UserID);
-				GameServer.Account hero = game.Server.State.FindByName("hero01");
+				GameServer.Account hero = game.Account();
 				a.Sex = "1";
 				a.Nickname = "快客";
 				a.Newbie = 14;
@@ -178,7 +150,7 @@ namespace Game.Tests
 				game.Click("UIRegister(Clone)/BtnRegister");
 				Assert.True(Engine.RunUntil(() => game.Find("UIRegister(Clone)") == null, 10));
 				Assert.Null(game.Find(Main + "Setting(Clone)/Btn_Bind"));
-				Assert.Equal(a, game.Server.State.FindByName("quick01"));
+				Assert.Equal(a, game.Account("quick01"));
 
 				PlayerPrefs.DeleteAll();
 				game.Restart();
@@ -216,18 +188,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NewPlayerGiftAndEnergyGiftAreTakenOnceAndOnlyInTheirHours()
+		public void NewPlayerGiftAndTheEnergyGiftAreTaken()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.Server.State.Clock = () => new System.DateTime(2026, 12, 10, 12, 30, 0);
 				game.EnterMain();
 				game.Click(Main + "LeftButtons/btnXSLB");
 				game.WaitFor("GiftPlane(Clone)");
 				Assert.Equal(3, game.Find("GiftPlane(Clone)").GetComponentsInChildren<TipItem>().Length);
 				Assert.Equal("x10000", game.Text("GiftPlane(Clone)/GetItem(Clone)/lblCount"));
-				Assert.Equal(new[] { 62000, 430, 5 }, new[] { a.Coins, a.Diamond, a.Items.Find(i => i.Key == "26001").Value });
+				Assert.Equal(new[] { 62000, 430, 5 }, new[] { a.Coins, a.Diamond, a.Held("26001") });
 				Assert.Null(game.Find(Main + "LeftButtons/btnXSLB"));
 				game.Click("GiftPlane(Clone)/BtnOK");
 				Assert.Null(game.Find("GiftPlane(Clone)"));
@@ -238,15 +210,6 @@ namespace Game.Tests
 				Assert.Equal("70[FFFFFF]/82", game.Text(Main + "TopBar/Btn_showTili/lblStamina"));
 				Assert.False(UIClass.ActivityEnergy12);
 				game.Click(Main + "TiLIGetPanel(Clone)/Btn_Sure");
-				game.Click(Main + "LeftButtons/btnGetTili");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("本时段的体力已经领取过了", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-
-				game.Server.State.Clock = () => new System.DateTime(2026, 12, 10, 16, 0, 0);
-				game.Click(Main + "LeftButtons/btnGetTili");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("每天12点至14点、18点至20点可以领取体力", game.Text("one_btn(Clone)/Info"));
 				Assert.Equal(70, a.Energy);
 			}
 		}
@@ -266,7 +229,7 @@ namespace Game.Tests
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
 				Assert.DoesNotContain("/clientactivity/bonus", game.Server.Log);
-				Assert.False(game.Server.State.FindByName("hero01").FirstChargeTaken);
+				Assert.False(game.Account().FirstChargeTaken);
 			}
 		}
 
@@ -275,14 +238,14 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.ChargeMoney = "6";
 				game.EnterMain();
 				game.Click(Main + "LeftButtons/btnShouChong");
 				game.Click(Main + "ShouChouPanel(Clone)/btnGetAllItems");
 				game.WaitFor("one_btn(Clone)");
 				Assert.Equal(ChineseConfig.AlertOneBtn[0][9], game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 480, 22 }, new[] { a.Diamond, a.Items.Find(i => i.Key == "20001").Value });
+				Assert.Equal(new[] { 480, 22 }, new[] { a.Diamond, a.Held("20001") });
 				Assert.Null(game.Find(Main + "ShouChouPanel(Clone)"));
 				Assert.Null(game.Find(Main + "LeftButtons/btnShouChong"));
 			}

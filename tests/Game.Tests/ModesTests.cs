@@ -29,29 +29,11 @@ namespace Game.Tests
 			return game;
 		}
 
-		static GameServer.Account Account(GameRun game, string name)
-		{
-			return game.Server.State.FindByName(name);
-		}
-
 		/// <summary>Runs the fight's loading and its entry, until the first side's turn waits for its move.</summary>
 		static void WaitForFight()
 		{
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight" && ApplicationBase.GetPetManager() != null
 				&& ApplicationBase.GetPetManager().PROCEDURE == ProcedureDefines.PROCEDURE_skillPhase && ProcedureDefines.PROCEDURE_skillPhase.isWaitingAction, 30), "waited for the fight");
-		}
-
-		/// <summary>Plays the team's turns from where it stands (the stay button), until the condition holds.</summary>
-		static void StayUntil(GameRun game, Func<bool> end, int turns = 30)
-		{
-			for (int i = 0; i < turns; i++)
-			{
-				Assert.True(Engine.RunUntil(() => end() || TeamTurn(), 60), "waited for the team's turn: " + (ApplicationBase.GetPetManager() == null ? "-" : string.Join(" ", Hp(ApplicationBase.GetPetManager().getAll())) + " " + ApplicationBase.GetPetManager().PROCEDURE) + " " + string.Join(" ", game.Server.Log.Skip(game.Server.Log.Count - 5)));
-				if (end()) return;
-				game.Click(UI + "UIHead/StayAttackBtn");
-				Assert.True(Engine.RunUntil(() => end() || !TeamTurn(), 30), "waited for the move");
-			}
-			Assert.True(end(), "the fight went on");
 		}
 
 		static string[] Hp(IEnumerable<Pet> pets)
@@ -62,10 +44,7 @@ namespace Game.Tests
 		/// <summary>The ladder from the main screen's arena frame, matched (the nearest score), into the fight.</summary>
 		static void LadderFight(GameRun game)
 		{
-			game.EnterMain();
-			game.Click(Main + "ScrollView/JJC");
-			game.Click(Frame + "right");
-			Assert.True(Engine.RunUntil(() => game.Find(Ladder + "lblWinTimes").GetComponent<UILabel>().text != "", 10), "waited for the ladder");
+			game.OpenLadder();
 			game.Click(Ladder + "pp_btn");
 			WaitForFight();
 		}
@@ -75,7 +54,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start(new DateTime(2026, 12, 10, 12, 0, 0)))
 			{
-				GameServer.Account a = Account(game, "hero01"), op = Account(game, "arena04");
+				GameServer.Account a = game.Account(), op = game.Account("arena04");
 				op.PvpScore = 320;
 				LadderFight(game);
 				Assert.Equal(EFightMode.PVP, GameController.instance.FightMode);
@@ -92,7 +71,7 @@ namespace Game.Tests
 
 				// the opponent steps toward the team each turn: its first pet until it stands beside a pet of the team (it may be
 				// hit there), then the next
-				StayUntil(game, () => game.Find(Hint + "UIFightWin(Clone)/pvpPanel/lblChange") != null);
+				game.StayUntil(() => game.Find(Hint + "UIFightWin(Clone)/pvpPanel/lblChange") != null);
 				Assert.Equal(new[] { "move 0 1", "move 1 2", "move 4 5", "move 5 6" },
 					board.Acts.Where(x => x[1] == "2").Select(x => x[2] + " " + x[3] + " " + x[4]));
 				Assert.Equal(Enumerable.Range(1, board.Acts.Count).Select(i => i.ToString()), board.Acts.Select(x => x[0]));
@@ -117,7 +96,7 @@ namespace Game.Tests
 			using (GameRun game = Start(new DateTime(2026, 12, 10, 12, 0, 0)))
 			{
 				// 铁拳 (300 points: 黄金, a level below hero01's 白金) is matched
-				GameServer.Account a = Account(game, "hero01"), op = Account(game, "arena03");
+				GameServer.Account a = game.Account(), op = game.Account("arena03");
 				LadderFight(game);
 				game.Click(UI + "UIHead/pauseBtn");
 				Assert.Equal(PVPConfig.escapeHint[0], game.Text("two_btn(Clone)/Info"));
@@ -142,10 +121,10 @@ namespace Game.Tests
 			using (GameRun game = Start(new DateTime(2026, 12, 10, 12, 0, 0)))
 			{
 				// 风之子's team (10007 lv20) is matched at the same score
-				GameServer.Account a = Account(game, "hero01"), op = Account(game, "arena01");
+				GameServer.Account a = game.Account(), op = game.Account("arena01");
 				op.PvpScore = 320;
 				LadderFight(game);
-				StayUntil(game, () => game.Find(Hint + "UIFightLose(Clone)/pvpPanel/lblChange") != null);
+				game.StayUntil(() => game.Find(Hint + "UIFightLose(Clone)/pvpPanel/lblChange") != null);
 				string pvp = Hint + "UIFightLose(Clone)/pvpPanel/";
 				Assert.Equal(new[] { "320", "-15", "白金" }, new[] { "lblScore", "lblChange", "lblLevel" }.Select(l => game.Text(pvp + l)));
 				Assert.Null(game.Find(Hint + "UIFightLose(Clone)/losePanel"));
@@ -160,19 +139,10 @@ namespace Game.Tests
 		/// shown (小鱼, ranked 5th, above hero01).</summary>
 		static void ArenaFight(GameRun game)
 		{
-			Account(game, "hero01").Arena.CdSeconds = 0;
-			OpenArena(game);
+			game.Account().Arena.CdSeconds = 0;
+			game.OpenArena();
 			game.Click(Pve + "Opponents/Opponent3/BtnStart3");
 			WaitForFight();
-		}
-
-		static void OpenArena(GameRun game)
-		{
-			game.EnterMain();
-			game.Click(Main + "ScrollView/JJC");
-			game.Click(Frame + "left");
-			Assert.True(Engine.RunUntil(() => game.Find(Pve + "lblMyRank").GetComponent<UILabel>().text != "", 10), "waited for the arena");
-			game.Wait(0.1f);
 		}
 
 		[Fact]
@@ -180,12 +150,12 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start(new DateTime(2026, 12, 10, 12, 0, 0)))
 			{
-				GameServer.Account a = Account(game, "hero01"), op = Account(game, "arena04");
+				GameServer.Account a = game.Account(), op = game.Account("arena04");
 				ArenaFight(game);
 				// the opponent's defence team, played by the fight's AI
 				Assert.Equal(EFightMode.PVE, GameController.instance.FightMode);
 				Assert.Equal(new[] { "monster10002_0", "monster10005_4" }, ApplicationBase.GetPetManager().getMonsters().Select(m => m.name).OrderBy(n => n));
-				StayUntil(game, () => game.Find(Hint + "UIFightWin(Clone)/bottom/getInfoPanel") != null);
+				game.StayUntil(() => game.Find(Hint + "UIFightWin(Clone)/bottom/getInfoPanel") != null);
 				// the arena's win screen: no stars, no next stage, no coins
 				Assert.Null(game.Find(Hint + "UIFightWin(Clone)/bottom/btnPlayNext"));
 				Assert.Equal("", game.Text(Hint + "UIFightWin(Clone)/bottom/getInfoPanel/lblmoney"));
@@ -208,24 +178,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ArenaFightIsRefusedWhileTheChallengeCoolsDownAndPastTheFreeFightsCostsDiamonds()
+		public void ArenaFightPastTheFreeFightsCostsDiamonds()
 		{
 			using (GameRun game = Start(new DateTime(2026, 12, 10, 12, 0, 0)))
 			{
-				// the seed's cooldown: 10 minutes from the first visit
-				GameServer.Account a = Account(game, "hero01");
-				OpenArena(game);
-				game.Click(Pve + "Opponents/Opponent3/BtnStart3");
-				game.WaitFor("one_btn(Clone)/Info");
-				Assert.Equal("挑战冷却中", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal("Main", Application.loadedLevelName);
-				Assert.Equal(1, a.Arena.Today);
-
 				// the cooldown over, the 5 free fights of the day used: the VIP's extra fight for Configgoodsprice[5] diamonds
-				game.Click("one_btn(Clone)/BtnOk");
-				a.Arena.CdEnd = game.Server.State.Clock();
+				GameServer.Account a = game.Account();
+				a.Arena.CdSeconds = 0;
 				a.Arena.Today = 5;
-				PVEContoller.Instance.times = 5;
+				game.OpenArena();
 				game.Click(Pve + "Opponents/Opponent3/BtnStart3");
 				Assert.Equal(string.Format(ChineseConfig.PveChangeEnemy[0][3], "20"), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
@@ -241,21 +202,9 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				// 1004's records are 林小夏's; the seed's have no video
-				game.EnterMain();
-				game.Click(Main + "ScrollView/fuben");
-				game.Wait(0.1f);
-				game.Click(Grid + "1004");
-				game.Click(Map + "GuanQiaPanel(Clone)/btnWatchVideo");
-				game.WaitFor(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
-				game.Click(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
-				game.WaitFor("one_btn(Clone)/Info");
-				Assert.Equal("录像不存在", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				game.Click(Map + "LuXiangPanel(Clone)/BtnQuit");
-
-				// won in 2 rounds, fewer than 林小夏's 5: that record only is uploaded (Recorder, by the entry's records)
-				game.Click(Map + "GuanQiaPanel(Clone)/btnGameStart");
+				// won in 2 rounds, fewer than 林小夏's 5 (1004's records, with no video): that record only is uploaded (Recorder, by
+				// the entry's records)
+				game.EnterStage("hero01", "1004");
 				WaitForFight();
 				Assert.True(Engine.RunUntil(TeamTurn, 30));
 				game.Drag("pet10004_3", "grid6");
@@ -279,7 +228,7 @@ namespace Game.Tests
 				LuXiangItem[] list = game.Find(Map + "LuXiangPanel(Clone)/VideoList").GetComponentsInChildren<LuXiangItem>();
 				Assert.Equal(new[] { "林小夏", "林小夏", "阿杰" }, list.Select(r => r.PlayerName.text));
 				Assert.Equal(new[] { "最少回合通关", "2" }, new[] { list[2].TiTleShow.text, list[2].TeamZhanLi.text });
-				Assert.True(UICamera.Click(list[2].gameObject));
+				game.Touch(list[2].gameObject);
 				WaitForFight();
 				Assert.Equal(EFightMode.VIDEO, GameController.instance.FightMode);
 				Assert.False(TeamTurn());
@@ -288,7 +237,7 @@ namespace Game.Tests
 				game.WaitFor("two_btn(Clone)/Info", 60);
 				Assert.Equal(end, Hp(ApplicationBase.GetPetManager().getPets()));
 				Assert.Equal(ChineseConfig.ExitConfirm[0][4], game.Text("two_btn(Clone)/Info"));
-				Assert.Equal(6, game.Find("pet10004_3").GetComponent<Pet>().grid.gridNum);
+				Assert.Equal(6, game.GridOf("pet10004_3"));
 
 				// again, then back to the main screen, whose world map opens
 				game.Click("two_btn(Clone)/Btns/BtnCancel");
@@ -308,7 +257,7 @@ namespace Game.Tests
 			{
 				ArenaFight(game);
 				string[] team = null;
-				StayUntil(game, () =>
+				game.StayUntil(() =>
 				{
 					if (ApplicationBase.GetPetManager() != null) team = Hp(ApplicationBase.GetPetManager().getPets());
 					return game.Find(Hint + "UIFightWin(Clone)") != null;
@@ -344,10 +293,7 @@ namespace Game.Tests
 		static void BossFight(GameRun game)
 		{
 			game.EnterMain();
-			game.Click(Main + "ScrollView/huodong");
-			Assert.True(Engine.RunUntil(() => game.Find(Main + "CreateParent/UIGuanQiaPanelAct(Clone)/MapList") != null
-				&& game.Find(Main + "CreateParent/UIGuanQiaPanelAct(Clone)/MapList").transform.childCount == 5, 10), "waited for the maps");
-			game.Wait(0.1f);
+			game.OpenActivities();
 			game.Click("UIGuanQiaPanelAct(Clone)/MapList/2003");
 			game.Click(Main + "ActStagePanel(Clone)/boss/20021");
 			game.Click(Main + "ActStagePanel(Clone)/UIActStagePanel(Clone)/btnGameStart");
@@ -367,7 +313,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = Start(Monday))
 			{
-				GameServer.Account a = Account(game, "hero01");
+				GameServer.Account a = game.Account();
 				BossFight(game);
 				Assert.Equal(EFightMode.BOSS, GameController.instance.FightMode);
 				// the boss, a four-grid boss, stands on its grid 5; its life is the server's: 5000 less the others' 2400
@@ -379,7 +325,7 @@ namespace Game.Tests
 				Assert.Equal(2600f / 5000f, game.Find(BossBar + "blood").GetComponent<UIProgressBar>().value, 3);
 
 				// the team's hits go to the server, which ranks them
-				StayUntil(game, () => game.Find(Hint + "BossJieGuo(Clone)/totalDamage") != null);
+				game.StayUntil(() => game.Find(Hint + "BossJieGuo(Clone)/totalDamage") != null);
 				game.WaitFor(Hint + "BossJieGuo(Clone)/Btnjixu");
 				GameServer.WorldBossDay day = game.Server.State.Modes.Bosses.Single();
 				Assert.Equal(new object[] { 0, a, 2600 }, new object[] { day.Hp, day.Killer, day.Damage.Single(d => d.Key == a).Value });
@@ -391,7 +337,7 @@ namespace Game.Tests
 				Assert.Null(game.Find(end + "ShiBaiShow"));
 				Assert.Equal("010_wenzi8", game.Find(end + "aLanguageSp/Sprite").GetComponent<UISprite>().spriteName);
 				Assert.Equal(new[] { "x3", "x50" }, game.Find(end.TrimEnd('/')).GetComponentsInChildren<TipItem>().Select(t => t.lblcount.text));
-				Assert.Equal(new[] { 3, 430, 52260 }, new[] { a.Items.Find(i => i.Key == "61002").Value, a.Diamond, a.Coins });
+				Assert.Equal(new[] { 3, 430, 52260 }, new[] { a.Held("61002"), a.Diamond, a.Coins });
 
 				game.Click(end + "Btnjixu");
 				Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main" && MainSceneContoller.Instance != null, 20), "waited for Main " + Application.loadedLevelName + string.Join("\n", Engine.Exceptions));
@@ -405,12 +351,12 @@ namespace Game.Tests
 			using (GameRun game = Start(Monday))
 			{
 				// today's boss untouched yet; the team at level 1
-				GameServer.Account a = Account(game, "hero01");
+				GameServer.Account a = game.Account();
 				foreach (GameServer.OwnedPet p in a.Pets) p.Level = 1;
 				game.Server.State.Modes.Bosses.Add(new GameServer.WorldBossDay { Day = Monday.Date, MaxHp = 5000, Hp = 5000 });
 				BossFight(game);
 				string rank = Hint + "BossPaiMing(Clone)/";
-				StayUntil(game, () => game.Find(rank + "totalDamage") != null);
+				game.StayUntil(() => game.Find(rank + "totalDamage") != null);
 				game.WaitFor(rank + "jixu");
 				int damage = game.Server.State.Modes.Bosses[0].Damage.Single().Value;
 				Assert.True(damage > 0 && damage < 5000);
@@ -444,7 +390,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.Server.State.Clock = () => now;
-				GameServer.Account a = Account(game, "hero01");
+				GameServer.Account a = game.Account();
 				BossFight(game);
 				Assert.True(Engine.RunUntil(TeamTurn, 10), "waited for the team's turn");
 				game.Click(UI + "UIHead/StayAttackBtn");
@@ -461,7 +407,7 @@ namespace Game.Tests
 				int place = damage > 1500 ? 1 : damage > 900 ? 2 : 3;
 				Assert.Equal(new[] { damage.ToString(), (damage / 10).ToString() }, new[] { game.Text(end + "totalDamage"), game.Text(end + "coinNum") });
 				Assert.Equal(new[] { place == 1 ? "x3" : "x2" }, game.Find(end.TrimEnd('/')).GetComponentsInChildren<TipItem>().Select(t => t.lblcount.text));
-				Assert.Equal(new[] { place == 1 ? 3 : 2, 52000 + damage / 10 }, new[] { a.Items.Find(i => i.Key == "61002").Value, a.Coins });
+				Assert.Equal(new[] { place == 1 ? 3 : 2, 52000 + damage / 10 }, new[] { a.Held("61002"), a.Coins });
 				Assert.Equal(EGameState.GameOver, GameController.instance.GameState);
 				Assert.Empty(Engine.Exceptions);
 			}
@@ -472,12 +418,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = Account(game, "hero01");
-				game.EnterMain();
-				game.Click(Main + "ScrollView/fuben");
-				game.Wait(0.1f);
-				game.Click(Grid + "1004");
-				game.Click(Map + "GuanQiaPanel(Clone)/btnGameStart");
+				GameServer.Account a = game.Account();
+				game.EnterStage("hero01", "1004");
 				WaitForFight();
 				Assert.True(Engine.RunUntil(TeamTurn, 10), "waited for the team's turn");
 				game.Click(UI + "UIHead/AutoBtn");

@@ -24,11 +24,6 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
-		static int GridOf(GameRun game, string pet)
-		{
-			return game.Pet(pet).grid.gridNum;
-		}
-
 		/// <summary>A move on the team's turn (a drag), and the fight until that move is over.</summary>
 		static void Move(GameRun game, string pet, string grid)
 		{
@@ -43,20 +38,6 @@ namespace Game.Tests
 			WaitForTeamTurn();
 			game.Click(UI + "UIHead/StayAttackBtn");
 			Assert.True(Engine.RunUntil(() => !TeamTurn(), 10), "the stay was taken");
-		}
-
-		/// <summary>The team attacks where it stands (the stay button), turn after turn, until the condition holds.</summary>
-		static void StayUntil(GameRun game, Func<bool> done)
-		{
-			for (int i = 0; i < 20; i++)
-			{
-				Assert.True(Engine.RunUntil(() => done() || TeamTurn(), 30), "waited for the team's turn");
-				if (done()) return;
-				Engine.Step();
-				game.Click(UI + "UIHead/StayAttackBtn");
-				Assert.True(Engine.RunUntil(() => done() || !TeamTurn(), 10), "the stay was taken");
-			}
-			Assert.True(done(), "the fight went on too long");
 		}
 
 		static bool Won(GameRun game)
@@ -159,19 +140,19 @@ namespace Game.Tests
 			// stage 1001, the three newbie girls on the area's places (3, 7, 12); the guide's story, then a free move
 			Assert.Equal("阿斯兰", SkipStory(game));
 			WaitForTeamTurn();
-			Assert.Equal(new[] { 3, 7, 12 }, new[] { "pet10001_3", "pet10002_7", "pet10003_12" }.Select(p => GridOf(game, p)));
+			Assert.Equal(new[] { 3, 7, 12 }, new[] { "pet10001_3", "pet10002_7", "pet10003_12" }.Select(game.GridOf));
 			Move(game, "pet10001_3", "grid0");
-			Assert.Equal(0, GridOf(game, "pet10001_3"));
+			Assert.Equal(0, game.GridOf("pet10001_3"));
 			Ok(game, "MoveAreaDesc");
 			// a forced move: the arrow on the pet at 7; another pet can't be moved, this one only to 5
 			WaitForTeamTurn();
 			Assert.NotNull(game.Find(UI + "UIHint/TutorialArrow "));
 			game.Drag("pet10003_12", "grid13");
-			Assert.Equal(12, GridOf(game, "pet10003_12"));
+			Assert.Equal(12, game.GridOf("pet10003_12"));
 			game.Drag("pet10002_7", "grid6");
-			Assert.Equal(7, GridOf(game, "pet10002_7"));
+			Assert.Equal(7, game.GridOf("pet10002_7"));
 			Move(game, "pet10002_7", "grid5");
-			Assert.Equal(5, GridOf(game, "pet10002_7"));
+			Assert.Equal(5, game.GridOf("pet10002_7"));
 			Move(game, "pet10003_12", "grid9");
 			Assert.Equal(Newbie(4), Ok(game, "WordDesc"));
 			// the captain's skill: only the captain's head answers, and moves wait until it is used
@@ -180,17 +161,17 @@ namespace Game.Tests
 			game.Wait(1);
 			game.Click(UI + "UISkill/btnConfirm");
 			game.Wait(3);
-			StayUntil(game, () => game.Find(Story + "BtnSkip") != null);
+			game.StayUntil(() => game.Find(Story + "BtnSkip") != null);
 			Assert.Equal("阿斯兰", SkipStory(game));
 			// the rest of the stage is free; won, stage 1002 follows straight away
-			StayUntil(game, () => Won(game));
+			game.StayUntil(() => Won(game));
 			Assert.Equal(0, a.Newbie);
 			Assert.NotNull(a.Stages.Find(s => s.StageId == "1001"));
 			Continue(game);
 			Assert.True(Engine.RunUntil(() => UIClass.CurrentStageID == 1002 && game.Find(Story + "BtnSkip") != null, 30), "waited for stage 1002");
 			Engine.Step();
 			Assert.Equal("夏娅", SkipStory(game));
-			StayUntil(game, () => game.Find(Story + "BtnSkip") != null);
+			game.StayUntil(() => game.Find(Story + "BtnSkip") != null);
 			SkipStory(game);
 
 			// back in Login: the pictures and the story of the captains, and the choice
@@ -212,7 +193,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "10001:5" }, a.Pets.Select(p => p.PetId + ":" + p.Level));
 			Assert.Equal(4, a.Newbie);
 			WaitForTeamTurn();
-			Assert.Equal(1, GridOf(game, "pet10001_1"));
+			Assert.Equal(1, game.GridOf("pet10001_1"));
 			Stay(game);
 			Assert.Equal(Newbie(12), Ok(game, "WordDesc"));
 			Stay(game);
@@ -223,7 +204,7 @@ namespace Game.Tests
 			Assert.StartsWith("tapped", Host.Program.Tap("pet10001_1"));
 			Assert.StartsWith("tapped", Host.Program.Tap("pet10001_1"));
 			Assert.True(Engine.RunUntil(() => !TeamTurn(), 10), "the double tap ended the move");
-			StayUntil(game, () => game.Find("WordDesc(Clone)/BtnOk") != null);
+			game.StayUntil(() => game.Find("WordDesc(Clone)/BtnOk") != null);
 			// the boss area: the captain's skill, then free
 			Assert.Equal(Newbie(13), Ok(game, "WordDesc"));
 			WaitForTeamTurn();
@@ -231,7 +212,7 @@ namespace Game.Tests
 			game.Wait(1);
 			game.Click(UI + "UISkill/btnConfirm");
 			game.Wait(3);
-			StayUntil(game, () => Won(game));
+			game.StayUntil(() => Won(game));
 			Continue(game);
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main", 30), "waited for Main");
 		}
@@ -283,8 +264,8 @@ namespace Game.Tests
 			Move(game, "pet10001_3", "grid2");
 			Assert.Equal(Newbie(1), Ok(game, "WordDesc"));
 			Move(game, "pet10001_3", "grid1");
-			Assert.Equal(1, GridOf(game, "pet10001_3"));
-			StayUntil(game, () => Won(game));
+			Assert.Equal(1, game.GridOf("pet10001_3"));
+			game.StayUntil(() => Won(game));
 			Continue(game);
 			// not into stage 1002 as in the guide's first fight: back to the main screen
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main", 30), "waited for Main");
@@ -298,7 +279,7 @@ namespace Game.Tests
 			game.WaitFor("UIActStagePanel(Clone)");
 			Follow(game);
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight" && UIClass.CurrentStageID == 10691, 30), "waited for stage 10691");
-			StayUntil(game, () => Won(game));
+			game.StayUntil(() => Won(game));
 			Continue(game);
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main", 30), "waited for Main");
 			Assert.Equal(2, a.Pets.Count(p => p.PetId == "10403"));
@@ -433,9 +414,7 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				// stage 1251 (open to fighter01, after 1006): storyconfig's story 101 before its first area, 102 after the win
-				game.EnterMain("fighter01");
-				game.Click(Main + "ScrollView/fuben");
-				game.Wait(0.1f);
+				game.OpenMap("fighter01");
 				EnterStory(game);
 				game.WaitFor(Story + "Body", 30);
 				Assert.False(TeamTurn());
@@ -454,7 +433,7 @@ namespace Game.Tests
 				Assert.Null(game.Find(Story + "Body"));
 
 				// won: the story after it, to its last line (a touch on the picture goes on), then the win
-				StayUntil(game, () => game.Find(Story + "Body") != null);
+				game.StayUntil(() => game.Find(Story + "Body") != null);
 				game.WaitFor(Story + "BG");
 				Assert.False(Won(game));
 				Assert.Equal("凯文", game.Text(Story + "RoleName/Label"));
@@ -519,9 +498,9 @@ namespace Game.Tests
 			Follow(game);
 			Follow(game);
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Fight" && UIClass.CurrentStageID == 1002, 30), "waited for stage 1002");
-			StayUntil(game, () => game.Find("BossDesc(Clone)/BtnOk") != null);
+			game.StayUntil(() => game.Find("BossDesc(Clone)/BtnOk") != null);
 			Ok(game, "BossDesc");
-			StayUntil(game, () => Won(game));
+			game.StayUntil(() => Won(game));
 			Continue(game);
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Main", 30), "waited for Main");
 

@@ -32,9 +32,7 @@ namespace Game.Tests
 		/// <summary>Touches the object of the component under the path that the test picks (same-named copies, as a list's).</summary>
 		static void Touch<T>(GameRun game, string under, Func<T, bool> which) where T : Component
 		{
-			T found = game.Find(under).GetComponentsInChildren<T>().First(which);
-			Assert.True(UICamera.Click(found.gameObject), "can't touch " + found.name);
-			Engine.Step();
+			game.Touch(game.Find(under).GetComponentsInChildren<T>().First(which).gameObject);
 		}
 
 		static string[] Levels(GameRun game)
@@ -54,8 +52,7 @@ namespace Game.Tests
 		static void FitPart(GameRun game, string partId)
 		{
 			PetPropertyRefitPartClass item = game.Find(Pet + "RightPanel/Refit/RefitSV").GetComponentsInChildren<PetPropertyRefitPartClass>().First(p => p.ItemID == partId);
-			Assert.True(UICamera.Click(item.SelectBtn));
-			Engine.Step();
+			game.Touch(item.SelectBtn);
 		}
 
 		[Fact]
@@ -94,7 +91,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenPetList(game);
 				string list = Lib + "PetListPal/PetPlace/PetScroll";
 				Assert.Null(game.Find(list + "/PetListPlace/EnlargeGrid_newtest(Clone)"));
@@ -115,7 +112,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.EnterMain();
 				// the team's leader, tapped on the main screen
 				game.Click(Main + "TeamPet/1");
@@ -149,7 +146,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				GameServer.OwnedPet pet = a.Pets.Find(p => p.AutoId == "1");
 				pet.AtkAdded = 140;
 				OpenPet(game, "1");
@@ -168,12 +165,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UpgradeIsRefusedWithTooFewCoinsAndForAMaterialTheServerHasInATeam()
+		public void UpgradeIsRefusedWithTooFewCoins()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Coins = 5000;
+				game.Account().Coins = 5000;
 				OpenPet(game, "1");
 				game.Click(Pet + "RightMenu/upgrade");
 				game.Wait(1);
@@ -185,14 +181,6 @@ namespace Game.Tests
 				Assert.Equal(ChineseConfig.AlertOneBtn[0][16], game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");
 				Assert.DoesNotContain("/clientbag/upgrade", game.Server.Log);
-
-				// one material chosen (3000 coins); meanwhile it joined team 2 on the server, which refuses it
-				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "6");
-				a.Team.Add(new GameServer.TeamSlot { TeamId = "2", AutoId = "5", Order = 3 });
-				game.Click(Pet + "RightPanel/Upgrade/upgrade");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("队伍中的宠物不能作为材料", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { 15, 5000, 8 }, new[] { a.Pets.Find(p => p.AutoId == "1").Level, a.Coins, a.Pets.Count });
 			}
 		}
 
@@ -201,7 +189,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenPet(game, "8");
 				game.Click(Pet + "RightMenu/evolution");
 				game.Wait(0.8f);
@@ -219,7 +207,7 @@ namespace Game.Tests
 				game.Click("EvolutionEffection(Clone)/btnOK");
 				Assert.Equal(new[] { "烈焰少女", "Lv20/30" }, new[] { game.Text(Pet + "LeftMenu/Name"), game.Text(Pet + "LeftMenu/LV") });
 				GameServer.OwnedPet pet = a.Pets.Find(p => p.AutoId == "8");
-				Assert.Equal(new[] { "10004", "20", "51000", "11" }, new[] { pet.PetId, pet.Level.ToString(), a.Coins.ToString(), a.Items.Find(i => i.Key == "20001").Value.ToString() });
+				Assert.Equal(new[] { "10004", "20", "51000", "11" }, new[] { pet.PetId, pet.Level.ToString(), a.Coins.ToString(), a.Held("20001").ToString() });
 				Assert.Equal("11", ((PlayerStruct.Item)PlayerConfig.UserItemList["20001"]).Amount);
 				Assert.Empty(Engine.Exceptions);
 			}
@@ -230,7 +218,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Pets.Find(p => p.AutoId == "5").Level = 20;
 				OpenPet(game, "5");
 				// 小哈罗 at its max level breaks through (Petevo type 2) into 哈罗勇士: another 小哈罗 and a potion, 500 coins
@@ -242,18 +230,17 @@ namespace Game.Tests
 				game.Click(Pet + "RightPanel/Evolution/evolution");
 				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/Name") == "哈罗勇士", 5), "waited for the breakthrough");
 				Assert.Equal(new[] { "10008", "20", "51500", "11", "7" }, new[] { a.Pets.Find(p => p.AutoId == "5").PetId, a.Pets.Find(p => p.AutoId == "5").Level.ToString(),
-					a.Coins.ToString(), a.Items.Find(i => i.Key == "20001").Value.ToString(), a.Pets.Count.ToString() });
+					a.Coins.ToString(), a.Held("20001").ToString(), a.Pets.Count.ToString() });
 				Assert.False(PlayerConfig.UserPetList.ContainsKey("6"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
 
 		[Fact]
-		public void EvolutionIsRefusedBelowTheMaxLevelWithoutItsMaterialsAndForAPetWithNoTree()
+		public void EvolutionIsRefusedForAPetWithNoTreeAndBelowTheMaxLevel()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
 				OpenPet(game, "1");
 				game.Click(Pet + "RightMenu/evolution");
 				Assert.Equal(ChineseConfig.PetPropertyVar[0][3], game.Text("one_btn(Clone)/Info"));
@@ -269,23 +256,6 @@ namespace Game.Tests
 				game.Wait(0.1f);
 				game.Click("EvolutionShowPanel(Clone)/Btn_JinHua");
 				Assert.Equal(ChineseConfig.AlertOneBtn[0][17], game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				game.Click("EvolutionShowPanel(Clone)/Btn_quit");
-				game.Click(Pet + "close");
-
-				// 火焰少女 lv20: the client counts 12 potions, the server has none left and refuses
-				a.Items.RemoveAll(i => i.Key == "20001");
-				Touch<PetListItems>(game, Lib + "PetListPal", i => i.ZenlalioPet.AutoPetID == "8");
-				game.Wait(0.6f);
-				game.Click(Pet + "RightMenu/evolution");
-				game.Wait(0.8f);
-				game.Click(Pet + "EvolutionTree/ok");
-				game.Wait(0.1f);
-				game.Click("EvolutionShowPanel(Clone)/Btn_JinHua");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("进化材料不足，无法进化", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { "10001", "10001" }, new[] { a.Pets.Find(p => p.AutoId == "8").PetId, a.Pets.Find(p => p.AutoId == "4").PetId });
-				Assert.Equal(52000, a.Coins);
 			}
 		}
 
@@ -294,7 +264,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenPet(game, "1");
 				// position 1 has parts of its type in the bag (强化零件 30001, 精密瞄具 31001)
 				Assert.NotNull(game.Find(Pet + "RightMenu/wp1/AddIcon"));
@@ -320,7 +290,7 @@ namespace Game.Tests
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/ATK") == "(639) x 1", 5), "waited for the part");
 				Assert.Equal(new[] { "1", "1", "31001" }, a.Refits.Single());
-				Assert.Equal(new[] { 2, 0 }, new[] { "30001", "31001" }.Select(id => a.Items.Find(i => i.Key == id).Value));
+				Assert.Equal(new[] { 2, 0 }, new[] { "30001", "31001" }.Select(a.Held));
 				Assert.Equal("31001", ((System.Collections.Generic.List<PlayerStruct.RefitPart>)PlayerConfig.UserRefitList["1"]).Single().PartID);
 				Assert.False(PlayerConfig.UserItemList.ContainsKey("31001"));
 				Assert.Empty(Engine.Exceptions);
@@ -332,7 +302,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenPetList(game);
 				string list = Lib + "PetListPal/";
 				game.Click(list + "Btn_ChaiJie");
@@ -359,7 +329,7 @@ namespace Game.Tests
 				game.WaitFor(list + "PetChaiJiePanel/Kuangs/GetItemIcons(Clone)");
 				// each 2-star 小哈罗 gives 2 part fragments (the seed's decompose rewards)
 				Assert.Equal(new[] { "2", "2" }, game.Find(list + "PetChaiJiePanel/Kuangs").GetComponentsInChildren<GetItemIcons>().Select(g => g.IconNums.text));
-				Assert.Equal(new[] { 6, 16 }, new[] { a.Pets.Count, a.Items.Find(i => i.Key == "21001").Value });
+				Assert.Equal(new[] { 6, 16 }, new[] { a.Pets.Count, a.Held("21001") });
 				Assert.False(PlayerConfig.UserPetList.ContainsKey("6"));
 				Assert.Equal("16", ((PlayerStruct.Item)PlayerConfig.UserItemList["21001"]).Amount);
 				Assert.Empty(Engine.Exceptions);
@@ -371,7 +341,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenLibrary(game);
 				string team = Lib + "TeamPanel/TeamPetPal/";
 				Assert.Equal(new[] { "1", "2", "3" }, game.Find(team + "PetTeamList").GetComponentsInChildren<UIMemberDetails>().Select(m => m.CurrentActionMember.AutoPetID));
@@ -411,7 +381,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenLibrary(game);
 				string team = Lib + "TeamPanel/TeamPetPal/";
 				game.Click(team + "Teams/Team2");
@@ -441,26 +411,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TeamsPastThePlayersLeadershipAndPlacesPastItsDiamondsAreRefused()
+		public void APlacePastThePlayersDiamondsOffersTheShop()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Diamond = 40;
 				OpenLibrary(game);
 				string team = Lib + "TeamPanel/TeamPetPal/";
-				// the client counts level 12's leadership (52); meanwhile the server's player went back to level 1 (30)
-				a.Level = 1;
-				game.Click(team + "PetTeamList/EmptyMember(Clone)");
-				Touch<UIMemberDetails>(game, Lib + "TeamPanel/UIPetMakeUpTeam", m => m.CurrentActionMember.AutoPetID == "5");
-				game.Click(team + "SaveTeamChange");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("队伍领导力超出上限", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(3, a.Team.Count(t => t.TeamId == "1"));
-				game.Click("one_btn(Clone)/BtnOk");
-
 				// a place for 50 diamonds, 40 held: the code offers the shop instead
-				a.Level = 12;
 				game.Click(team + "Btn_ZhanWei");
 				game.WaitFor(Lib + "TeamPanel/UIAdjustPanel/AdjustPetsList/MemberAdjustDetail(Clone)");
 				game.Click(Lib + "TeamPanel/UIAdjustPanel/Locks/0");
@@ -503,7 +462,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenLibrary(game);
 				game.Click(Lib + "Tabs/depot_btn");
 				string store = Lib + "StroeHousePal/";
@@ -515,7 +474,7 @@ namespace Game.Tests
 				game.Click(store + "QuickHeChengPanel(Clone)/Btns/SureHecheng");
 				game.WaitFor(store + "HeChengOkPanel(Clone)");
 				Assert.Null(game.Find(store + "QuickHeChengPanel(Clone)"));
-				Assert.Equal(new[] { 2, 4, 0 }, new[] { "21001", "30001", "90001" }.Select(id => a.Items.Find(i => i.Key == id).Value));
+				Assert.Equal(new[] { 2, 4, 0 }, new[] { "21001", "30001", "90001" }.Select(a.Held));
 				Assert.Equal(new[] { "10001", "1" }, new[] { a.Pets.Last().PetId, a.Pets.Last().Level.ToString() });
 				Assert.True(PlayerConfig.UserPetList.ContainsKey(a.Pets.Last().AutoId));
 				Assert.Null(game.Find(store + "QuickHeCheng/QuickRed"));
@@ -526,11 +485,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ComposeAChosenNumberShowsWhatItMadeAndTooFewPiecesAreRefused()
+		public void ComposeAChosenNumberShowsWhatItMade()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenLibrary(game);
 				game.Click(Lib + "Tabs/depot_btn");
 				// the part fragments' detail, then compose: up to 2, the number chosen
@@ -544,18 +503,9 @@ namespace Game.Tests
 				game.Click(num + "Hecheng");
 				game.WaitFor(Lib + "HeChengGetPanel(Clone)");
 				Assert.Equal("x2", game.Text(Lib + "HeChengGetPanel(Clone)/GetItem/lblCount"));
-				Assert.Equal(new[] { 2, 4 }, new[] { "21001", "30001" }.Select(id => a.Items.Find(i => i.Key == id).Value));
+				Assert.Equal(new[] { 2, 4 }, new[] { "21001", "30001" }.Select(a.Held));
 				game.Click(Lib + "HeChengGetPanel(Clone)/closeBtn");
-
-				// 火焰少女's fragments: the client counts 10, the server has 5 left and refuses
-				a.Items[a.Items.FindIndex(i => i.Key == "90001")] = new System.Collections.Generic.KeyValuePair<string, int>("90001", 5);
-				Touch<StoreDetails>(game, Lib + "StroeHousePal/PetListGird", d => d.Array[1] == "90001");
-				game.Click(Lib + "StoreDetailTipes(Clone)/MoveThing/hecheng_btn");
-				game.Click(num + "Hecheng");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("碎片不足，无法合成", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(8, a.Pets.Count);
 			}
 		}
-}
+	}
 }

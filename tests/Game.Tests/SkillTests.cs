@@ -241,7 +241,7 @@ namespace Game.Tests
 				Assert.Contains(wolf, ApplicationBase.GetPetManager().getPets());
 				// a guardian, on the empty grid nearest to 守卫队长 in its column (effect_area 1)
 				LaunchSkill(game, 2);
-				Assert.Equal(6, game.Pet("pet10291_6").grid.gridNum);
+				Assert.Equal(6, game.GridOf("pet10291_6"));
 				// a weather: the fog (weather 2) over the grids the team can't reach
 				LaunchSkill(game, 3);
 				AbstractWeather weather = UnityEngine.Object.FindObjectOfType<AbstractWeather>();

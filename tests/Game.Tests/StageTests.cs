@@ -13,19 +13,12 @@ namespace Game.Tests
 		const string Grid = Map + "GameObject/Scale/Grid/";
 		const string Panel = Map + "GuanQiaPanel(Clone)/";
 
-		static void OpenMap(GameRun game)
-		{
-			game.EnterMain();
-			game.Click(Main + "ScrollView/fuben");
-			game.Wait(0.1f);
-		}
-
 		[Fact]
 		public void WorldMapShowsTheStagesWithTheirStarsAndOpensOnlyTheNextOne()
 		{
 			using (GameRun game = new GameRun())
 			{
-				OpenMap(game);
+				game.OpenMap();
 				Assert.Equal("8", game.Text(Map + "lblStars"));
 				string[] stars = Enumerable.Range(0, 4).Select(i => string.Join(",",
 					new[] { "Star1", "Star2", "Star3" }.Select(s => game.Find(Grid + i + "/" + s).GetComponent<UISprite>().spriteName))).ToArray();
@@ -50,7 +43,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				OpenMap(game);
+				game.OpenMap();
 				game.Click(Grid + "1004");
 				Assert.Equal(new[] { "走进幽暗森林，史莱姆四处游荡", "6", "10004,10002,10003" },
 					new[] { game.Text(Panel + "ShowStory/lblStageInfo"), game.Text(Panel + "ShowStory/lblNeedTili"),
@@ -64,7 +57,7 @@ namespace Game.Tests
 
 				game.Click(Panel + "btnGameStart");
 				game.WaitFor("UILoadingClose(Clone)");
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				Assert.Equal(new[] { "1004", "34" }, new[] { a.EntryStage, a.Energy.ToString() });
 				Assert.Equal(1004, UIClass.CurrentStageID);
 				Assert.Equal(a.EntryHid, UIClass.CurrentStageClearID);
@@ -77,8 +70,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				game.Server.State.FindByName("hero01").Energy = 5;
-				OpenMap(game);
+				game.Account().Energy = 5;
+				game.OpenMap();
 				game.Click(Grid + "1004");
 				game.Click(Panel + "btnGameStart");
 				Assert.Equal(ChineseConfig.AlertInfo[0][0], game.Text("two_btn(Clone)/Info"));
@@ -93,8 +86,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenMap(game);
+				GameServer.Account a = game.Account();
+				game.OpenMap();
 				game.Click(Grid + "1001");
 				game.Click(Panel + "btnRushGame");
 				string rush = Panel + "UIRushSettingPanel(Clone)/";
@@ -105,7 +98,7 @@ namespace Game.Tests
 				game.Click(rush + "btnOK");
 				game.WaitFor(Panel + "UIRushPanel(Clone)");
 				// 4 runs of 4 energy: 3 free, 1 ticket; 4 drops of the stage's table (20001), the monsters' coins and experience
-				Assert.Equal(new[] { 24, 4, 16, 52000 + 4 * 60 }, new[] { a.Energy, a.Items.Find(i => i.Key == "50006").Value, a.Items.Find(i => i.Key == "20001").Value, a.Coins });
+				Assert.Equal(new[] { 24, 4, 16, 52000 + 4 * 60 }, new[] { a.Energy, a.Held("50006"), a.Held("20001"), a.Coins });
 				Assert.Equal(new[] { "+240", "+120", "x4" }, new[] { game.Text(Panel + "UIRushPanel(Clone)/lblGetMoney"),
 					game.Text(Panel + "UIRushPanel(Clone)/lblGetEXP"), game.Text(Panel + "UIRushPanel(Clone)/Items/GetItem(Clone)/lblCount") });
 				Assert.Equal("3", PlayerConfig.StageRaidsTable["1001"]);
@@ -117,10 +110,10 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Raids["1002"] = 3;
 				a.Items.RemoveAll(i => i.Key == "50006");
-				OpenMap(game);
+				game.OpenMap();
 				game.Click(Grid + "1003");
 				game.Click(Panel + "btnRushGame");
 				Assert.Equal(ChineseConfig.StageLbl[0][6], game.Text("one_btn(Clone)/Info"));
@@ -149,12 +142,12 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenMap(game);
+				GameServer.Account a = game.Account();
+				game.OpenMap();
 				game.Click(Grid + "3");
 				game.WaitFor("GiftPlane(Clone)");
 				Assert.Equal("x5", game.Text("GiftPlane(Clone)/GetItem(Clone)/lblCount"));
-				Assert.Equal(17, a.Items.Find(i => i.Key == "20001").Value);
+				Assert.Equal(17, a.Held("20001"));
 				Assert.Equal(new[] { "3" }, a.MapBonus);
 				Assert.False(game.Find(Grid).GetComponentsInChildren<StageStarItem>().First(i => i.name == "3").GetComponent<BoxCollider>().enabled);
 				game.Click("GiftPlane(Clone)/BtnOK");
@@ -173,8 +166,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenMap(game);
+				GameServer.Account a = game.Account();
+				game.OpenMap();
 				game.Click(Grid + "1004");
 				Assert.Equal(8, game.Find(Panel + "Hireling/HirelingGrid").transform.childCount);
 				game.Click(Panel + "Hireling/Team2");

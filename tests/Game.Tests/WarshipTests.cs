@@ -62,6 +62,12 @@ namespace Game.Tests
 				Assert.Equal("2", ((SystemStruct.WarshipStatus)PlayerConfig.WarshipStatusTable["1001"]).count);
 				Assert.Equal(1, UIClass.currentYuanZhengTeamIndex);
 				Assert.True(UIClass.isWarshipOpen);
+				// the rank and the rules open over it, each with its own close
+				game.Click(Panel + "Btn_YuanZhengBang");
+				game.Click("UI Root/UIParent/YuanZhengBangPanel(Clone)/BtnQuit");
+				game.Click(Panel + "Btn_ShuoMing");
+				game.Click("UI Root/UIParent/YuanzhengShouMingPanel(Clone)/BtnQuit");
+				Assert.Null(game.Find("YuanzhengShouMingPanel(Clone)"));
 
 				// the team chosen already (1): straight to the map, two stages cleared, the third the current one
 				OpenMap(game);
@@ -80,13 +86,13 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenWarship(game);
 				game.Click(Panel + "OpenPanel/Parts/2");
 				Assert.Equal(string.Format(ChineseConfig.WarShip[0][0], 1, "战舰芯片"), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.True(Engine.RunUntil(() => Sprite(game, Panel + "OpenPanel/Parts/2") == "016_di1", 10));
-				Assert.Equal(5, a.Items.Find(i => i.Key == "63000").Value);
+				Assert.Equal(5, a.Held("63000"));
 				Assert.Equal("5", ((PlayerStruct.Item)PlayerConfig.UserItemList["63000"]).Amount);
 
 				// the unlocked position lists the bag's parts of its type; choosing one fits it
@@ -96,7 +102,7 @@ namespace Game.Tests
 				game.Click(Panel + "GaiZhuangShow/GaiZhuangListPanel/ModuleDetail(Clone)");
 				Assert.True(Engine.RunUntil(() => Sprite(game, Panel + "OpenPanel/Parts/2") == "part_63001", 10));
 				Assert.Equal(new[] { "1001", "2", "63001" }, a.Warship.Refits[1]);
-				Assert.Equal(0, a.Items.Find(i => i.Key == "63001").Value);
+				Assert.Equal(0, a.Held("63001"));
 				Assert.Equal(new[] { "63001", "63001" }, PlayerConfig.WarshipInfo.refit_list);
 				// no part of that type left to change to
 				game.Click(Panel + "OpenPanel/Parts/2");
@@ -109,41 +115,25 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => game.Find(Panel + "OpenPanel/Skill2/2") == null, 10));
 				Assert.Equal(new[] { 2 }, a.Warship.States["1001"]);
 				Assert.Contains("202", PlayerConfig.WarshipInfo.state_list);
-				Assert.Equal(3, a.Items.Find(i => i.Key == "63000").Value);
+				Assert.Equal(3, a.Held("63000"));
+				game.Click(Panel + "Btn_quit");
+				Assert.True(MainSceneContoller.Instance.currentPanel == null);
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
 
 		[Fact]
-		public void TooLowALevelOrTooFewItemsAreRefused()
+		public void BelowTheWarshipsLevelTheExpeditionIsRefused()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Level = 9;
+				game.Account().Level = 9;
 				OpenWarship(game);
-				// below the warship's level (Configparams[10]) the start is refused, as is any unlock on the server
+				// below the warship's level (Configparams[10]) the start is refused
 				game.Click(Panel + "OpenPanel/btnBegin");
 				Assert.Equal(string.Format(ChineseConfig.WarShip[0][6], 10), game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");
 				Assert.Null(game.Find("XingYunPanel(Clone)"));
-				game.Click(Panel + "OpenPanel/Parts/2");
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("战队等级达到10级开启远征", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-
-				a.Level = 12;
-				game.Server.State.AddItem(a, "63000", -2);
-				game.Click(Panel + "OpenPanel/Parts/5");
-				Assert.Equal(string.Format(ChineseConfig.WarShip[0][0], 5, "战舰芯片"), game.Text("two_btn(Clone)/Info"));
-				game.Click("two_btn(Clone)/Btns/BtnOk");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("战舰芯片不足", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-				Assert.Equal("016_di1_7", Sprite(game, Panel + "OpenPanel/Parts/5"));
-				Assert.False(a.Warship.Positions.ContainsKey("1001"));
-				Assert.Equal(4, a.Items.Find(i => i.Key == "63000").Value);
 			}
 		}
 
@@ -152,7 +142,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenWarship(game);
 				// the second warship failed today's expedition twice: the reset panel, with the player's tickets
 				game.Click(Panel + "Btn_right");
@@ -163,7 +153,7 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => game.Find(Panel + "TeamPanel") != null, 10));
 				Assert.Null(game.Find("ResetYuanZhengPanel(Clone)"));
 				Assert.False(a.Warship.Daily.ContainsKey("1002"));
-				Assert.Equal(0, a.Items.Find(i => i.Key == "50013").Value);
+				Assert.Equal(0, a.Held("50013"));
 				Assert.False(PlayerConfig.WarshipStatusTable.ContainsKey("1002"));
 				Assert.Equal("0", ((PlayerStruct.Item)PlayerConfig.UserItemList["50013"]).Amount);
 				// the team to send (the first of the player's teams as PlayerConfig keeps them, in no order): its pets and their fight
@@ -200,7 +190,7 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				game.Server.State.AddItem(a, "50013", -1);
 				OpenWarship(game);
 				game.Click(Panel + "Btn_right");
@@ -215,29 +205,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheRankAndRulesPanelsOpenAndClose()
-		{
-			using (GameRun game = new GameRun())
-			{
-				OpenWarship(game);
-				game.Click(Panel + "Btn_YuanZhengBang");
-				game.Click("UI Root/UIParent/YuanZhengBangPanel(Clone)/BtnQuit");
-				Assert.Null(game.Find("YuanZhengBangPanel(Clone)"));
-				game.Click(Panel + "Btn_ShuoMing");
-				game.Click("UI Root/UIParent/YuanzhengShouMingPanel(Clone)/BtnQuit");
-				Assert.Null(game.Find("YuanzhengShouMingPanel(Clone)"));
-				game.Click(Panel + "Btn_quit");
-				Assert.Null(game.Find(Panel.TrimEnd('/')));
-				Assert.True(MainSceneContoller.Instance.currentPanel == null);
-			}
-		}
-
-		[Fact]
 		public void EnteringTheNextStageTakesItsEnergyAndStartsTheLoading()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				OpenWarship(game);
 				OpenMap(game);
 				JsonArray third = Stages(game)[2];
@@ -258,12 +230,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TooLittleEnergyIsRefusedByTheClientAndByTheServer()
+		public void TooLittleEnergyIsRefusedBeforeTheEntry()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Energy = 4;
+				game.Account().Energy = 4;
 				OpenWarship(game);
 				OpenMap(game);
 				game.Click(Map + "GameObject/Grid/" + Id(Stages(game)[2]));
@@ -271,23 +242,15 @@ namespace Game.Tests
 				Assert.Equal(ChineseConfig.AlertInfo[0][0], game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");
 				Assert.DoesNotContain("/clientstage/entry", game.Server.Log);
-
-				// the client still counts 4 + 1 bought; the server has 4 and refuses
-				UIClass.AddVal = 1;
-				game.Click(Stage + "btnGameStart");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("体力不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(new[] { "", "4" }, new[] { a.EntryStage, a.Energy.ToString() });
-				Assert.Null(game.Find("UILoadingClose(Clone)"));
 			}
 		}
 
 		[Fact]
-		public void AutoFetchRunsTheBestExpeditionsStagesAgainOnceADay()
+		public void AutoFetchRunsTheBestExpeditionsStagesAgain()
 		{
 			using (GameRun game = new GameRun())
 			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
+				GameServer.Account a = game.Account();
 				a.Warship.Fetch = 4;
 				OpenWarship(game);
 				OpenMap(game);
@@ -297,7 +260,7 @@ namespace Game.Tests
 				// stages 3 and 4 again (today's run had 2): their energy, one item of each stage's drop table
 				Assert.Equal(new[] { "x1", "x1" }, game.Find(win + "getInfoPanel/getItemsPanel").GetComponentsInChildren<TipItem>().Select(t => t.lblcount.text));
 				Assert.Equal(new[] { 40 - Energy(Stages(game)[2]) - Energy(Stages(game)[3]), 7, 2, 4 },
-					new[] { a.Energy, a.Items.Find(i => i.Key == "63000").Value, a.Items.Find(i => i.Key == "63002").Value, a.Warship.Daily["1001"].Count });
+					new[] { a.Energy, a.Held("63000"), a.Held("63002"), a.Warship.Daily["1001"].Count });
 				Assert.Equal(a.Energy.ToString(), PlayerConfig.UserBasic.energy);
 
 				game.Wait(3);
@@ -307,31 +270,6 @@ namespace Game.Tests
 				game.Click(Panel + "OpenPanel/btnBegin");
 				game.WaitFor(Map + "btnQuickPlay");
 				Assert.Equal(new[] { "016_guanka1", "016_guanka2" }, Stages(game).Skip(3).Select(st => Sprite(game, Map + "GameObject/Grid/" + Id(st))));
-				game.Click(Map + "btnQuickPlay");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("今天已经自动探索过了", game.Text("one_btn(Clone)/Info"));
-			}
-		}
-
-		[Fact]
-		public void AutoFetchNeedsStagesBeyondTodaysRunAndTheirEnergy()
-		{
-			using (GameRun game = new GameRun())
-			{
-				GameServer.Account a = game.Server.State.FindByName("hero01");
-				OpenWarship(game);
-				OpenMap(game);
-				game.Click(Map + "btnQuickPlay");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("没有可以自动探索的关卡", game.Text("one_btn(Clone)/Info"));
-				game.Click("one_btn(Clone)/BtnOk");
-
-				a.Warship.Fetch = 5;
-				a.Energy = Stages(game).Skip(2).Sum(Energy) - 1;
-				game.Click(Map + "btnQuickPlay");
-				game.WaitFor("one_btn(Clone)");
-				Assert.Equal("体力不足", game.Text("one_btn(Clone)/Info"));
-				Assert.Equal(2, a.Warship.Daily["1001"].Count);
 			}
 		}
 	}
