@@ -232,22 +232,39 @@ namespace GameServer
 			return Routes.Text(Routes.Ok());
 		}
 
-		// userid, act=rand, gender -> list: names for that sex that nobody has (LoginController.GetRandomName);
+		// userid, act=rand, gender -> list: eight names for that sex that nobody has, drawn with the server's random
+		// (LoginController.GetRandomName): a first and a second of the seed's parts for that sex, followed by 2, 3... once
+		// every pair is taken;
 		// userid, nname, gender -> error: sets the nickname and the sex (LoginController.CheckNickName)
 		static string Nickname(Server s, Request r, Account a)
 		{
 			string sex = r["gender"];
 			if (r["act"] == "rand")
 			{
-				JsonArray names = new JsonArray();
-				foreach (JsonNode name in (JsonArray)s.Seed["nicknames"][sex == "2" ? "2" : "1"])
+				JsonArray parts = (JsonArray)s.Seed["nicknames"][sex == "2" ? "2" : "1"];
+				List<string> free = new List<string>();
+				for (int n = 1; free.Count == 0; n++)
 				{
-					if (!s.State.NicknameTaken((string)name, a))
+					foreach (JsonNode first in (JsonArray)parts[0])
 					{
-						names.Add(name.DeepClone());
+						foreach (JsonNode second in (JsonArray)parts[1])
+						{
+							string name = (string)first + (string)second + (n > 1 ? n.ToString() : "");
+							if (!s.State.NicknameTaken(name, a))
+							{
+								free.Add(name);
+							}
+						}
 					}
 				}
-				return Answer("list", names);
+				List<string> names = new List<string>();
+				while (names.Count < 8 && free.Count > 0)
+				{
+					int i = s.State.Random.Next(free.Count);
+					names.Add(free[i]);
+					free.RemoveAt(i);
+				}
+				return Answer("list", Routes.Strings(names));
 			}
 			string nickname = r["nname"].Trim();
 			if (nickname.Length == 0)

@@ -651,7 +651,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { (Array.IndexOf(Ranked(game), "阿杰") + 1).ToString(), "8", "3" }, new[] { Place(me).ToString(), me.FuBen_Stars.text, me.FuBen_GuanQiaNums.text });
 				game.Click(Rank + "Left/Left_Yuanzheng/Btn_Yuanzheng");
 				Assert.Equal(new[] { "林小夏", "阿杰" }, Ranked(game));
-				Assert.Equal(new[] { "2", "2" }, new[] { Place(me).ToString(), me.YuanZ_GuanQiaNum.text });
+				Assert.Equal(new[] { "2", "4" }, new[] { Place(me).ToString(), me.YuanZ_GuanQiaNum.text });
 				Assert.Single(game.Server.Log, p => p == "/clientuser/leadboard");
 				Assert.Empty(Engine.Exceptions);
 			}

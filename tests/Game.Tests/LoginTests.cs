@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -138,6 +139,12 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
+				// every name of the seed's parts for a man taken already
+				JsonArray parts = (JsonArray)game.Server.Seed["nicknames"]["1"];
+				foreach (string name in parts[0].AsArray().SelectMany(f => parts[1].AsArray().Select(l => (string)f + (string)l)))
+				{
+					game.Server.State.Create("taken" + name, "secret1", "", "test").Nickname = name;
+				}
 				game.Click("UILogin/BtnRushLogin");
 				game.WaitFor("UIWelcome(Clone)");
 				game.Click("UIWelcome(Clone)/BtnGameStart");
@@ -149,6 +156,7 @@ namespace Game.Tests
 				game.Click("NicknamePanel/BtnRandomName");
 				Assert.True(Engine.RunUntil(() => game.Find("NicknamePanel/Nickname").GetComponent<UIInput>().value != "", 20));
 				string nickname = game.Find("NicknamePanel/Nickname").GetComponent<UIInput>().value;
+				Assert.EndsWith("2", nickname);
 				game.Click("NicknamePanel/BtnSubmit");
 
 				game.WaitFor("Play4Pic1");

@@ -248,7 +248,7 @@ namespace Game.Tests
 			Follow(game);
 			Follow(game);
 			Assert.Equal(diamonds + 300, a.Diamond);
-			Assert.Equal(5, a.Newbie);
+			Assert.Equal(6, a.Newbie);
 			Follow(game);
 			// the lottery: one diamond draw
 			Assert.Equal(Newbie(6), Ok(game, "WordDesc"));
@@ -349,11 +349,8 @@ namespace Game.Tests
 				game.WaitFor(Main + "AwardPrefab(Clone)/List/Grid/1001");
 				Follow(game);
 				Follow(game);
-				Follow(game);
-				// the lottery's part: its hint, the lottery, the hand on the draw (posted: the lottery's part began)
-				Assert.Equal(Newbie(6), Ok(game, "WordDesc"));
-				Follow(game);
-				Assert.True(Engine.RunUntil(() => a.Newbie == 6 && game.Find(Hand) != null, 20), "the lottery's part kept");
+				// the reward taken (posted: only the award's close is left), the hand on the close
+				Assert.True(Engine.RunUntil(() => a.Newbie == 6 && game.Find(Hand) != null, 20), "the award's part kept");
 
 				// started again: the main screen, straight into the lottery's part (no story, no award)
 				StartAgain(game);

@@ -288,7 +288,6 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Server.State.FindByName("hero01");
-				a.Warship.Fetch = 4;
 				OpenWarship(game);
 				OpenMap(game);
 				game.Click(Map + "btnQuickPlay");
@@ -318,7 +317,9 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
+				// a best expedition no further than today's
 				GameServer.Account a = game.Server.State.FindByName("hero01");
+				a.Warship.Fetch = 2;
 				OpenWarship(game);
 				OpenMap(game);
 				game.Click(Map + "btnQuickPlay");
