@@ -271,7 +271,6 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Account();
-				a.Warship.Fetch = 4;
 				OpenWarship(game);
 				OpenMap(game);
 				game.Click(Map + "btnQuickPlay");
