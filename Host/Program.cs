@@ -90,10 +90,14 @@ namespace Host
 					GameObject pressed = held.Length == 0 ? null : Find(held.Substring(0, held.LastIndexOf(' ')));
 					if (pressed == null || !float.TryParse(held.Substring(held.LastIndexOf(' ') + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out holdFor))
 					{ output.WriteLine("hold PATH SECONDS (an active object)"); break; }
+					var before = new System.Collections.Generic.HashSet<Transform>(Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()));
 					if (!UICamera.Press(pressed, true)) { output.WriteLine("Can't hold " + held + " (no enabled collider)"); break; }
 					for (int i = 0; i < Math.Max(1, (int)Math.Ceiling(holdFor / Engine.FrameTime)) && !Engine.QuitRequested; i++) Frame(realTime);
-					UICamera.Press(pressed, false);
 					output.WriteLine("held " + held);
+					// what the finger shows while it holds (gone at the release), as `tree` shows it
+					foreach (Transform t in Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()).Where(t => !before.Contains(t) && (t.parent == null || before.Contains(t.parent))))
+						Tree(t, 1, output);
+					UICamera.Press(pressed, false);
 					break;
 				case "drag":
 					output.WriteLine(parts.Length < 3 ? "drag FROM TO" : Drag(parts[1], parts[2]));
@@ -138,14 +142,15 @@ namespace Host
 		}
 
 		/// <summary>A finger that presses at the first object's screen point (Camera.main.WorldToScreenPoint), moves over
-		/// some frames and lifts at the second's: queued on Input, one state a frame, for the frames to come. Returns what
-		/// the Host answers.</summary>
+		/// some frames and lifts at the second's: queued on Input, one state a frame, for the frames to come. Without a
+		/// main camera (the main screen), NGUI's drag at once: a press on the first, a move towards the second (in screen
+		/// pixels, as NGUI's camera of size 1 sees them), the release. Returns what the Host answers.</summary>
 		public static string Drag(string fromPath, string toPath)
 		{
-			Camera camera = Camera.main;
-			if (camera == null) return "No main camera: nothing to drag on";
 			GameObject from = Find(fromPath), to = Find(toPath);
 			if (from == null || to == null) return "No active object at " + (from == null ? fromPath : toPath);
+			Camera camera = Camera.main;
+			if (camera == null) return UICamera.Drag(from, (to.transform.position - from.transform.position) * (Screen.height / 2f)) ? "dragged " + fromPath + " to " + toPath : "Can't drag " + fromPath + " (no enabled collider)";
 			Vector3 a = camera.WorldToScreenPoint(from.transform.position), b = camera.WorldToScreenPoint(to.transform.position);
 			Input.Queue(a, true);
 			for (int i = 1; i <= DragFrames; i++) Input.Queue(Vector3.Lerp(a, b, (float)i / DragFrames), true);

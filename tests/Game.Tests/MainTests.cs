@@ -20,8 +20,7 @@ namespace Game.Tests
 				// the team turns when a pet is dragged sideways: the leader's place goes to the last pet
 				GameObject leader = game.Find(Main + "TeamPet").transform.GetChild(0).gameObject;
 				Assert.Equal(3, leader.GetComponent<MainPetMove>().teamallcount);
-				UICamera.Drag(leader, new Vector2(5, 0));
-				UICamera.Press(leader, false);
+				game.Drag(Main + "TeamPet/" + leader.name, Main + "TeamPet/3");
 				game.Wait(0.5f);
 				Assert.Equal(new Vector3(-50, -75, 62), leader.transform.localPosition);
 
