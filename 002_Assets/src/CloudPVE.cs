@@ -23,7 +23,7 @@ public class CloudPVE : Cloud
 			requestString = value;
 		}, httpString[1], true));
 		Debua.TORVEFEN(requestString);
-		JSONObject json = HttpClass.WebReturnDelegate(requestString, MusicController.Instance, "fightRequest");
+		JSONObject json = HttpClass.WebReturnDelegate(requestString, Resend.Of(fightRequest), "send");
 		if (json == null)
 			yield break;
 

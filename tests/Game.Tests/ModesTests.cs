@@ -248,7 +248,14 @@ namespace Game.Tests
 				game.Click(Grid + "1004");
 				game.Click(Map + "GuanQiaPanel(Clone)/btnWatchVideo");
 				game.WaitFor(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
+				// asked with the network down (nothing answers at the stage API's address): the retry's pop, whose retry sends
+				// the request again once the network is back
+				string api = BasicConfig.ClientStageApi;
+				BasicConfig.ClientStageApi = "http://127.0.0.1:1/clientstage";
 				game.Click(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
+				game.WaitFor("UIIntermitUnkown(Clone)/BtnRetry");
+				BasicConfig.ClientStageApi = api;
+				game.Click("UIIntermitUnkown(Clone)/BtnRetry");
 				game.WaitFor("one_btn(Clone)/Info");
 				Assert.Equal("录像不存在", game.Text("one_btn(Clone)/Info"));
 				game.Click("one_btn(Clone)/BtnOk");

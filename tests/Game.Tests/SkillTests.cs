@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -179,6 +180,8 @@ namespace Game.Tests
 						&& GameBase.analysis.isCloseupSkill(new SkillInformation(leader, HashCenter.skill(p.main_skill))))
 					.OrderBy(p => p.pet_id).ToList();
 				var played = new List<Type>();
+				StringWriter log = new StringWriter();
+				Debug.Output = log;
 				foreach (SystemStruct.Pet owner in owners)
 				{
 					leader.mAttribute.staticAttribute.petTable = owner;
@@ -194,6 +197,13 @@ namespace Game.Tests
 					CloseUp closeup = UnityEngine.Object.FindObjectOfType<CloseUp>();
 					Assert.Equal(owner.pet_model, closeup.PetModelName);
 					played.Add(closeup.GetType());
+					// Skill003's pet flies along the first path of its view (iTweenPath FlyPath1) to its end
+					if (closeup is Skill003)
+					{
+						Vector3 end = closeup.GetComponents<iTweenPath>()[0].nodes.Last();
+						Assert.True(Engine.RunUntil(() => game.Find("Skill003/UIParent/" + owner.pet_model + "(Clone)") is GameObject pet
+							&& Vector3.Distance(pet.transform.position, end) < 0.01f, 10), "Skill003's flight");
+					}
 					List<string> numbers = NumbersShownUntilSkillsEnd();
 					// each played to its end and called back: the skill's result comes after it (a heal of the full team, or a hit)
 					if (leader.mAttribute.petSkill.effect_target == "1")
@@ -205,6 +215,9 @@ namespace Game.Tests
 						Assert.True(HP(game, "monster50200_4") < before[0] && HP(game, "monster50200_12") < before[1], owner.pet_id + " hit");
 					Assert.Empty(Engine.Exceptions);
 				}
+				// no close-up misses a path that its code names
+				Debug.Output = Console.Error;
+				Assert.DoesNotContain("no path named", log.ToString());
 				List<Type> closeups = typeof(CloseUp).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(CloseUp))).OrderBy(t => t.Name).ToList();
 				Assert.Equal(30, closeups.Count);
 				Assert.Equal(closeups, played.OrderBy(t => t.Name));

@@ -122,6 +122,6 @@ public class Recorder
 			requestString = value;
 		}, httpString[1], false));
 		Debua.TORVEFEN(requestString);
-		HttpClass.WebReturnDelegate(requestString, MusicController.Instance, "upload");
+		HttpClass.WebReturnDelegate(requestString, Resend.Of(() => upload(url, postString)), "send");
 	}
 }

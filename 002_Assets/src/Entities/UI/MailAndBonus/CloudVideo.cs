@@ -23,7 +23,7 @@ public class CloudVideo : Cloud
 			requestString = value;
 		}, httpString[1], true));
 		Debua.TORVEFEN(requestString);
-		JSONObject json = HttpClass.WebReturnDelegate(requestString, MusicController.Instance, "videoRequest");
+		JSONObject json = HttpClass.WebReturnDelegate(requestString, Resend.Of(videoRequest), "send");
 		if (json == null)
 			yield break;
 
