@@ -202,9 +202,26 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				// won in 2 rounds, fewer than 林小夏's 5 (1004's records, with no video): that record only is uploaded (Recorder, by
-				// the entry's records)
-				game.EnterStage("hero01", "1004");
+				// 1004's records are 林小夏's; the seed's have no video
+				game.OpenMap();
+				game.Click(Grid + "1004");
+				game.Click(Map + "GuanQiaPanel(Clone)/btnWatchVideo");
+				game.WaitFor(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
+				// asked with the network down (nothing answers at the stage API's address): the retry's pop, whose retry sends
+				// the request again once the network is back
+				string api = BasicConfig.ClientStageApi;
+				BasicConfig.ClientStageApi = "http://127.0.0.1:1/clientstage";
+				game.Click(Map + "LuXiangPanel(Clone)/VideoList/LuxiangItem(Clone)");
+				game.WaitFor("UIIntermitUnkown(Clone)/BtnRetry");
+				BasicConfig.ClientStageApi = api;
+				game.Click("UIIntermitUnkown(Clone)/BtnRetry");
+				game.WaitFor("one_btn(Clone)/Info");
+				Assert.Equal("录像不存在", game.Text("one_btn(Clone)/Info"));
+				game.Click("one_btn(Clone)/BtnOk");
+				game.Click(Map + "LuXiangPanel(Clone)/BtnQuit");
+
+				// won in 2 rounds, fewer than 林小夏's 5: that record only is uploaded (Recorder, by the entry's records)
+				game.Click(Map + "GuanQiaPanel(Clone)/btnGameStart");
 				WaitForFight();
 				Assert.True(Engine.RunUntil(TeamTurn, 30));
 				game.Drag("pet10004_3", "grid6");
