@@ -30,10 +30,11 @@ namespace GameServer
 		}
 
 		// userid, upid, items (the material pets' auto ids, by commas) -> basic, pet [the pet's row], pet_remove [the
-		// materials], item_remove [the parts they wore, back in the bag: item_id, amount], type "normal"
-		// (PetPropertyController.UpgradeSubmit). Pets of pet_type 1-2 give experience (exp_value x level, a fifth more
-		// with the same main property) and the levels it reaches by Petexp, for level x star x 50 coins each; pets of
-		// type 3 or 4 add their exp_value x level to attack or life up to the pet's limits, for level x star x 100 each.
+		// materials], item_remove [the parts they wore, back in the bag: item_id, amount], type (drawn from the seed's
+		// "upgrade"; "normal" for a strengthening) (PetPropertyController.UpgradeSubmit). Pets of pet_type 1-2 give
+		// experience (exp_value x level, a fifth more with the same main property, times the type's factor) and the
+		// levels it reaches by Petexp, for level x star x 50 coins each; pets of type 3 or 4 add their exp_value x level
+		// to attack or life up to the pet's limits, for level x star x 100 each.
 		static string Upgrade(Server s, Request r, Account a)
 		{
 			OwnedPet pet = Find(a, r["upid"]);
@@ -80,13 +81,15 @@ namespace GameServer
 				return Routes.Fail(1, "金币不足");
 			}
 			a.Coins -= coins;
+			JsonArray luck = property ? new JsonArray("normal", "1", "1") : s.State.Draw((JsonArray)s.Seed["upgrade"]);
+			float factor = float.Parse((string)luck[1], CultureInfo.InvariantCulture);
 			foreach (OwnedPet m in materials)
 			{
 				JsonArray msys = s.State.Row("Pet", m.PetId);
 				float value = float.Parse((string)msys[13], CultureInfo.InvariantCulture) * m.Level;
 				if (!property)
 				{
-					pet.Exp += (string)msys[5] == (string)sys[5] ? (int)Math.Floor(value * 1.2f) : (int)Math.Floor(value);
+					pet.Exp += (int)Math.Floor(((string)msys[5] == (string)sys[5] ? value * 1.2f : value) * factor);
 				}
 				else if (Type(s, m) == 3)
 				{
@@ -126,7 +129,7 @@ namespace GameServer
 			o["pet"] = new JsonArray(PetRow(s, pet));
 			o["pet_remove"] = removed;
 			o["item_remove"] = parts;
-			o["type"] = "normal";
+			o["type"] = (string)luck[0];
 			return Routes.Text(o);
 		}
 

@@ -106,9 +106,17 @@ namespace GameServer
 			return list;
 		}
 
-		/// <summary>[team_id, auto_pet_id, atk_order, leader "1"/"0"] (LoadData.LoadTeamList).</summary>
+		/// <summary>[team_id, auto_pet_id, atk_order, leader "1"/"0"] (LoadData.LoadTeamList) of the four teams that the
+		/// client's screens show: a team not set yet starts as team 1.</summary>
 		public static JsonArray TeamList(Account a)
 		{
+			foreach (string id in new[] { "2", "3", "4" })
+			{
+				if (!a.Team.Exists(t => t.TeamId == id))
+				{
+					a.Team.AddRange(a.Team.FindAll(t => t.TeamId == "1").ConvertAll(t => new TeamSlot { TeamId = id, AutoId = t.AutoId, Order = t.Order, Leader = t.Leader }));
+				}
+			}
 			JsonArray list = new JsonArray();
 			foreach (TeamSlot t in a.Team)
 			{

@@ -234,6 +234,10 @@ namespace Game.Tests
 				GameServer.Account a = game.Server.State.FindByName("hero01");
 				game.Click(Main + "RightMenu/RightMenuList/btnShop");
 				Assert.Equal(new[] { "1", "2", "3" }, game.Find(Shop + "GemPage/Grid").GetComponentsInChildren<ShopGemScript>().Select(g => g.name));
+				// each with its diamonds, text and price, the recommended ones marked
+				Assert.Equal(new[] { "60 首次购买双倍 6 True", "300 赠送30钻石 30 False", "300 每天领取100钻石 25 True" },
+					game.Find(Shop + "GemPage/Grid").GetComponentsInChildren<ShopGemScript>()
+					.Select(g => g.Label_baoshiCount.text + " " + g.Label_info.text + " " + g.Label_price.text + " " + g.is_TuiJian.activeSelf));
 				Assert.Null(game.Find(Shop + "VipPage"));
 				game.Click(Shop + "GemPage/Grid/2");
 				Assert.Contains("sdkPay " + a.UserId + " 2 300钻石 30", AndroidJavaObject.Calls);

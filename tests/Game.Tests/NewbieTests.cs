@@ -272,7 +272,7 @@ namespace Game.Tests
 			game.Click("TeamPetPal/SaveTeamChange");
 			Follow(game);
 			Assert.Equal(Newbie(15), Ok(game, "WordDesc"));
-			Assert.True(Engine.RunUntil(() => a.Team.Count == 2, 10));
+			Assert.True(Engine.RunUntil(() => a.Team.Count(t => t.TeamId == "1") == 2, 10));
 			Assert.Equal("10004", a.Pets.Find(p => p.AutoId == a.Team[1].AutoId).PetId);
 
 			// the map: the first stage again, with a free move, the obstacles' hint and a forced move

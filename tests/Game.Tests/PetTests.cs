@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -133,11 +134,15 @@ namespace Game.Tests
 				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "6");
 				Assert.Equal(new[] { "15 [00ff00](+1)[-] /30", "0 [00ff00](+2400)[-] /3100", "6000" },
 					new[] { game.Text(Pet + "LeftMenu/LV"), game.Text(Pet + "LeftMenu/Exp"), game.Text(Pet + "RightPanel/Upgrade/UpgradeCoin") });
+				// the type drawn made certain: a big success (大成功), the experience one and a half times, 3600
+				game.Server.Seed.Root["upgrade"] = new JsonArray(new JsonArray("big", "1.5", "1"));
 				game.Click(Pet + "RightPanel/Upgrade/upgrade");
-				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/LV") == "Lv16/30", 10), "waited for the upgrade");
-				Assert.Equal("900/1600", game.Text(Pet + "LeftMenu/Exp"));
+				Assert.True(Engine.RunUntil(() => game.Find("shengjichenggong(Clone)") != null, 10), "waited for the title");
+				Assert.Equal("dachengong", game.Find("shengjichenggong(Clone)").GetComponentInChildren<SkeletonAnimation>().skeleton.SkinName);
+				Assert.True(Engine.RunUntil(() => game.Text(Pet + "LeftMenu/LV") == "Lv17/30", 10), "waited for the upgrade");
+				Assert.Equal("500/1700", game.Text(Pet + "LeftMenu/Exp"));
 				GameServer.OwnedPet pet = a.Pets.Find(p => p.AutoId == "1");
-				Assert.Equal(new[] { 16, 900, 46000, 6 }, new[] { pet.Level, pet.Exp, a.Coins, a.Pets.Count });
+				Assert.Equal(new[] { 17, 500, 46000, 6 }, new[] { pet.Level, pet.Exp, a.Coins, a.Pets.Count });
 				Assert.False(PlayerConfig.UserPetList.ContainsKey("5"));
 				Assert.Equal("46000", game.Text(Main + "TopBar/lblCoin"));
 				Assert.Empty(Engine.Exceptions);
@@ -436,6 +441,9 @@ namespace Game.Tests
 				Assert.Equal("330", game.Text(Main + "TopBar/lblJewel"));
 				game.Click(adjust + "cancle_btn");
 				Assert.False(game.Find(Lib + "TeamPanel").transform.Find("UIAdjustPanel").gameObject.activeSelf);
+				// teams 3 and 4, never set, start as team 1
+				game.Click(team + "Teams/Team4");
+				Assert.Equal(new[] { "1", "2", "3" }, game.Find(team + "PetTeamList").GetComponentsInChildren<UIMemberDetails>().Select(m => m.CurrentActionMember.AutoPetID));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

@@ -168,7 +168,7 @@ namespace Game.Tests
 				Assert.Equal("0", ((PlayerStruct.Item)PlayerConfig.UserItemList["50013"]).Amount);
 				// the team to send (the first of the player's teams as PlayerConfig keeps them, in no order): its pets and their fight
 				string[] shown = game.Find(Panel + "TeamPanel/Pets").GetComponentsInChildren<UIPetIcon>().Select(i => i.Pet.AutoPetID).OrderBy(x => x).ToArray();
-				var team = a.Team.GroupBy(t => t.TeamId).Single(g => g.Select(t => t.AutoId).OrderBy(x => x).SequenceEqual(shown));
+				var team = a.Team.GroupBy(t => t.TeamId).First(g => g.Select(t => t.AutoId).OrderBy(x => x).SequenceEqual(shown));
 				Assert.Equal(team.Sum(t => game.Server.State.Fight(a.Pets.Find(p => p.AutoId == t.AutoId))).ToString(), game.Text(Panel + "TeamPanel/lblzhandouli"));
 
 				// the expedition starts again at its first stage; the first warship's, still running, comes first

@@ -2,9 +2,18 @@ using UnityEngine;
 
 public class ShopGemScript : MonoBehaviour {
 
+	public UILabel Label_baoshiCount;
+	public UILabel Label_info;
+	public UILabel Label_price;
+	public GameObject is_TuiJian;
 
-
-	public void setgemInfo(ShopStructData.Gem gem) { }
+	public void setgemInfo(ShopStructData.Gem gem)
+	{
+		Label_baoshiCount.text = gem.Label_baoshiCount;
+		Label_info.text = gem.Label_info;
+		Label_price.text = gem.Label_price;
+		NGUITools.SetActive(is_TuiJian, gem.is_TuiJian);
+	}
 }
 public class ShopStructData
 {
