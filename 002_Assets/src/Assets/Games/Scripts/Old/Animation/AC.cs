@@ -137,7 +137,7 @@ public class AC
 	/// </summary>
 	public  int currentFrame()
 	{
-		return (int)(animInfo.normalizedTime * 30f);
+		return (int)(animInfo.normalizedTime * animInfo.length * 30f);
 	}
 	
 	
