@@ -180,6 +180,7 @@ public class PetManager
         if (id == string.Empty)
         {
             Pet leader = GetLeader(petType);
+            if (leader == null) return;
             id = leader.mAttribute.staticAttribute.petTable.passive_skill;
             if (int.Parse(id) == 0 ){
                 return;
