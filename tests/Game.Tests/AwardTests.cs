@@ -426,11 +426,10 @@ namespace Game.Tests
 				Assert.Equal(6, Place(me));
 				Assert.True(me.List_Pve.activeSelf);
 
-				// the ladder's score: only who fought on it, with the rank's badge; the place shown is the streak's (the code
-				// reads its places one list over)
+				// the ladder's score: only who fought on it, with the rank's badge; the place shown is the score's
 				game.Click(Rank + "Left/Left_pvp/Btn_PVP");
 				Assert.Equal(new[] { "风之子", "林小夏", "雪莉", "阿杰", "铁拳", "小鱼" }, Ranked(game));
-				Assert.Equal(new[] { "3", "320", "009_duanwei" + UIClass.GetCurrentLadderLevel(320).level }, new[] { Place(me).ToString(), me.Pvp_Rank.text, me.Pvp_duanwei.spriteName });
+				Assert.Equal(new[] { "4", "320", "009_duanwei" + UIClass.GetCurrentLadderLevel(320).level }, new[] { Place(me).ToString(), me.Pvp_Rank.text, me.Pvp_duanwei.spriteName });
 
 				// the fight of all pets, of team 1
 				game.Click(Rank + "Left/Left_Zhandouli/Btn_ZhanDouLi");

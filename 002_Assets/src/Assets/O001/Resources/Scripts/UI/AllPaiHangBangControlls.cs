@@ -311,7 +311,7 @@ public class AllPaiHangBangControlls : MonoBehaviour
 		
 		if(MyInfo.Name != null)
 		{
-			YourSelf.Bind(MyInfo,MyAllList[type-1],type);
+			YourSelf.Bind(MyInfo,MyAllList[type == 2 ? 3 : (type == 3 || type == 4) ? type - 2 : type - 1],type);
 		}
 		else
 		{
