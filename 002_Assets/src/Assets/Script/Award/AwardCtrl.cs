@@ -177,6 +177,9 @@ public class AwardCtrl : MonoBehaviour {
 			key = 2;
 			biaoti.transform.GetChild(0).GetComponent<UISprite>().spriteName = "006_wenzi17";
 			break;
+		case 4:
+			key = 4;
+			break;
 		}
 		
 		
