@@ -154,7 +154,7 @@ public class MainSceneContoller : MonoBehaviour
         MusicController.Instance.GetStageConfig();
         if (NewbieController.Instance)
         {
-            if (PlayerConfig.UserBasic.newbie_state != 1 || PlayerConfig.UserBasic.newbie_state != 2)
+            if (PlayerConfig.UserBasic.newbie_state != 1 && PlayerConfig.UserBasic.newbie_state != 2)
             {
                 NewbieController.Instance.Callback();
             }
