@@ -25,8 +25,7 @@ public class ProcedureFightEnd : FightProcedure
 		if (story == 0)
 		{
 			story = 1;
-			StoryController.Instance.tempcallback = storyCallback;
-			if (!win || GameController.instance.FightMode != EFightMode.NORMAL || !StoryController.Instance.CheckStory(2))
+			if (!win || GameController.instance.FightMode != EFightMode.NORMAL || !StoryController.Instance.CheckStory(2, "-1", storyCallback))
 				storyCallback();
 		}
 		if (story == 1)

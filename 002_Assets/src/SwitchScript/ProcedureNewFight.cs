@@ -11,8 +11,7 @@ public class ProcedureNewFight : FightProcedure
 		hintFinish = false;
 		// PVP由先手的一方开始，其他战斗每屏都是我方先
 		ProcedureDefines.isPetRound = GameController.instance.FightMode != EFightMode.PVP || PvpConfig.Role == PvpConfig.Ahead;
-		StoryController.Instance.tempcallback = storyCallback;
-		if (GameController.instance.FightMode != EFightMode.NORMAL || !StoryController.Instance.CheckStory(1))
+		if (GameController.instance.FightMode != EFightMode.NORMAL || !StoryController.Instance.CheckStory(1, "-1", storyCallback))
 			storyCallback();
 	}
 

@@ -41,6 +41,7 @@ public class StoryController : MonoBehaviour
 	public bool CheckStory(int type,string taskid="-1",voidDelegate callback=null)
 	{
 		bool r=false;
+		tempcallback=callback;
 		List<SystemStruct.StoryConfig> temp=SortList(type);
 		
 		if(type==1||type==2)
