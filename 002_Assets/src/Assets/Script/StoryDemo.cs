@@ -224,11 +224,11 @@ public class StoryDemo : MonoBehaviour
 				LastGo = RoleKaiwen;
 				break;
 			case "6":
-				if(RoleKaiwen == null)
+				if(RoleKaiwenBlack == null)
 				{
-					RoleKaiwen = NGUITools.AddChild(this.gameObject, rep);
+					RoleKaiwenBlack = NGUITools.AddChild(this.gameObject, rep);
 				}
-				LastGo = RoleKaiwen;
+				LastGo = RoleKaiwenBlack;
 				break;
 			case "7":
 				if(RoleDr == null)
@@ -276,6 +276,7 @@ public class StoryDemo : MonoBehaviour
     private GameObject RoleXiaya;
     private GameObject RoleBlackMan;
     private GameObject RoleKaiwen;
+    private GameObject RoleKaiwenBlack;
     private GameObject RoleDr;
     private GameObject RoleAI;
     private GameObject RoleLisi;
