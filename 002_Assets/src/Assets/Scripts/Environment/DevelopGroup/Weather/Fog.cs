@@ -69,7 +69,9 @@ public class Fog : AbstractWeather {
         base.clearWeather();
         List<Grid> grids = GetGridManager().getGrids();
         foreach (Grid g in grids) {
-            g.mAttribute.fog.gameObject.AddComponent<DestroySelf>().delTime = 0;
+            if (g.mAttribute.fog != null) {
+                g.mAttribute.fog.gameObject.AddComponent<DestroySelf>().delTime = 0;
+            }
             //不要操作destroy 因为可能会多次调用
             g.mAttribute.fog = null;
             g.mAttribute.flagFog = false;
