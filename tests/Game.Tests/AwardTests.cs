@@ -68,6 +68,13 @@ namespace Game.Tests
 				game.Wait(0.5f);
 				Assert.Equal(1, Posted(game, "/clientactivity/sign"));
 				Assert.Equal(1, a.MonthDays);
+
+				// another day: the panel shows the days that the server answers
+				a.MonthDays = 4;
+				UIClass.EveryMontQianDaoTime = "";
+				game.Click(Month + "Btn_quit");
+				game.Click(Main + "TopButtons/btnQianDao");
+				Assert.True(Engine.RunUntil(() => game.Text(Month + "AlearyQiandaoTimes") == "本月已签到4天", 10));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

@@ -259,6 +259,8 @@ public class EveryMonthQianDaoControlls : MonoBehaviour
             AddHastble(getBackJson["count_bonus"].Array);
         }
         UIClass.EveryMontQianDaoTime = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+        Today = PlayerConfig.MonthToday;
+        Days = PlayerConfig.MonthDays;
         Bind();
     }
 
