@@ -183,7 +183,10 @@ public class LadderMatchController : MonoBehaviour {
         {
             po.Jifen = getBackJson["score"].Str;
         }
-        LadderLevel.spriteName = "009_duanwei" + (int.Parse(UIClass.GetCurrentLadderLevel(int.Parse(getBackJson["score"].Str)).level).ToString());
+        if (getBackJson["score"] != null)
+        {
+            LadderLevel.spriteName = "009_duanwei" + (int.Parse(UIClass.GetCurrentLadderLevel(int.Parse(getBackJson["score"].Str)).level).ToString());
+        }
         LadderLevel.MakePixelPerfect();
         if (winTimes + lostTime != 0) {
             int rataWin = (int)(float.Parse(winTimes.ToString()) / float.Parse((winTimes + lostTime).ToString()) * 100); 
