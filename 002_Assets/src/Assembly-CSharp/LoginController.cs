@@ -354,7 +354,7 @@ public class LoginController : MonoBehaviour
 		/**
 		 * 发送请求过去并等待返回数据 OnLogin
 		 */
-		string postString 	= "uname="+uiloginScript.txtUserName.value+"&pwd="+uiloginScript.txtPassword.value+"&pt="+BasicConfig.Platform;
+		string postString 	= "uname="+System.Uri.EscapeDataString(uiloginScript.txtUserName.value)+"&pwd="+System.Uri.EscapeDataString(uiloginScript.txtPassword.value)+"&pt="+BasicConfig.Platform;
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain+"/user/login",postString,false);
 		
 		string requestString = string.Empty;
@@ -528,7 +528,7 @@ public class LoginController : MonoBehaviour
 		/**
 		 * 发送请求过去并等待返回数据 OnRegister
 		 */
-		string postString 	= "uname="+uiregisterScript.txtUserName.value+"&pwd="+uiregisterScript.txtUserPassWord.value+"&mobile="+uiregisterScript.txtUserMobile.value+"&pt="+BasicConfig.Platform;
+		string postString 	= "uname="+System.Uri.EscapeDataString(uiregisterScript.txtUserName.value)+"&pwd="+System.Uri.EscapeDataString(uiregisterScript.txtUserPassWord.value)+"&mobile="+System.Uri.EscapeDataString(uiregisterScript.txtUserMobile.value)+"&pt="+BasicConfig.Platform;
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain+"/user/register",postString,false);
 		
 		string requestString = string.Empty;

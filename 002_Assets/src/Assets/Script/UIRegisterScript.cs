@@ -47,7 +47,7 @@ public class UIRegisterScript : MonoBehaviour
 
     public IEnumerator OnRegister()
     {
-        string postString = "uname=" + txtUserName.value + "&pwd=" + txtUserPassWord.value+"&mobile=" + txtUserMobile.value;
+        string postString = "uname=" + System.Uri.EscapeDataString(txtUserName.value) + "&pwd=" + System.Uri.EscapeDataString(txtUserPassWord.value)+"&mobile=" + System.Uri.EscapeDataString(txtUserMobile.value);
         string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain + "/user/register", postString);
         string requestString = string.Empty;
 

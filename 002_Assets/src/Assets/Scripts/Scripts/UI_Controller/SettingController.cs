@@ -139,7 +139,7 @@ public class SettingController : MonoBehaviour
 	
 	public IEnumerator BindUserID()
 	{
-		string postString = "userid="+PlayerConfig.UserBasic.user_id+"&uname="+uiregisterScript.txtUserName.value+"&pwd="+uiregisterScript.txtUserPassWord.value+"&mobile="+uiregisterScript.txtUserMobile.value;
+		string postString = "userid="+PlayerConfig.UserBasic.user_id+"&uname="+System.Uri.EscapeDataString(uiregisterScript.txtUserName.value)+"&pwd="+System.Uri.EscapeDataString(uiregisterScript.txtUserPassWord.value)+"&mobile="+System.Uri.EscapeDataString(uiregisterScript.txtUserMobile.value);
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain+"/user/bind",postString,false);
 	
         string requestString = string.Empty;
