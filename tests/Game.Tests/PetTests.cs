@@ -175,10 +175,21 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				game.Account().Coins = 5000;
+				game.Server.State.AddPet(game.Account(), "10007", 1);
 				OpenPet(game, "1");
 				game.Click(Pet + "RightMenu/upgrade");
 				game.Wait(1);
 				string list = Pet + "RightPanel/Upgrade/UpgradeSV";
+				// a pet of more than three stars asks first; cancelled, the tabs still change
+				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.PetID == "10007");
+				game.Click(Pet + "RightPanel/Upgrade/upgrade");
+				Assert.Equal(ChineseConfig.AlertTwoBtn[0][19], game.Text("two_btn(Clone)/Info"));
+				game.Click("two_btn(Clone)/Btns/BtnCancel");
+				game.Click(Pet + "RightMenu/property");
+				game.Wait(1);
+				Assert.Equal(new[] { "7" }, game.Find(list).GetComponentsInChildren<PetPropertyUpgradeClass>().Select(p => p.Pet.AutoPetID));
+				game.Click(Pet + "RightMenu/upgrade");
+				game.Wait(1);
 				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "5");
 				Touch<PetPropertyUpgradeClass>(game, list, p => p.Pet.AutoPetID == "6");
 				// 6000 coins asked, 5000 held: the code refuses

@@ -1609,6 +1609,8 @@ public class PetPropertyController : MonoBehaviour {
             NGUITools.Destroy(_alert);
         }
 
+        _panelChanging = true;
+
         NGUITools.SetActive(Guangsu,false);
 
         StartCoroutine("UpgradeSubmit");
@@ -1640,6 +1642,7 @@ public class PetPropertyController : MonoBehaviour {
 								if (int.Parse(_sysPets.pet_star) > 3)
                                 {
                                     _alert = AlertController.ErrorTwoBtn(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][19], ConfirmUpgradeSubmit ,null);
+                                    _panelChanging = false;
                                     return;
                                 }
                             }
