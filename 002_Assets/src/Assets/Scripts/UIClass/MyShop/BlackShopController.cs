@@ -294,6 +294,8 @@ public class BlackShopController : MonoBehaviour {
 				break;
 			}
 			setCurrentButtonStation();
+			CancelInvoke("showCurrentSaleList");
+			StopCoroutine("_showSalePetList");
 			releaseToPool ();
 			Invoke("showCurrentSaleList",UIClass.GenrateGap);
 		}
