@@ -220,6 +220,8 @@ public class SevenDaysQianDaoControlls : MonoBehaviour {
 		
 		
 		UIClass.SevenDaysQianDaoTime = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+		Days = PlayerConfig.SevenDays;
+		IsToday = PlayerConfig.SevenToday;
 		Bind();
 		
 	}
