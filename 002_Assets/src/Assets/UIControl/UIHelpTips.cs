@@ -76,7 +76,7 @@ public class UIHelpTipsController : MonoBehaviour {
 
         string[] arr = go.name.Split(new char[]{'_'});
         int type = int.Parse(arr[2]);
-        if (type == current_type)
+        if (type == current_type || MenuDataList == null)
             return;
 		for( int i=0;i<topMenuBtn.Length;i++)
 		{
