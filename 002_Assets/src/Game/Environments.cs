@@ -71,8 +71,8 @@ public class Environments : GameBase {
             Texture2D bgRes = NetworkResources.GetInstance().UIBundle.Load(bgres[0], typeof(Texture2D)) as Texture2D;
 			Material gameBGMaterial     = gameBG.renderer.material;
 			gameBGMaterial.mainTexture  = bgRes;
-            gameBGMaterial.mainTextureScale = new Vector2(float.Parse(bgres[1]),float.Parse(bgres[2]));
-            gameBGMaterial.mainTextureOffset = new Vector2(0,float.Parse(bgres[3]));
+            gameBGMaterial.mainTextureScale = new Vector2(float.Parse(bgres[1], System.Globalization.CultureInfo.InvariantCulture),float.Parse(bgres[2], System.Globalization.CultureInfo.InvariantCulture));
+            gameBGMaterial.mainTextureOffset = new Vector2(0,float.Parse(bgres[3], System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 

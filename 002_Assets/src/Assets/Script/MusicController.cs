@@ -606,7 +606,7 @@ public class MusicController : MonoBehaviour
             {
                 LoadData.LoadBasic(json["basic"].Array);
             }
-            if (json.ContainsKey("total_charge") && float.Parse(PlayerConfig.UserBasic.TotleRMB) != float.Parse(json["total_charge"].Str))
+            if (json.ContainsKey("total_charge") && float.Parse(PlayerConfig.UserBasic.TotleRMB, System.Globalization.CultureInfo.InvariantCulture) != float.Parse(json["total_charge"].Str, System.Globalization.CultureInfo.InvariantCulture))
             {
                 CancelInvoke("getChargeCallback");
                 PlayerConfig.UserBasic.TotleRMB = json["total_charge"].Str;

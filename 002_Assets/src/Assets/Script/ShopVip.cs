@@ -79,9 +79,9 @@ public class ShopVip : MonoBehaviour {
 			vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][3],ShopVipInfo.stage_raids_times));//精英关卡扫荡上限
 			VipIconName.Add(ChineseConfig.VipIcon[5]);
 		}
-		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][4],(float.Parse(ShopVipInfo.stage_exp_get_addition) * 100).ToString()));//精英关卡经验*
+		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][4],(float.Parse(ShopVipInfo.stage_exp_get_addition, System.Globalization.CultureInfo.InvariantCulture) * 100).ToString()));//精英关卡经验*
 		VipIconName.Add(ChineseConfig.VipIcon[2]);
-		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][5],(float.Parse(ShopVipInfo.stage_coin_get_addition) * 100).ToString()));//精英关卡金币*
+		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][5],(float.Parse(ShopVipInfo.stage_coin_get_addition, System.Globalization.CultureInfo.InvariantCulture) * 100).ToString()));//精英关卡金币*
 		VipIconName.Add(ChineseConfig.VipIcon[3]);
 		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][6],ShopVipInfo.black_market_level));
 		VipIconName.Add(ChineseConfig.VipIcon[0]);
@@ -91,7 +91,7 @@ public class ShopVip : MonoBehaviour {
 			VipIconName.Add(ChineseConfig.VipIcon[8]);
 		}
 		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][8],
-			(float.Parse(ShopVipInfo.pet_level_up_exp_addition) * 100).ToString()));//宠物升级经验*
+			(float.Parse(ShopVipInfo.pet_level_up_exp_addition, System.Globalization.CultureInfo.InvariantCulture) * 100).ToString()));//宠物升级经验*
 		VipIconName.Add(ChineseConfig.VipIcon[1]);
         if(ShopVipInfo.vip_award_tools!=string.Empty)
 		{	

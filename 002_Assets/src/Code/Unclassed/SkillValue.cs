@@ -56,8 +56,8 @@ public class SkillValue {
 			return back;
 		}
 
-		float value = Adapter.GetBasisValue(skiller.mAttribute.Level, float.Parse(skill.harm_factor_a), float.Parse(skill.harm_factor_b), float.Parse(skill.harm_factor_c));
-		value += skiller.mAttribute.ATK * float.Parse(skill.harm_param) * 0.01f;
+		float value = Adapter.GetBasisValue(skiller.mAttribute.Level, float.Parse(skill.harm_factor_a, System.Globalization.CultureInfo.InvariantCulture), float.Parse(skill.harm_factor_b, System.Globalization.CultureInfo.InvariantCulture), float.Parse(skill.harm_factor_c, System.Globalization.CultureInfo.InvariantCulture));
+		value += skiller.mAttribute.ATK * float.Parse(skill.harm_param, System.Globalization.CultureInfo.InvariantCulture) * 0.01f;
 		if (effect == ESkillTarget.Enemy) {
 			int harmProperty = int.Parse(skill.harm_property);
 			if (harmProperty == 0) {
@@ -68,8 +68,8 @@ public class SkillValue {
 				value *= rate;
 			}
 		}
-		value += beSkiller.mAttribute.HP * float.Parse(skill.change_other_cur_hp) * 0.001f;
-		value += beSkiller.mAttribute.MaxHP * float.Parse(skill.change_other_max_hp) * 0.001f;
+		value += beSkiller.mAttribute.HP * float.Parse(skill.change_other_cur_hp, System.Globalization.CultureInfo.InvariantCulture) * 0.001f;
+		value += beSkiller.mAttribute.MaxHP * float.Parse(skill.change_other_max_hp, System.Globalization.CultureInfo.InvariantCulture) * 0.001f;
 
 		int amount = Mathf.RoundToInt(value);
 		back.damage = effect == ESkillTarget.Enemy ? amount : -amount;

@@ -139,7 +139,7 @@ public class Adapter:ApplicationBase
 	
     public static string GetBasisValue(int level, string a, string b, string c) 
     {
-        return GetBasisValue(level, float.Parse(a), float.Parse(b), float.Parse(c)).ToString();
+        return GetBasisValue(level, float.Parse(a, System.Globalization.CultureInfo.InvariantCulture), float.Parse(b, System.Globalization.CultureInfo.InvariantCulture), float.Parse(c, System.Globalization.CultureInfo.InvariantCulture)).ToString();
     }
 	
 	/// <summary>

@@ -163,7 +163,7 @@ public class PlayerConfig
 	//宠物属性值 a*等级^2 + b*等级 + c
 	public static float CaculateValue(string a, string b, string c, string level)
 	{
-		float lv = float.Parse(level);
-		return Mathf.Floor(float.Parse(a) * lv * lv + float.Parse(b) * lv + float.Parse(c));
+		float lv = float.Parse(level, System.Globalization.CultureInfo.InvariantCulture);
+		return Mathf.Floor(float.Parse(a, System.Globalization.CultureInfo.InvariantCulture) * lv * lv + float.Parse(b, System.Globalization.CultureInfo.InvariantCulture) * lv + float.Parse(c, System.Globalization.CultureInfo.InvariantCulture));
 	}
 }

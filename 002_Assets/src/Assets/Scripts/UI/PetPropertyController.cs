@@ -1036,10 +1036,10 @@ public class PetPropertyController : MonoBehaviour {
 
         if (_addAtk > 0)
         {
-            ATK.text = "(" + _atk.ToString() + _atk_addPlus + " [00ff00](+" + _addAtk.ToString() + ")[-]) x " + (float.Parse(_sys_pet.attack_times) + _partList[2]).ToString();
+            ATK.text = "(" + _atk.ToString() + _atk_addPlus + " [00ff00](+" + _addAtk.ToString() + ")[-]) x " + (float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture) + _partList[2]).ToString();
         }
         else {
-            ATK.text = "(" + _atk.ToString() + _atk_addPlus + ") x " + (float.Parse(_sys_pet.attack_times) + _partList[2]).ToString();
+            ATK.text = "(" + _atk.ToString() + _atk_addPlus + ") x " + (float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture) + _partList[2]).ToString();
         }
 
         var _hp_addPlus = string.Empty;
@@ -1114,7 +1114,7 @@ public class PetPropertyController : MonoBehaviour {
             }
             Debug.Log("ATK_addPlus=" + _addPlus);
 
-            ATK.text = "(" + _atk.ToString() + _addPlus + " [00ff00](+" + _addAtk.ToString() + ")[-])  x " + (float.Parse(_sys_pet.attack_times) + _partList[2]).ToString();
+            ATK.text = "(" + _atk.ToString() + _addPlus + " [00ff00](+" + _addAtk.ToString() + ")[-])  x " + (float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture) + _partList[2]).ToString();
 
             _addPlus = string.Empty;
 
@@ -1145,7 +1145,7 @@ public class PetPropertyController : MonoBehaviour {
             {
                 _addPlus = "+" + _pet.AtkAdded;
             }
-            ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + (float.Parse(_sys_pet.attack_times) + _partList[2]).ToString();
+            ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + (float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture) + _partList[2]).ToString();
 
             _addPlus = string.Empty;
 
@@ -1240,7 +1240,7 @@ public class PetPropertyController : MonoBehaviour {
             _addPlus = "+"+ _pet.AtkAdded;
         }
 
-		ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + ((float.Parse(_sys_pet.attack_times))+_partList[2]);
+		ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + ((float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture))+_partList[2]);
 		
         _addPlus = string.Empty;
 
@@ -1340,7 +1340,7 @@ public class PetPropertyController : MonoBehaviour {
             _addPlus = "+" + _pet.AtkAdded;
         }
 		
-		ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + (float.Parse(_sys_pet.attack_times ) + _partList[2]);
+		ATK.text = "(" + _atk.ToString() + _addPlus + ") x " + (float.Parse(_sys_pet.attack_times , System.Globalization.CultureInfo.InvariantCulture) + _partList[2]);
             
 		
         _addPlus = string.Empty;
@@ -1356,7 +1356,7 @@ public class PetPropertyController : MonoBehaviour {
           
             var _skillTable = (SystemStruct.SkillProperty) SystemConfig.SkillTable[_sys_pet.main_skill];
             Skill1Name.text = _skillTable.skill_name;
-			Skill1CD.text = (float.Parse(_skillTable.froze_time) - _partList[3]).ToString();
+			Skill1CD.text = (float.Parse(_skillTable.froze_time, System.Globalization.CultureInfo.InvariantCulture) - _partList[3]).ToString();
             Skill1Desc.text = _skillTable.skill_desc;
 
            
@@ -2270,7 +2270,7 @@ public class PetPropertyController : MonoBehaviour {
             _addPlus = "+" + _pet.AtkAdded;
         }
 
-        ATK.text = "(" + ((int)_atk).ToString() + _addPlus + " [00ff00](+" + ((int)_addAtk).ToString() + ")[-] ) x " + ((int)(float.Parse(_sys_pet.attack_times) + _partList[2]));
+        ATK.text = "(" + ((int)_atk).ToString() + _addPlus + " [00ff00](+" + ((int)_addAtk).ToString() + ")[-] ) x " + ((int)(float.Parse(_sys_pet.attack_times, System.Globalization.CultureInfo.InvariantCulture) + _partList[2]));
 
 
         Exp.text = ((int)(float.Parse(_pet.Exp) + ExpAddTime*times)).ToString() + " [00ff00](+" + ((int)_addExp).ToString() + ")[-] /" + _needExpAll;

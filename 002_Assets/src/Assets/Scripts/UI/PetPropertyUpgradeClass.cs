@@ -29,7 +29,7 @@ public class PetPropertyUpgradeClass : MonoBehaviour
 		SystemStruct.Pet sysPet = (SystemStruct.Pet)SystemConfig.PetTable[Pet.PetID];
 		Pet_type = sysPet.pet_type;
 		Prop_val = sysPet.main_property;
-		Exp_val = float.Parse(sysPet.exp_value) * int.Parse(Pet.Level);
+		Exp_val = float.Parse(sysPet.exp_value, System.Globalization.CultureInfo.InvariantCulture) * int.Parse(Pet.Level);
 
 		Icon.Pet = Pet;
 		Icon.SetPetInfo();

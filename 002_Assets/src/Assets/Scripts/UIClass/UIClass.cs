@@ -210,7 +210,7 @@ public class UIClass
 				}
 				SystemStruct.PropertyAddition prop = (SystemStruct.PropertyAddition)SystemConfig.AdditionalPropertyTable[refit.additional_property_id];
 				//类型1为固定值，其它按等级
-				float value = float.Parse(prop.param_value_1);
+				float value = float.Parse(prop.param_value_1, System.Globalization.CultureInfo.InvariantCulture);
 				if (prop.additional_type != "1")
 				{
 					value = value * level / 100f;

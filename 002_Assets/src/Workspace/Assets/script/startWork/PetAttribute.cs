@@ -72,23 +72,23 @@ public class PetAttribute {
 			ATK = int.Parse(monster.monster_atk);
 			hp = int.Parse(monster.monster_hp);
 			Defense = int.Parse(monster.monster_defense);
-			CritProbability = float.Parse(monster.crit_rate) / 1000f;
-			Miss = float.Parse(monster.dodge_rate) / 1000f;
+			CritProbability = float.Parse(monster.crit_rate, System.Globalization.CultureInfo.InvariantCulture) / 1000f;
+			Miss = float.Parse(monster.dodge_rate, System.Globalization.CultureInfo.InvariantCulture) / 1000f;
 		} else {
 			SystemStruct.Pet table = staticAttribute.petTable;
 			string level = Level.ToString();
 			ATK = (int)PlayerConfig.CaculateValue(table.attack_factor_a, table.attack_factor_b, table.attack_factor_c, level) + ATK_add;
 			hp = (int)PlayerConfig.CaculateValue(table.hp_factor_a, table.hp_factor_b, table.hp_factor_c, level);
 			Defense = (int)PlayerConfig.CaculateValue(table.defense_factor_a, table.defense_factor_b, table.defense_factor_c, level);
-			CritProbability = Adapter.GetBasisValue(Level, float.Parse(table.crit_factor_a), float.Parse(table.crit_factor_b), float.Parse(table.crit_factor_c)) / 1000f;
-			Miss = Adapter.GetBasisValue(Level, float.Parse(table.dodge_factor_a), float.Parse(table.dodge_factor_b), float.Parse(table.dodge_factor_c)) / 1000f;
+			CritProbability = Adapter.GetBasisValue(Level, float.Parse(table.crit_factor_a, System.Globalization.CultureInfo.InvariantCulture), float.Parse(table.crit_factor_b, System.Globalization.CultureInfo.InvariantCulture), float.Parse(table.crit_factor_c, System.Globalization.CultureInfo.InvariantCulture)) / 1000f;
+			Miss = Adapter.GetBasisValue(Level, float.Parse(table.dodge_factor_a, System.Globalization.CultureInfo.InvariantCulture), float.Parse(table.dodge_factor_b, System.Globalization.CultureInfo.InvariantCulture), float.Parse(table.dodge_factor_c, System.Globalization.CultureInfo.InvariantCulture)) / 1000f;
 		}
 
 		// 攻击的加成在每次攻击时算，血量的加成（4固定值 5千分比）在这里算进血量上限
 		float addHp = 0f;
 		float hpP = 1f;
 		foreach (SystemStruct.PropertyAddition p in additionalProperty) {
-			float value = BattleValue.GetInstance().GetStateValue(int.Parse(p.additional_type), float.Parse(p.param_value_1), Level);
+			float value = BattleValue.GetInstance().GetStateValue(int.Parse(p.additional_type), float.Parse(p.param_value_1, System.Globalization.CultureInfo.InvariantCulture), Level);
 			if (p.param_1 == "4") {
 				addHp += (int)value;
 			} else if (p.param_1 == "5") {
@@ -157,7 +157,7 @@ public class PetAttribute {
 		int times = 0;
 		foreach (SystemStruct.PropertyAddition p in additionalProperty) {
 			if (p.param_1 == "3") {
-				times += (int)BattleValue.GetInstance().GetStateValue(int.Parse(p.additional_type), float.Parse(p.param_value_1), Level);
+				times += (int)BattleValue.GetInstance().GetStateValue(int.Parse(p.additional_type), float.Parse(p.param_value_1, System.Globalization.CultureInfo.InvariantCulture), Level);
 			}
 		}
 		return times;

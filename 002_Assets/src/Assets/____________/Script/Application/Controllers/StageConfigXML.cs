@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Xml;
 using System.Text;
+using System.Globalization;
 
 public class StageConfigXML
 {
@@ -28,13 +29,13 @@ public class StageConfigXML
 		//获取地图大小
 		if(filename=="yz")
 		{
-			UIClass.yzstageMapWith=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("width").ToString());
-			UIClass.yzstageMapHeight=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("height").ToString());
+			UIClass.yzstageMapWith=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("width").ToString(),CultureInfo.InvariantCulture);
+			UIClass.yzstageMapHeight=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("height").ToString(),CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			UIClass.stageMapWith=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("width").ToString());
-			UIClass.stageMapHeight=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("height").ToString());
+			UIClass.stageMapWith=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("width").ToString(),CultureInfo.InvariantCulture);
+			UIClass.stageMapHeight=float.Parse(((XmlElement)xmlDoc.SelectSingleNode("Map")).GetAttribute("height").ToString(),CultureInfo.InvariantCulture);
 		}
 		
 		
@@ -50,10 +51,10 @@ public class StageConfigXML
 					sm.type=int.Parse(xll.InnerText);
 					break;
 				case "PosX":
-					sm.x=float.Parse(xll.InnerText);
+					sm.x=float.Parse(xll.InnerText,CultureInfo.InvariantCulture);
 					break;
 					case "PosY":
-					sm.y=float.Parse(xll.InnerText);
+					sm.y=float.Parse(xll.InnerText,CultureInfo.InvariantCulture);
 					break;
 					case "Sprite":
 					sm.useimage=xll.InnerText;
