@@ -157,6 +157,7 @@ public class SystemConfig
 	//创建宠物进化树
 	public static void CreatePetEvolutionTree()
 	{
+		int iCount = PetEvolutionTreeList.Count;
 		for(int i=PetTreeTable.Keys.Count-1;i >= 0;i--)
 		{
 			string ikey = i.ToString();
@@ -181,7 +182,7 @@ public class SystemConfig
 			}
 			PetTreeTable[ikey] = PetList;
 		}
-		if(PetEvolutionTreeList.Count > 0)
+		if(PetEvolutionTreeList.Count > 0 && PetEvolutionTreeList.Count < iCount)
 		{
 			CreatePetEvolutionTree();
 		}
