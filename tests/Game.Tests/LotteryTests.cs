@@ -172,6 +172,15 @@ namespace Game.Tests
 				EndAnimation(game);
 				Assert.Equal(new[] { 182, 13 }, new[] { a.Diamond, a.Held("21001") });
 				Assert.Equal(new[] { "182", a.Held(part).ToString() }, new[] { game.Text(Main + "TopBar/lblJewel"), ((PlayerStruct.Item)PlayerConfig.UserItemList[part]).Amount });
+
+				// refused by the server (its coins gone): its alert, and the draws still answer
+				a.Coins = 0;
+				game.Click(Panel + "Tabs/Btn_Gold");
+				game.Click(Panel + "CoinPanel/1w");
+				game.WaitFor("one_btn(Clone)");
+				game.Click("one_btn(Clone)/BtnOk");
+				game.Click(Panel + "CoinPanel/1w");
+				game.WaitFor("one_btn(Clone)");
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
@@ -222,6 +231,8 @@ namespace Game.Tests
 				Assert.Null(game.Find("two_btn(Clone)"));
 
 				game.Click(Panel + "Tabs/Btn_GaiZhuang");
+				game.Click(Panel + "GaiZhuangPanel/10dimond");
+				game.Click("two_btn(Clone)/Btns/BtnCancel");
 				game.Click(Panel + "GaiZhuangPanel/10dimond");
 				Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][16], 1800), game.Text("two_btn(Clone)/Info"));
 				game.Click("two_btn(Clone)/Btns/BtnOk");

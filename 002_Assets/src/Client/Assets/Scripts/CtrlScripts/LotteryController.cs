@@ -124,12 +124,13 @@ public class LotteryController : MonoBehaviour {
 		Btn_Change[currentShowPanelIndex].gameObject.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().spriteName="007_wenzi2"+(currentShowPanelIndex+1);
 		Btn_Change[currentShowPanelIndex].gameObject.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().MakePixelPerfect();
 		LotteryPanel[currentShowPanelIndex].SetActive(true);
+		currentShowPanel=LotteryPanel[currentShowPanelIndex];
 	}
 
 	void ScrollPanelEventFunction(GameObject pt) {
 		MusicCtrl.PlayEffect ("button");
-		ScrollPanelEvent.gameObject.collider.enabled=false;
 		if(actionEvent && Input.touchCount<2 && !tutorialShow) {
+			ScrollPanelEvent.gameObject.collider.enabled=false;
 			currentShowPanelIndex++;
 			if(currentShowPanelIndex>maxPage) {
 				currentShowPanelIndex=0;
@@ -220,6 +221,7 @@ public class LotteryController : MonoBehaviour {
 					NeedThing=2590;
 				}
 				if(tutorialShow) {
+					actionEvent=true;
 					return;
 				}
 				    Umeng.Analytics.Event ("btn_click", "MOSHI10");
@@ -266,7 +268,7 @@ public class LotteryController : MonoBehaviour {
 			if (int.Parse (PlayerConfig.UserBasic.user_diamond) >= NeedThing || NewbieController.Instance != null) {
 				LotteryActionEvent ();
 			}else{
-				UIClass.AlertObj =AlertController.ErrorTwoBtn(string.Format(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][16],NeedThing),MainSceneContoller.Instance.openshop);
+				UIClass.AlertObj =AlertController.ErrorTwoBtn(string.Format(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][16],NeedThing),MainSceneContoller.Instance.openshop,CanCleTK);
 			}
 		}
 	}
@@ -279,6 +281,7 @@ public class LotteryController : MonoBehaviour {
 
 	void ScrollCurrentPanel(int index) {
 		if(NewbieController.Instance != null) {
+			ScrollPanelEvent.gameObject.collider.enabled=true;
 			return;
 		}
 		for(int i=0;i<LotteryBranch.Count;i++) {
@@ -457,6 +460,7 @@ public class LotteryController : MonoBehaviour {
 		UIClass.Yululu("lottery/drop >>>>>>>>> "+requsetText);
 		JSONObject getBackJson=HttpClass.WebReturnDelegate(requsetText,this,"LotteryDropServer");
 		if(getBackJson==null) {
+			actionEvent=true;
 			yield break;
 		}
 		if(getBackJson["error"].Number==0){
