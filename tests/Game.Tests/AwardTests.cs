@@ -394,6 +394,13 @@ namespace Game.Tests
 				Assert.Equal(kai.UserId, game.Text(Invite + "AlreadyInvite/Label"));
 				Assert.NotNull(game.Find(Invite + "Grid/0/spalreadyGet"));
 				Assert.Null(game.Find(Invite + "Btn_getAward"));
+
+				// all four awards taken: nothing left to take
+				a.Awards.InviteTaken.AddRange(new[] { 5, 10, 20 });
+				game.Click(Invite + "btnClose");
+				game.Click(Main + "ReturnBtnPanel/btnReturn");
+				OpenInvites(game);
+				Assert.Null(game.Find(Invite + "Btn_getAward"));
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

@@ -123,7 +123,7 @@ public class UIInvitePanel : MonoBehaviour
 			{
 				','
 			});
-			num = int.Parse(this.AwardPeo[array.Length]);
+			num = (array.Length < this.AwardPeo.Length) ? int.Parse(this.AwardPeo[array.Length]) : int.MaxValue;
 		}
 		if (int.Parse(this.lblInvitedCount.text) >= num)
 		{
@@ -270,7 +270,7 @@ public class UIInvitePanel : MonoBehaviour
 			{
 				','
 			});
-			num = int.Parse(this.AwardPeo[array.Length]);
+			num = (array.Length < this.AwardPeo.Length) ? int.Parse(this.AwardPeo[array.Length]) : int.MaxValue;
 		}
 		if (int.Parse(this.lblInvitedCount.text) >= num)
 		{
