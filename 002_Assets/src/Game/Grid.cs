@@ -199,7 +199,7 @@ public class Grid : GameBase {
 					bossFour.Add(Right.Down);
 				}
 				if (pet != null && pet.round == 0 && pet.isBoss()) {
-					Debug.Log(Right + "\t\t--------------------------\t\t" + Right.Down);
+					Debug.Log(Right + "\t\t--------------------------\t\t" + (Right ? Right.Down : null));
 					foreach (Grid t in bossFour) {
 						Debug.Log(t.gridNum);
 					}
