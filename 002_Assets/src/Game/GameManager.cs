@@ -72,7 +72,7 @@ public class GameManager : ApplicationBase {
 	public void CreateEvent() {
 		foreach (EventAttribute e in Cloud.instance.getEventInformation()) {
 			Grid grid = e.LimitStation == -1 ? gridManager.randomGetEmptyGrid() : gridManager.getGrid(e.LimitStation);
-			if (grid.mAttribute.flagPet) {
+			if (grid == null || grid.mAttribute.flagPet) {
 				continue;
 			}
 			eventController.createSpecialEvent(grid, e);

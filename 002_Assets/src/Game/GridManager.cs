@@ -50,6 +50,9 @@ public class GridManager {
 				ret.Add(grid);
 			}
 		}
+		if (ret.Count == 0) {
+			return null;
+		}
 		int index = AppRandom.rand % ret.Count;
 		return ret[index];
 	}
