@@ -54,6 +54,7 @@ public class PetMovement : BaseMovement
             return;
         oldGrid = petControlled.grid;
         playerposStart = cachedTS.localPosition;
+        isActive = false;
         isTouching();
         if (isActive)
         {
@@ -264,7 +265,9 @@ public class PetMovement : BaseMovement
         {
             newPos = newG.mAttribute.position + new Vector3(1.29f, 0, -1.24f);
         }
+        oldGrid = petControlled.grid;
         toGrid = newG;
+        this.newGrid = newG;
         this.animProtect();
         Animation3D.create(cachedTS, cachedTS.localPosition, newPos, Time.deltaTime,
             "autoMoveEnd", petControlled.cacheGameObject, false);
