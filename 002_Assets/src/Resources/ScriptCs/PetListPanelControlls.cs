@@ -982,7 +982,7 @@ public class UIPetListPanelControlls : MonoBehaviour
 						}
 					}
 				}
-				List<GameObject> nowpetsObjs1 = (List<GameObject>)AllPetMessga[(PageNum - 1).ToString()];
+				List<GameObject> nowpetsObjs1 = (List<GameObject>)AllPetMessga[(PageNum - 1).ToString()] ?? new List<GameObject>();
 				foreach (var obj in nowpetsObjs1)
 				{
 					PetListItems NowP = obj.GetComponent<PetListItems>();
@@ -1013,7 +1013,7 @@ public class UIPetListPanelControlls : MonoBehaviour
 						}
 					}
 				}
-				List<GameObject> nowpetsObjs1 = (List<GameObject>)AllPetMessga[(PageNum - 1).ToString()];
+				List<GameObject> nowpetsObjs1 = (List<GameObject>)AllPetMessga[(PageNum - 1).ToString()] ?? new List<GameObject>();
 				foreach (var obj in nowpetsObjs1)
 				{
 					PetListItems NowP = obj.GetComponent<PetListItems>();
