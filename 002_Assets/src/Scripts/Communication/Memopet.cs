@@ -23,6 +23,7 @@ public class Memopet
 		return new Memopet()
 		{
 			petGrid=pet.grid.gridNum,
+            attribute = pet.mAttribute,
             HP = pet.mAttribute.HP, 
             SkillCD = pet.mAttribute.SkillCD, 
             petID=int.Parse(pet.mAttribute.staticAttribute.pet_id),
