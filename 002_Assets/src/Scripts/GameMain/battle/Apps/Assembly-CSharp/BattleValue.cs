@@ -365,7 +365,7 @@ public class BattleValue
 
     public AtkInfo GetAtkInfo(InputAtkValue atk, Add_StateValue asv, InputAtkValue def)
     {
-        return new AtkInfo { i_atk = Mathf.RoundToInt((((((atk.i_Atk + asv.Atk) + ((1f - atk.f_HP_P) * asv.HP_Add_Atk_V_1)) + (atk.f_HP_P * asv.Enemy_HP_Add_Atk_2) + ((1f - atk.f_HP_P) * asv.HP_Add_Atk_P_1) + (atk.f_HP_P * asv.HP_Add_Atk_P_2)) * asv.Atk_P) + ((1f - def.f_HP_P) * asv.Enemy_HP_Add_Atk_1) + (def.f_HP_P * asv.Enemy_HP_Add_Atk_2))), i_atkTimes = atk.i_AtkTimes + asv.AtkTime, f_Cri = atk.f_Cri + asv.Cri, i_Disregard_Def = asv.Disregard_Def, f_CriRate = asv.Cri_Dmg_P, f_Life_Steal = asv.Life_Steal };
+        return new AtkInfo { i_atk = Mathf.RoundToInt((((((atk.i_Atk + asv.Atk) + ((1f - atk.f_HP_P) * asv.HP_Add_Atk_V_1)) + (atk.f_HP_P * asv.HP_Add_Atk_V_2) + ((1f - atk.f_HP_P) * asv.HP_Add_Atk_P_1) + (atk.f_HP_P * asv.HP_Add_Atk_P_2)) * asv.Atk_P) + ((1f - def.f_HP_P) * asv.Enemy_HP_Add_Atk_1) + (def.f_HP_P * asv.Enemy_HP_Add_Atk_2))), i_atkTimes = atk.i_AtkTimes + asv.AtkTime, f_Cri = atk.f_Cri + asv.Cri, i_Disregard_Def = asv.Disregard_Def, f_CriRate = asv.Cri_Dmg_P, f_Life_Steal = asv.Life_Steal };
     }
 
     public void GetAllStateValue(List<StateAttribute> allAttribute, int level, ref Add_StateValue v_Attribute)
