@@ -1095,12 +1095,13 @@ public class Pet : AbstractPet
     public void restoreBuffShowing(System.Collections.Generic.List<int> states)
     {
         //clear
-        System.Collections.Generic.List<Transform> states_ = GameBase.sim.fuzzySearch(cacheTransform, "buff");
+        System.Collections.Generic.List<Transform> states_ = GameBase.sim.fuzzySearch(cacheTransform, "state");
 
         while (states_.Count != 0)
         {
             Transform state = states_[0];
             states_.RemoveAt(0);
+            petStateManager.remove(state.gameObject);
             GameBase.sim.release(state);
         }
 
