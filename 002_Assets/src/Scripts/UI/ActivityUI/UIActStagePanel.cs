@@ -140,7 +140,7 @@ public class UIActStagePanel : MonoBehaviour
                 GameObject Drop = NGUITools.AddChild(GetPanel, NetworkResources.GetInstance().UIBundle.Load("GetItem") as GameObject);
                 Drop.GetComponent<TipItem>().BindIcon(DropList[DropIndex]);
 
-                float posy = -70;
+                float posy = -70 - DropIndex / 4 * 60;
                 Drop.transform.localPosition = new Vector3(40 + DropIndex % 4 * 60, posy, 0);
                 Drop.GetComponent<UIPanel>().depth = 12;
                 Drop.GetComponent<TipItem>().SuiPianTitle.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
