@@ -55,7 +55,7 @@ public class SkillResultState : ApplicationBase
             }
             else
             {
-                go = table.create(skillInfo.skiller, gridPos.pet, skillBack, gridPos, skillInfo.skillProperty);
+                go = table.create(skillInfo.skiller, gridPos != null ? gridPos.pet : null, skillBack, gridPos, skillInfo.skillProperty);
                 skillBehaviour = go.AddComponent<Skill>();
             }
             skillBehaviour.skillBack = skillBack;
