@@ -111,19 +111,22 @@ public class PetManagerState : PetManager
         Grid fromGrid = GetGrid(from);
         Grid toGrid = GetGrid(to);
 
-        Pet newPet = fromGrid.pet;
-
         if (fromGrid == null)
         {
             Debug.LogError("FromGrid  is null " + from);
+            return;
         }
         if (toGrid == null)
         {
             Debug.LogError("ToGrid  is null " + to);
         }
+
+        Pet newPet = fromGrid.pet;
+
         if (newPet == null)
         {
             Debug.LogError("CommandMove find no pet on grid " + from);
+            return;
         }
         newPet.TargetGrid = toGrid;
 
