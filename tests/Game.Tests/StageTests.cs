@@ -143,6 +143,9 @@ namespace Game.Tests
 			using (GameRun game = new GameRun())
 			{
 				GameServer.Account a = game.Account();
+				// 6 stars: 1002 with two, 1003 with one
+				a.Stages.Find(s => s.StageId == "1002").Star = 3;
+				a.Stages.Find(s => s.StageId == "1003").Star = 1;
 				game.OpenMap();
 				game.Click(Grid + "3");
 				game.WaitFor("GiftPlane(Clone)");
@@ -151,13 +154,17 @@ namespace Game.Tests
 				Assert.Equal(new[] { "3" }, a.MapBonus);
 				Assert.False(game.Find(Grid).GetComponentsInChildren<StageStarItem>().First(i => i.name == "3").GetComponent<BoxCollider>().enabled);
 				game.Click("GiftPlane(Clone)/BtnOK");
+				// just the stars that it needs
+				game.Click(Grid + "6");
+				game.WaitFor("GiftPlane(Clone)");
+				game.Click("GiftPlane(Clone)/BtnOK");
 
 				// 9 stars are not there yet: the award only shows what it gives
 				game.Click(Grid + "9");
 				Assert.Equal("x1", game.Text(Map + "AwardGetInfo(Clone)/Items/GetItem(Clone)/lblCount"));
 				game.Click(Map + "AwardGetInfo(Clone)/BtnOK");
 				Assert.Null(game.Find(Map + "AwardGetInfo(Clone)"));
-				Assert.Equal(new[] { "3" }, a.MapBonus);
+				Assert.Equal(new[] { "3", "6" }, a.MapBonus);
 			}
 		}
 

@@ -263,7 +263,7 @@ public class MapContoller : MonoBehaviour
 			awarditem.GetComponent<StageStarItem>().worldbonus=worldbonu;
 			awarditem.GetComponent<StageStarItem>().lblneedstar.text=worldbonu.bonus_1_star;
 			awarditem.GetComponent<UIEventListener>().onClick=GetStarBouns;
-			if(userGetAllStars>int.Parse(worldbonu.bonus_1_star))
+			if(userGetAllStars>=int.Parse(worldbonu.bonus_1_star))
 			{
 				awarditem.GetComponent<StageStarItem>().SetCanGet();
 				foreach(string alreadystar in PlayerConfig.MapStarBonusHistory)
