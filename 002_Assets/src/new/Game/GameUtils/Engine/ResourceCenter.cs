@@ -175,7 +175,7 @@ public class ResourceCenter {
 	public void release ()
 	{
 		List<UnityEngine.Object> objs = new List<UnityEngine.Object> ();
-		foreach (string str in resHash.Keys) {
+		foreach (string str in cachedHash.Keys) {
 			objs.Add (resHash [str] as UnityEngine.Object);
 		}
 		foreach (UnityEngine.Object ob in obj_path_dic.Keys) {
