@@ -53,7 +53,7 @@ namespace Host
 					Frame(realTime);
 				}
 				else if (input.IsCompleted) break;
-				else Frame(realTime);
+				else Engine.Step();
 			}
 			Application.Quit();
 		}
