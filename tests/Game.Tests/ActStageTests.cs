@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The activity stages (issue 10, job 5), from the main screen's map wheel button huodong, as the seed's
+	/// <summary>The activity stages, from the main screen's map wheel button huodong, as the seed's
 	/// returning player (hero01): the activity maps 2001 (a red hallo), 2002 (gold, 3 times a day), 2003 (the boss, once a
 	/// day), 2004 (material, Mondays) open all day, and 2005 (a yellow hallo) from 20 to 21 o'clock.</summary>
 	public class ActStageTests

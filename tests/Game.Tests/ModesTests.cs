@@ -7,7 +7,7 @@ using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
-	/// <summary>The fight's other modes (issue 19), as hero01 plays them from the main screen: the ladder's fight against the
+	/// <summary>The fight's other modes, as hero01 plays them from the main screen: the ladder's fight against the
 	/// stand-in's opponent (the matched account: 小鱼, 风之子 or 铁拳), the arena's fight, the replays of a stage fight and
 	/// of an arena fight, the world boss (activity map 2003, stage 20021: 暗影巨兽, 5000 life, 2400 of it taken by the
 	/// seed's 林小夏 and 风之子) and the auto fight.</summary>

@@ -165,7 +165,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>The issue allows one test to walk the seed's skills: for each pet of the seed whose skill is a close-up, the
+		/// <summary>One test walks the seed's skills: for each pet of the seed whose skill is a close-up, the
 		/// team's leader takes that pet's row and skill, and its skill is launched from its head as in a fight, at the
 		/// fight's highest speed (the speed button, which each close-up's end sets back).</summary>
 		[Fact]
