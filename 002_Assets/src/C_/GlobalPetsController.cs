@@ -636,7 +636,7 @@ public class GlobalPetsController:MonoBehaviour
             string text2 = addDemo.param_value_1;
             if (proper == true)
             {
-        			text2 = ((float)(float.Parse(addDemo.param_value_1, System.Globalization.CultureInfo.InvariantCulture) / 10f)).ToString();
+        			text2 = (float.Parse(addDemo.param_value_1, System.Globalization.CultureInfo.InvariantCulture) / 10f).ToString();
 
             }
             res=string.Format(text, text2);

@@ -413,7 +413,7 @@ public class UIFightWin : MonoBehaviour {
         spEXP.width = tempExp;
         GuanDian.transform.localPosition =new  Vector3( spEXP.width-12,0,0);
 
-        getAllExp = (int)(262.0f * ((float)(float.Parse(PlayerConfig.UserBasic.current_exp)) / float.Parse(aa.UpgradeNeedExp)));
+        getAllExp = (int)(262.0f * (float.Parse(PlayerConfig.UserBasic.current_exp) / float.Parse(aa.UpgradeNeedExp)));
         int money = int.Parse(PlayerConfig.UserBasic.user_coins) - UIClass.CurrentMoney;
         lblmoney.text = "+" + money.ToString();
         lv.text = PlayerConfig.UserBasic.user_level;
