@@ -217,6 +217,7 @@ namespace Game.Tests
 				Assert.Null(game.Find("FightETDesc(Clone)"));
 				Assert.True(PlayerPrefs.HasKey(PlayerConfig.UserBasic.user_id + "isOpenedYZ"));
 				// its hand, on the start, leads to the map
+				Assert.True(Engine.RunUntil(() => PlayerConfig.WarshipInfo.refit_list != null, 10), "waited for the warship");
 				game.Wait(0.1f);
 				game.Click("NewbieClick(Clone)/HandPos/ClickBtn");
 				game.WaitFor("XingYunDesc(Clone)");
