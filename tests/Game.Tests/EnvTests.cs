@@ -230,6 +230,8 @@ namespace Game.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
+				// the poison (302) here also keeps the stung pet's speed moves to the four straight directions (85) while it lasts
+				game.Server.Seed.Root["tables"]["State"].AsArray().First(r => (string)r[0] == "302")[14] = "85";
 				game.EnterStage("env01", "1107");
 				WaitForTeamTurn();
 				Pet captain = game.Pet("pet10004_3"), wasp = game.Pet("monster50103_2"), statue = game.Pet("monster50104_10");
@@ -243,6 +245,7 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => !ProcedureDefines.isPetRound, 20), "waited for the monsters' round");
 				Assert.True(Engine.RunUntil(() => States(captain).Contains(302), 20), "waited for the sting");
 				Assert.True(ShowsState(captain, 302));
+				Assert.Equal(new[] { 0, 2, 4, 6 }, captain.mAttribute.SpeedMoveDirections);
 				int stung = captain.mAttribute.HP;
 				// the thorn statue (301), attacked by 10002 and 10003, flew into a rage (303: attack +10)
 				Assert.Equal(new[] { 301, 303 }, States(statue));
@@ -258,6 +261,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { stung - 102, stung - 204, stung - 306 }, life);
 				Assert.Equal(new[] { 204 }, States(captain));
 				Assert.False(ShowsState(captain, 302));
+				Assert.Equal(Enumerable.Range(0, 8), captain.mAttribute.SpeedMoveDirections);
 				Assert.Empty(Engine.Exceptions);
 			}
 		}

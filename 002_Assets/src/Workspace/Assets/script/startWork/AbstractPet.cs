@@ -339,7 +339,7 @@ public class AbstractPet : GameBase
     {
         SystemStruct.StateProperty state = HashCenter.state(id);
 
-        if (state.no_harm_property != "0" || state.no_harm_property != "0")
+        if (state.no_harm_property != "0" || state.not_harm_rate != "0")
         {
             mAttribute.MoveDirections = new DirectionClass().directions(int.Parse(mAttribute.staticAttribute.move_direction));
             mAttribute.SpeedMoveDirections = new DirectionClass().directions(int.Parse(mAttribute.staticAttribute.speed_move_direction));
